@@ -1,0 +1,16 @@
+namespace IxneRex.Core.Enums
+{
+    /// <summary>
+    /// Unknown is 0, so an unset value reads as Unknown.
+    /// </summary>
+    public enum Gender
+    {
+        Unknown = 0,
+
+        Male = 1,
+
+        Female = 2,
+        
+        Other = 3
+    }
+}

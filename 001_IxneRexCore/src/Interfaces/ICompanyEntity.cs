@@ -1,0 +1,10 @@
+namespace IxneRex.Core.Interfaces
+{
+    /// <summary>
+    /// Marks records owned by a company.
+    /// </summary>
+    public interface ICompanyEntity
+    {
+        long CompanyId { get; set; }
+    }
+}

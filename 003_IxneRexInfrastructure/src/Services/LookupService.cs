@@ -1,0 +1,6 @@
+namespace IxneRex.Infrastructure.Services
+{
+    class LookupService
+    {
+    }
+}

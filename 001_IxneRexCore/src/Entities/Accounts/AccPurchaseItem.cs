@@ -23,10 +23,10 @@ public class AccPurchaseItem:BaseEntity
 
     public int LineNo{get;set;}
     /// <summary>
-    /// Defaults to Item, so a line built without setting LineType is treated as an item line and
+    /// Defaults to Goods, so a line built without setting LineType is treated as an item line and
     /// the item dimensions below apply to it.
     /// </summary>
-    public PurchaseLineType LineType{get;set;}=PurchaseLineType.Item;
+    public PurchaseLineType LineType{get;set;}=PurchaseLineType.Goods;
 
     // ----------------------------------------------------------------
     // Item dimensions (only meaningful for LineType == Item)

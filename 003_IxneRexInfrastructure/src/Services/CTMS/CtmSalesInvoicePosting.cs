@@ -130,7 +130,7 @@ internal static class CtmSalesInvoicePosting
             sale.Items.Add(new SalesTransactionItem
             {
                 LineNo = sale.Items.Count + 1,
-                LineType = item.MaintainStock ? SalesLineType.Item : SalesLineType.Service,
+                LineType = item.MaintainStock ? SalesLineType.Goods : SalesLineType.Service,
                 InvItemId = item.InvItemId,
                 InvUnitId = d.UnitId,
                 Description = item.ItemName,
@@ -183,7 +183,7 @@ internal static class CtmSalesInvoicePosting
                 CreditAmount = group.Sum(x => x.TaxableAmount), Narration = sale.Narration, UserCreated = user
             });
 
-        foreach (var tax in new[] { (LedgerSystemType.CgstOutput, sale.CgstAmount), (LedgerSystemType.SgstOutput, sale.SgstAmount), (LedgerSystemType.IgstOutput, sale.IgstAmount) })
+        foreach (var tax in new[] { (LedgerSystemType.OutputCGST, sale.CgstAmount), (LedgerSystemType.OutputSGST, sale.SgstAmount), (LedgerSystemType.OutputIGST, sale.IgstAmount) })
         {
             // Zero tax amounts get no voucher line, so a tax ledger is only required when that tax
             // actually applies.
@@ -213,7 +213,7 @@ internal static class CtmSalesInvoicePosting
         if (customer.EnableBillWiseSettlement)
             receivable.BillAllocations.Add(new AccVoucherBillAllocation
             {
-                ReferenceType = BillReferenceType.NewBill, ReferenceNo = invoiceNo,
+                ReferenceType = BillReferenceType.NewReference, ReferenceNo = invoiceNo,
                 DueDate = date.AddDays(customer.CreditDays), Amount = sale.NetAmount, UserCreated = user
             });
         voucher.Details.Add(receivable);

@@ -282,7 +282,7 @@ public class MfgProductionPlanService : IMfgProductionPlanService
         purchase.Items = lines.Select((l, i) => new AccPurchaseItem
         {
             LineNo = i + 1,
-            LineType = PurchaseLineType.Item,
+            LineType = PurchaseLineType.Goods,
             InvItemId = l.ComponentItemId,
             Description = l.ComponentItem?.ItemName ?? "",
             InvUnitId = l.InvUnitId,

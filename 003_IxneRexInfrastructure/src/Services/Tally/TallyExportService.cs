@@ -77,7 +77,7 @@ public class TallyExportService : ITallyExportService
         var taxLedgerNames = new Dictionary<LedgerSystemType, string>();
         // Each system ledger is looked up by branch and type. A type with no active ledger maps to
         // null, and AppendTaxLine then leaves that tax or round-off line out of the voucher.
-        foreach (var type in new[] { LedgerSystemType.OutputCgst, LedgerSystemType.OutputSgst, LedgerSystemType.OutputIgst, LedgerSystemType.RoundOffExpense })
+        foreach (var type in new[] { LedgerSystemType.OutputCGST, LedgerSystemType.OutputSGST, LedgerSystemType.OutputIGST, LedgerSystemType.RoundOff })
         {
             taxLedgerNames[type] = await _context.AccLedgers.AsNoTracking()
                 .Where(x => x.BranchId == branchId && x.IsActive && !x.IsDeleted && x.SystemLedgerType == type)
@@ -288,7 +288,7 @@ public class TallyExportService : ITallyExportService
 
         // Only Item lines that have a loaded item become inventory entries. Other line types add
         // nothing beyond the totals already carried by the party and tax lines.
-        foreach (var line in sale.Items.Where(x => x.LineType == SalesLineType.Item && x.Item is not null))
+        foreach (var line in sale.Items.Where(x => x.LineType == SalesLineType.Goods && x.Item is not null))
         {
             var unit = line.Item!.BaseUnit?.Symbol ?? "Nos";
             var salesLedgerName = salesLedgers.GetValueOrDefault(line.SalesLedgerId, "Sales Accounts");
@@ -306,12 +306,12 @@ public class TallyExportService : ITallyExportService
             sb.Append("</ALLINVENTORYENTRIES.LIST>");
         }
 
-        AppendTaxLine(sb, taxLedgerNames.GetValueOrDefault(LedgerSystemType.OutputCgst), sale.CgstAmount);
-        AppendTaxLine(sb, taxLedgerNames.GetValueOrDefault(LedgerSystemType.OutputSgst), sale.SgstAmount);
-        AppendTaxLine(sb, taxLedgerNames.GetValueOrDefault(LedgerSystemType.OutputIgst), sale.IgstAmount);
+        AppendTaxLine(sb, taxLedgerNames.GetValueOrDefault(LedgerSystemType.OutputCGST), sale.CgstAmount);
+        AppendTaxLine(sb, taxLedgerNames.GetValueOrDefault(LedgerSystemType.OutputSGST), sale.SgstAmount);
+        AppendTaxLine(sb, taxLedgerNames.GetValueOrDefault(LedgerSystemType.OutputIGST), sale.IgstAmount);
         // Round-off uses the same credit form as the taxes. A negative round-off amount is
         // therefore sent as a negative credit.
-        AppendTaxLine(sb, taxLedgerNames.GetValueOrDefault(LedgerSystemType.RoundOffExpense), sale.RoundOffAmount);
+        AppendTaxLine(sb, taxLedgerNames.GetValueOrDefault(LedgerSystemType.RoundOff), sale.RoundOffAmount);
 
         sb.Append("</VOUCHER>");
     }

@@ -1,0 +1,7 @@
+using IxneRex.Core.Entities.Common;
+
+namespace IxneRex.Core.Entities.CTMS;
+
+public class CtmVehicleLoad : BaseEntity
+{
+}

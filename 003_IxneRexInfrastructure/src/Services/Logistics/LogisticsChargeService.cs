@@ -90,7 +90,7 @@ namespace IxneRex.Infrastructure.Services.Logistics
         /// Returns the charge id so a caller that just inserted can use the generated key, which is
         /// populated after SaveChangesAsync.
         /// </summary>
-        public async Task<(bool Success, string Message, long ChargeId)> SaveAsync(LogisticsChargeDto dto, long branchId, string user)
+        public async Task<(bool Success, string Message, long SavedId)> SaveAsync(LogisticsChargeDto dto, long branchId, string user)
         {
             LogisticsCharge entity;
             // Id greater than zero means update; an id not found in this branch throws. The lookup

@@ -78,7 +78,7 @@ public class LogisticsImportCargoService : ILogisticsImportCargoService
         };
     }
 
-    public async Task<(bool Success, string Message, long Id)> SaveAsync(LogisticsImportCargoDto dto, long branchId, string user)
+    public async Task<(bool Success, string Message, long SavedId)> SaveAsync(LogisticsImportCargoDto dto, long branchId, string user)
     {
         LogisticsImportCargo e;
         if (dto.Id > 0)

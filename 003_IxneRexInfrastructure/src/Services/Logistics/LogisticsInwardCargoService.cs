@@ -153,7 +153,7 @@ public class LogisticsInwardCargoService : ILogisticsInwardCargoService
         };
     }
 
-    public async Task<(bool Ok, string Message, long InwardCargoId)> SaveAsync(LogisticsInwardCargoDto dto, long branchId, string user)
+    public async Task<(bool Success, string Message, long SavedId)> SaveAsync(LogisticsInwardCargoDto dto, long branchId, string user)
     {
         LogisticsInwardCargo? entity;
 
@@ -268,7 +268,7 @@ public class LogisticsInwardCargoService : ILogisticsInwardCargoService
         return (true, "Inward cargo saved.", entity.LogisticsInwardCargoId);
     }
 
-    public async Task<(bool Ok, string Message)> UpdateStatusAsync(long id, CargoStatus status, long branchId, string user)
+    public async Task<(bool Success, string Message)> UpdateStatusAsync(long id, CargoStatus status, long branchId, string user)
     {
         var entity = await _context.LogisticsInwardCargos
             .FirstOrDefaultAsync(x => x.LogisticsInwardCargoId == id && x.BranchId == branchId && !x.IsDeleted);

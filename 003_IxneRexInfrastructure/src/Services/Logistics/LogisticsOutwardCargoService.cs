@@ -144,7 +144,7 @@ public class LogisticsOutwardCargoService : ILogisticsOutwardCargoService
     /// whose id is not found in this branch throws instead of returning a false result. All changes
     /// are written in one SaveChangesAsync call.
     /// </summary>
-    public async Task<(bool Success, string Message, long Id)> SaveAsync(
+    public async Task<(bool Success, string Message, long SavedId)> SaveAsync(
         LogisticsOutwardCargoDto dto, long branchId, string user)
     {
         LogisticsOutwardCargo entity;

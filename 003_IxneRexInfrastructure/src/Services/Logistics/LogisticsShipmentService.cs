@@ -126,7 +126,7 @@ public class LogisticsShipmentService : ILogisticsShipmentService
     /// A missing shipment on edit throws rather than returning a failure tuple, so callers only
     /// ever receive success from the return value.
     /// </summary>
-    public async Task<(bool success, string message, long shipmentId)> SaveAsync(
+    public async Task<(bool Success, string Message, long SavedId)> SaveAsync(
         LogisticsShipmentDto dto, long branchId, string user)
     {
         LogisticsShipment? sh;
@@ -245,7 +245,7 @@ public class LogisticsShipmentService : ILogisticsShipmentService
     /// The tracking row and the status change are saved together, so every status change through
     /// this method has exactly one matching event.
     /// </summary>
-    public async Task<(bool success, string message)> UpdateStatusAsync(long id, ShipmentStatus status, long branchId, string user)
+    public async Task<(bool Success, string Message)> UpdateStatusAsync(long id, ShipmentStatus status, long branchId, string user)
     {
         var sh = await _context.LogisticsShipments.FirstOrDefaultAsync(x => x.LogisticsShipmentId == id && x.BranchId == branchId && !x.IsDeleted);
         if (sh == null) return (false, "Shipment not found.");

@@ -22,7 +22,7 @@ namespace IxneRex.Infrastructure.Services.Owner
 
         public OwnerDashboardService(ErpDbContext context) => _context = context;
 
-        public async Task<OwnerDashboardDto> GetDashboardAsync(long branchId, string? ownerName)
+        public async Task<OwnerDashboardDto> GetDashboardAsync(long branchId, string ownerName)
         {
             // The currency symbol falls back to "₹" when the branch is not found or its company
             // has no symbol; it only appears in the overdue alert text.

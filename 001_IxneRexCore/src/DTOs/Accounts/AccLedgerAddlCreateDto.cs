@@ -1,0 +1,25 @@
+namespace IxneRex.Core.DTOs.Accounts;
+
+/// <summary>
+/// Additional details of a ledger. The DLNo fields are stored as the entity's LicenseNo1..3.
+/// </summary>
+public class AccLedgerAddlCreateDto
+{
+    public long AccLedgerId { get; set; }
+    public string? ShortName { get; set; }
+    public string? DLNo20B { get; set; }
+    public DateTime? DLNo20BExpiry { get; set; }
+    public string? DLNo21B { get; set; }
+    public DateTime? DLNo21BExpiry { get; set; }
+    public string? DLNo20 { get; set; }
+    public DateTime? DLNo20Expiry { get; set; }
+    public string? FssaiNo { get; set; }
+    public DateTime? FssaiExpiryDate { get; set; }
+    public string? MsmeNo { get; set; }
+    public string? UdyamNo { get; set; }
+    public string? IeCode { get; set; }
+    public string? BusinessType { get; set; }
+    public string? Territory { get; set; }
+    public string? Remarks { get; set; }
+    public bool IsActive { get; set; }
+}

@@ -33,7 +33,7 @@ namespace IxneRex.Data.Configurations.CTMS
             // as unassigned, so any number of cylinders may carry them.
             b.HasIndex(x => new { x.BranchId, x.TrackId })
                 .IsUnique()
-                .HasFilter("[TrackId] IS NOT NULL AND [TrackId] <> N'0' AND [TrackId] <> N''");
+                .HasFilter("[TrackId] IS NOT NULL AND [TrackId] <> '0' AND [TrackId] <> ''");
             b.Property(x => x.Remarks).HasMaxLength(500);
 
             // Units, items and ledgers cannot be deleted while any cylinder still points at them.

@@ -298,7 +298,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
         /// Returns one page, newest first, plus the total count before paging. pageNo starts at 1,
         /// so page 1 skips 0 rows. Values below 1 give a negative skip.
         /// </summary>
-        public async Task<(System.Collections.Generic.List<IxneRex.Core.DTOs.CTMS.CtmEmptyExceptionRowDto> Rows, int Total)> SearchExceptionsAsync(long branchId, IxneRex.Core.Enums.CTMS.CtmEmptyReceiveExceptionStatus? status, string q, int pageNo, int pageSize)
+        public async Task<(System.Collections.Generic.List<IxneRex.Core.DTOs.CTMS.CtmEmptyExceptionRowDto> Rows, int TotalCount)> SearchExceptionsAsync(long branchId, IxneRex.Core.Enums.CTMS.CtmEmptyReceiveExceptionStatus? status, string q, int pageNo, int pageSize)
         {
             var query = System.Linq.Queryable.Where(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.Include(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(this.atd.CtmEmptyReceiveExceptions), x => x.Ledger), x => x.BranchId == branchId && !x.IsDeleted);
             if (status.HasValue)
@@ -332,7 +332,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                 VerificationRemarks = x.VerificationRemarks,
                 Remarks = x.Remarks
             }));
-            return (Rows: rows, Total: total);
+            return (Rows: rows, TotalCount: total);
         }
 
         public async Task<IxneRex.Core.DTOs.CTMS.CtmSaveResultDto> SetExceptionStatusAsync(long id, long branchId, IxneRex.Core.Enums.CTMS.CtmEmptyReceiveExceptionStatus status, string user, string remarks)

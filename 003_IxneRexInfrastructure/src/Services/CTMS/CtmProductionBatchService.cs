@@ -30,7 +30,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             _numberSeriesService = numberSeriesService;
         }
 
-        public async Task<(List<CtmProductionBatchRowDto> rows, int filteredCount)> SearchAsync(long branchId,
+        public async Task<(List<CtmProductionBatchRowDto> Rows, int TotalCount)> SearchAsync(long branchId,
             CtmProductionBatchStatus? status, string? q, int pageNo, int pageSize)
         {
             var rows = _context.CtmProductionBatches.AsNoTracking()

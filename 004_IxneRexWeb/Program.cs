@@ -26,16 +26,19 @@ builder.Services.AddScoped<ISeeder, FinancialYearSeeder>();
 builder.Services.AddScoped<ISeeder, RoleSeeder>();
 builder.Services.AddScoped<ISeeder, UserSeeder>();
 builder.Services.AddScoped<ISeeder, BusinessModuleSeeder>();
+// First pass: the MOD_* parent menus that the menu seeders below hang their menus under.
+builder.Services.AddScoped<ISeeder, MenuBusinessModuleSeeder>();
 builder.Services.AddScoped<ISeeder, StaticMenuSeeder>();
 builder.Services.AddScoped<ISeeder, HrMenuSeeder>();
-builder.Services.AddScoped<ISeeder, CtmMenuSeeder>();
 builder.Services.AddScoped<ISeeder, LogisticsMenuSeeder>();
 builder.Services.AddScoped<ISeeder, ManufacturingMenuSeeder>();
 builder.Services.AddScoped<ISeeder, ServiceMenuSeeder>();
 builder.Services.AddScoped<ISeeder, WarehouseMenuSeeder>();
-builder.Services.AddScoped<ISeeder, MenuBusinessModuleSeeder>();
+builder.Services.AddScoped<ISeeder, CtmMenuSeeder>();
 builder.Services.AddScoped<ISeeder, RoleMenuPermissionSeeder>();
 builder.Services.AddScoped<ISeeder, RoleBranchAccessSeeder>();
+// Second pass: modules for the new menus and view rights on the ancestors of the granted ones.
+builder.Services.AddScoped<ISeeder, MenuBusinessModuleSeeder>();
 builder.Services.AddScoped<ISeeder, AccGroupSeeder>();
 builder.Services.AddScoped<ISeeder, InventoryDefaultMasterSeeder>();
 builder.Services.AddScoped<ISeeder, InventoryNumberSeriesSeeder>();

@@ -8,13 +8,13 @@ public class AccLedgerAddlCreateDto
     public long AccLedgerId { get; set; }
     public string? ShortName { get; set; }
     public string? DLNo20B { get; set; }
-    public DateTime? DLNo20BExpiry { get; set; }
+    public DateOnly? DLNo20BExpiry { get; set; }
     public string? DLNo21B { get; set; }
-    public DateTime? DLNo21BExpiry { get; set; }
+    public DateOnly? DLNo21BExpiry { get; set; }
     public string? DLNo20 { get; set; }
-    public DateTime? DLNo20Expiry { get; set; }
+    public DateOnly? DLNo20Expiry { get; set; }
     public string? FssaiNo { get; set; }
-    public DateTime? FssaiExpiryDate { get; set; }
+    public DateOnly? FssaiExpiryDate { get; set; }
     public string? MsmeNo { get; set; }
     public string? UdyamNo { get; set; }
     public string? IeCode { get; set; }

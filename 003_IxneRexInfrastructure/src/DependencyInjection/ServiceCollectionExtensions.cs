@@ -27,9 +27,42 @@ public static class ServiceCollectionExtensions
         services.AddScoped<ILabelPrintService, LabelPrintService>();
 
         // Typed repositories and unit of work.
+        services.AddScoped<Microsoft.EntityFrameworkCore.DbContext>(sp => sp.GetRequiredService<IxneRex.Data.Context.ErpDbContext>());
         services.AddScoped(typeof(ReadRepository<>));
         services.AddScoped(typeof(Repository<>));
         services.AddScoped<UnitOfWork>();
+        services.AddScoped<RepositoryFactory>();
+        services.AddScoped(typeof(IReadService<>), typeof(BaseEntityService<>));
+        services.AddScoped(typeof(IWriteService<>), typeof(WriteService<>));
+        services.AddScoped(typeof(IEntityService<>), typeof(BaseEntityService<>));
+
+        // Administration: sign-in, menus, permissions, company settings, Tally log.
+        services.AddScoped<IPasswordHasherService, PasswordHasherService>();
+        services.AddScoped<IUserAuthenticationService, AuthenticationService>();
+        services.AddScoped<IMenuService, MenuService>();
+        services.AddScoped<IPermissionService, PermissionService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Administration.IGlobalConfigurationService, Services.Administration.GlobalConfigurationService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Administration.ITallyIntegrationHistoryService, Services.Administration.TallyIntegrationHistoryService>();
+
+        // Accounts and GST returns.
+
+        // Owner dashboard.
+
+        // Master import: the tenant of each scope.
+        services.AddScoped<IxneRex.Core.Tenancy.TenantContext>();
+        services.AddScoped<IxneRex.Core.Tenancy.ITenantContext>(sp => sp.GetRequiredService<IxneRex.Core.Tenancy.TenantContext>());
+
+        // Tally integration.
+
+        // Inventory and manufacturing.
+
+        // HR and payroll.
+
+        // Service (after-sales repair).
+
+        // Logistics.
+
+        // CTMS.
 
         // Import / Export.
         services.AddScoped<IxneRex.Core.Interfaces.IImportExportService, IxneRex.Infrastructure.HouseKeeping.ImportExportService>();

@@ -2,7 +2,6 @@ using IxneRex.Core.Entities.Accounts;
 using IxneRex.Core.Entities.CTMS;
 using IxneRex.Core.Entities.Inventory;
 using IxneRex.Core.Entities.Service;
-using IxneRex.Core.Entities.Software;
 
 namespace IxneRex.Infrastructure.HouseKeeping;
 

@@ -46,9 +46,9 @@ public class MenuService : IMenuService
                             || (x.Menu.BusinessModule != null
                                 && x.Menu.BusinessModule.IsLicensed
                                 && (x.Menu.BusinessModule.LicenseExpiryDate == null || x.Menu.BusinessModule.LicenseExpiryDate.Value >= DateTime.UtcNow.Date)
-                                && (x.Menu.BusinessModule.ModuleStatus == Core.Enums.ModuleStatus.Active
-                                    || x.Menu.BusinessModule.ModuleStatus == Core.Enums.ModuleStatus.Trial
-                                    || (isAdministrator && x.Menu.BusinessModule.ModuleStatus == Core.Enums.ModuleStatus.Inactive))
+                                && (x.Menu.BusinessModule.ModuleStatus == Core.Enums.Administration.BusinessModuleStatus.Active
+                                    || x.Menu.BusinessModule.ModuleStatus == Core.Enums.Administration.BusinessModuleStatus.Trial
+                                    || (isAdministrator && x.Menu.BusinessModule.ModuleStatus == Core.Enums.Administration.BusinessModuleStatus.Disabled))
                                 && (disabledModules.Count == 0 || !disabledModules.Contains(x.Menu.BusinessModule.ModuleCode))
                             )))
             .Select(x => x.Menu)

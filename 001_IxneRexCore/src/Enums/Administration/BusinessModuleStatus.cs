@@ -13,6 +13,8 @@ namespace IxneRex.Core.Enums.Administration
 
         Active = 3,
 
-        Maintenance = 4
+        Maintenance = 4,
+
+        Trial = 5
     }
 }

@@ -315,10 +315,10 @@ public class CtmReportService : ICtmReportService
     /// </summary>
     public async Task<List<CtmCylinderDto>> CylinderStocksAsync(
         long branchId, string? search, long? itemId,
-        CtmCylinderMovementStatus movementStatus = CtmCylinderMovementStatus.Normal)
+        CtmCylinderMovementStatus movementStatus = CtmCylinderMovementStatus.StockIn)
     {
-        // The default movementStatus is Normal, so callers that don't pass a status see only
-        // cylinders with a Normal movement status. Inactive cylinders are always excluded.
+        // The default movementStatus is StockIn, so callers that don't pass a status see only
+        // cylinders with a StockIn movement status. Inactive cylinders are always excluded.
         var query = _context.CtmCylinders.AsNoTracking()
             .Where(x => x.BranchId == branchId
                 && !x.IsDeleted && x.IsActive

@@ -33,7 +33,7 @@ public class LabelPrintService : ILabelPrintService
         return cfg == null ? new InvLabelConfigDto() : MapConfig(cfg);
     }
 
-    public async Task<(bool ok, string message)> SaveConfigAsync(InvLabelConfigDto dto, long branchId, string user)
+    public async Task<(bool Success, string Message)> SaveConfigAsync(InvLabelConfigDto dto, long branchId, string user)
     {
         var cfg = await _context.InvLabelConfigs
             .FirstOrDefaultAsync(x => x.BranchId == branchId && !x.IsDeleted);
@@ -144,7 +144,7 @@ public class LabelPrintService : ILabelPrintService
     /// Generates one track record per unit of the selected printable quantity
     /// of every item. Returns the labels ready for the print engine.
     /// </summary>
-    public async Task<(bool ok, string message, List<LabelLine> labels)> MaterializeAndBuildLabelsAsync(
+    public async Task<(bool Success, string? Message, List<LabelLine>? Labels)> MaterializeAndBuildLabelsAsync(
         long accPurchaseId, long branchId,
         IReadOnlyDictionary<long, decimal> printableByItemId, string user)
     {
@@ -212,7 +212,7 @@ public class LabelPrintService : ILabelPrintService
         string? serialNo = null;
         // Serials are matched to units by position, so unit 0 takes the first listed serial; units
         // beyond the listed serials, and items that are not serialized, get no serial.
-        if (dto.TrackLevel == ItemTrackLevel.Serialized && dto.Serials.Count > unitIndex)
+        if (dto.TrackLevel == ItemTrackLevel.Serial && dto.Serials.Count > unitIndex)
             serialNo = dto.Serials[unitIndex];
 
         var track = new InvItemTrack
@@ -317,10 +317,10 @@ public class LabelPrintService : ILabelPrintService
         return track == null ? null : await ToTraceAsync(track, branchId);
     }
 
-    public async Task<List<(string trackId, string itemDisplay, string status, string? purchaseNo)>> SearchByItemCodeAsync(
+    public async Task<List<(string DocNo, string ItemCode, string ItemName, string Trackability)>> SearchByItemCodeAsync(
         string itemCode, long branchId)
     {
-        var matches = new List<(string trackId, string itemDisplay, string status, string? purchaseNo)>();
+        var matches = new List<(string DocNo, string ItemCode, string ItemName, string Trackability)>();
         if (string.IsNullOrWhiteSpace(itemCode)) return matches;
 
         // The item code is matched as a case-insensitive substring, e.g. "ab" finds "XAB-1".
@@ -436,9 +436,9 @@ public class LabelPrintService : ILabelPrintService
                         Party = partyName,
                         Direction = t.TransactionType is SerialTransactionType.Purchase
                             or SerialTransactionType.SalesReturn
-                            or SerialTransactionType.TransferIn
-                            or SerialTransactionType.StockAdjustmentIn
-                            or SerialTransactionType.Assembly
+                            or SerialTransactionType.StockTransfer
+                            or SerialTransactionType.Adjustment
+                            or SerialTransactionType.ProductionReceipt
                             or SerialTransactionType.OpeningStock
                             ? "In" : "Out",
                         Description = t.Remarks ?? string.Empty
@@ -480,11 +480,11 @@ public class LabelPrintService : ILabelPrintService
     private static ItemTrackLevel TrackLevelOf(InvItem item)
     {
         // Serial tracking takes precedence, so an item tracked by both serial and batch is treated
-        // as Serialized.
-        if (item.SerialNumberTrackingMode != TrackingMode.None)
-            return ItemTrackLevel.Serialized;
-        if (item.BatchTrackingMode != TrackingMode.None)
-            return ItemTrackLevel.Batched;
+        // as Serial.
+        if (item.SerialNumberTrackingMode != TrackingMode.Disabled)
+            return ItemTrackLevel.Serial;
+        if (item.BatchTrackingMode != TrackingMode.Disabled)
+            return ItemTrackLevel.Batch;
         return ItemTrackLevel.Normal;
     }
 

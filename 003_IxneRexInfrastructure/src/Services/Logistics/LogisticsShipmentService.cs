@@ -1,6 +1,5 @@
 using IxneRex.Core.DTOs.Logistics;
 using IxneRex.Core.Entities.Logistics;
-using IxneRex.Core.Entities.Procurement;
 using IxneRex.Core.Enums.Logistics;
 using IxneRex.Core.Interfaces;
 using IxneRex.Core.Interfaces.Logistics;

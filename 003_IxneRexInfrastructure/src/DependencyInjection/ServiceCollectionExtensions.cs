@@ -61,6 +61,18 @@ public static class ServiceCollectionExtensions
         // Service (after-sales repair).
 
         // Logistics.
+        services.AddScoped<IxneRex.Core.Interfaces.Logistics.ILogisticsConfigurationService, Services.Logistics.LogisticsConfigurationService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Logistics.ILogisticsDestinationService, Services.Logistics.LogisticsDestinationService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Logistics.ILogisticsVesselService, Services.Logistics.LogisticsVesselService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Logistics.ILogisticsShippingLineService, Services.Logistics.LogisticsShippingLineService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Logistics.ILogisticsFreightRateService, Services.Logistics.LogisticsFreightRateService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Logistics.ILogisticsContainerService, Services.Logistics.LogisticsContainerService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Logistics.ILogisticsInwardCargoService, Services.Logistics.LogisticsInwardCargoService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Logistics.ILogisticsOutwardCargoService, Services.Logistics.LogisticsOutwardCargoService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Logistics.ILogisticsImportCargoService, Services.Logistics.LogisticsImportCargoService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Logistics.ILogisticsShipmentService, Services.Logistics.LogisticsShipmentService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Logistics.ILogisticsChargeService, Services.Logistics.LogisticsChargeService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Logistics.ILogisticsTrackingService, Services.Logistics.LogisticsTrackingService>();
 
         // CTMS.
 

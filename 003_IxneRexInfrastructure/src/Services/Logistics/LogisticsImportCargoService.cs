@@ -93,7 +93,6 @@ public class LogisticsImportCargoService : ILogisticsImportCargoService
         else
         {
             e = new LogisticsImportCargo { BranchId = branchId, UserCreated = user };
-            _context.LogisticsImportCargos.Add(e);
             // New shipments keep the caller's LineNo as sent; only the update path renumbers
             // lines.
             foreach (var d in dto.Details)
@@ -113,6 +112,8 @@ public class LogisticsImportCargoService : ILogisticsImportCargoService
             else
                 e.ImportCargoNo = dto.ImportCargoNo.Trim();
         }
+        // Added only after numbering: GenerateOrCreateAsync saves the shared context.
+        if (dto.Id <= 0) _context.LogisticsImportCargos.Add(e);
 
         e.ImportDate = dto.ImportDate;
         e.TransportMode = dto.TransportMode;
@@ -133,9 +134,9 @@ public class LogisticsImportCargoService : ILogisticsImportCargoService
         e.TransporterLedgerId = dto.TransporterLedgerId; e.VehicleNo = dto.VehicleNo?.Trim();
         e.ExpectedDeliveryDate = dto.ExpectedDeliveryDate; e.ActualDeliveryDate = dto.ActualDeliveryDate;
         e.ProofOfDeliveryReceived = dto.ProofOfDeliveryReceived;
-        // A new shipment always starts as Pending. On update the stored status is kept, so status
+        // A new shipment always starts as Draft. On update the stored status is kept, so status
         // only changes through UpdateStatusAsync, which also records a tracking event.
-        e.Status = dto.Id == 0 ? ImportCargoStatus.Pending : e.Status;
+        e.Status = dto.Id == 0 ? ImportCargoStatus.Draft : e.Status;
         e.Remarks = dto.Remarks?.Trim();
         e.UserModified = user;
         // The generated Id is only filled in after this save, and the method then returns it.

@@ -172,7 +172,6 @@ public class LogisticsInwardCargoService : ILogisticsInwardCargoService
             // BranchId and UserCreated are set only here, so an edit never moves an entry to
             // another branch or changes who created it.
             entity = new LogisticsInwardCargo { BranchId = branchId, UserCreated = user };
-            _context.LogisticsInwardCargos.Add(entity);
 
             // New entries keep the caller's LineNo as sent. Only edits renumber lines in
             // SyncDetails.
@@ -217,6 +216,9 @@ public class LogisticsInwardCargoService : ILogisticsInwardCargoService
                     entity.InwardCargoNo = dto.InwardCargoNo.Trim();
                 }
             }
+
+            // Added only after numbering: GenerateOrCreateAsync saves the shared context.
+            _context.LogisticsInwardCargos.Add(entity);
         }
 
         entity.InwardDate = dto.InwardDate;
@@ -255,10 +257,10 @@ public class LogisticsInwardCargoService : ILogisticsInwardCargoService
         entity.InwardFreightCost = dto.InwardFreightCost;
         entity.InwardFreightBasis = dto.InwardFreightBasis;
         entity.InwardFreightRate = dto.InwardFreightRate;
-        // Only a new entry gets Pending; an edit keeps the stored status. Status changes go
+        // Only a new entry gets Draft; an edit keeps the stored status. Status changes go
         // through UpdateStatusAsync, which also writes the tracking history that this save would
         // skip.
-        entity.Status = dto.Id == 0 ? CargoStatus.Pending : entity.Status;
+        entity.Status = dto.Id == 0 ? CargoStatus.Draft : entity.Status;
         entity.Remarks = dto.Remarks?.Trim();
         entity.UserModified = user;
 

@@ -159,7 +159,6 @@ public class LogisticsOutwardCargoService : ILogisticsOutwardCargoService
         else
         {
             entity = new LogisticsOutwardCargo { BranchId = branchId, UserCreated = user };
-            _context.LogisticsOutwardCargos.Add(entity);
             // New records keep the LineNo values exactly as sent; only edits are renumbered.
             foreach (var d in dto.Details)
                 entity.Details.Add(new LogisticsOutwardCargoDetail
@@ -192,6 +191,8 @@ public class LogisticsOutwardCargoService : ILogisticsOutwardCargoService
                 entity.OutwardCargoNo = dto.OutwardCargoNo.Trim();
             }
         }
+        // Added only after numbering: GenerateOrCreateAsync saves the shared context.
+        if (dto.Id <= 0) _context.LogisticsOutwardCargos.Add(entity);
         entity.OutwardDate      = dto.OutwardDate;
         entity.Direction        = dto.Direction;
         entity.TransportMode    = dto.TransportMode;
@@ -211,9 +212,9 @@ public class LogisticsOutwardCargoService : ILogisticsOutwardCargoService
         entity.OutwardFreightRevenue = dto.OutwardFreightRevenue;
         entity.OutwardFreightBasis   = dto.OutwardFreightBasis;
         entity.OutwardFreightRate    = dto.OutwardFreightRate;
-        // New records always start Open. Edits keep the stored status, so a status sent from the
+        // New records always start Draft. Edits keep the stored status, so a status sent from the
         // client is ignored here.
-        entity.Status           = dto.Id == 0 ? Core.Enums.Logistics.CargoStatus.Open : entity.Status;
+        entity.Status           = dto.Id == 0 ? Core.Enums.Logistics.CargoStatus.Draft : entity.Status;
         entity.Remarks          = dto.Remarks?.Trim();
         entity.UserModified     = user;
         await _context.SaveChangesAsync();

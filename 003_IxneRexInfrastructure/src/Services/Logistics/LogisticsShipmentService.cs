@@ -144,7 +144,6 @@ public class LogisticsShipmentService : ILogisticsShipmentService
         else
         {
             sh = new LogisticsShipment { BranchId = branchId, UserCreated = user };
-            _context.LogisticsShipments.Add(sh);
             foreach (var c in dto.Containers)
                 sh.ShipmentContainers.Add(new LogisticsShipmentContainer
                 {
@@ -169,6 +168,8 @@ public class LogisticsShipmentService : ILogisticsShipmentService
             else
                 sh.ShipmentNo = dto.ShipmentNo.Trim();
         }
+        // Added only after numbering: GenerateOrCreateAsync saves the shared context.
+        if (dto.Id <= 0) _context.LogisticsShipments.Add(sh);
         sh.ShipmentDate = dto.ShipmentDate;
         sh.Direction = dto.Direction;
         sh.TransportMode = dto.TransportMode;
@@ -194,7 +195,7 @@ public class LogisticsShipmentService : ILogisticsShipmentService
         sh.ActualArrival = dto.ActualArrival;
         // Edits keep the stored status, so a saved form can never move a shipment's status; only
         // UpdateStatusAsync changes it after creation, and there it also logs a tracking event.
-        sh.Status = dto.Id == 0 ? ShipmentStatus.New : sh.Status; // Status changes via UpdateStatusAsync
+        sh.Status = dto.Id == 0 ? ShipmentStatus.Planning : sh.Status; // Status changes via UpdateStatusAsync
         sh.Remarks = dto.Remarks?.Trim();
         sh.UserModified = user;
 

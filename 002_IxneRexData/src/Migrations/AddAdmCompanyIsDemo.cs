@@ -13,7 +13,7 @@ namespace IxneRex.Data.Migrations
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            migrationBuilder.AddColumn<bool>("IsDemo","AdmCompany",type:"bit",nullable:false,defaultValue:false);
+            migrationBuilder.AddColumn<bool>("IsDemo","AdmCompanies",type:"bit",nullable:false,defaultValue:false);
         }
     }
 }

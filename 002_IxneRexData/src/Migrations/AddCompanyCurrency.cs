@@ -4,8 +4,6 @@ using IxneRex.Data.Context;
 
 namespace IxneRex.Data.Migrations;
 
-[DbContext(typeof(ErpDbContext))]
-[Migration("20260825160639_AddCompanyCurrency")]
 public partial class AddCompanyCurrency : Migration
 {
     protected override void Up(MigrationBuilder migrationBuilder)

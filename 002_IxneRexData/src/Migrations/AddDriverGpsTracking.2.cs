@@ -1,3 +1,5 @@
+using IxneRex.Data.Context;
+using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 
 #nullable disable
@@ -5,6 +7,8 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace IxneRex.Data.Migrations
 {
     /// <inheritdoc />
+    [DbContext(typeof(ErpDbContext))]
+    [Migration("20260830091500_AddDriverGpsTracking")]
     public partial class AddDriverGpsTracking : Migration
     {
     }

@@ -10,6 +10,451 @@ namespace IxneRex.Data.Migrations
     public partial class SalesOrderModule : Migration
     {
         /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // These keys are re-created at the end with the current delete rules, and the single-column
+            // InvSalesOrderId index gives way to the two composite indexes that lead with InvSalesOrderId.
+            migrationBuilder.DropForeignKey(
+                name: "FK_InvSalesOrderItems_InvItems_InvItemId",
+                table: "InvSalesOrderItems");
+
+            migrationBuilder.DropForeignKey(
+                name: "FK_InvSalesOrderItems_InvUnits_InvUnitId",
+                table: "InvSalesOrderItems");
+
+            migrationBuilder.DropForeignKey(
+                name: "FK_InvSalesOrders_AccLedgers_CustomerLedgerId",
+                table: "InvSalesOrders");
+
+            migrationBuilder.DropForeignKey(
+                name: "FK_InvSalesOrders_InvGodowns_InvGodownId",
+                table: "InvSalesOrders");
+
+            migrationBuilder.DropIndex(
+                name: "IX_InvSalesOrderItems_InvSalesOrderId",
+                table: "InvSalesOrderItems");
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "BillDiscountAmount",
+                table: "InvSalesOrders",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<string>(
+                name: "CancellationReason",
+                table: "InvSalesOrders",
+                type: "nvarchar(max)",
+                nullable: true);
+
+            migrationBuilder.AddColumn<string>(
+                name: "CancelledBy",
+                table: "InvSalesOrders",
+                type: "nvarchar(max)",
+                nullable: true);
+
+            migrationBuilder.AddColumn<DateTime>(
+                name: "CancelledOn",
+                table: "InvSalesOrders",
+                type: "datetime2",
+                nullable: true);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "CgstAmount",
+                table: "InvSalesOrders",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<string>(
+                name: "CustomerAddress",
+                table: "InvSalesOrders",
+                type: "nvarchar(max)",
+                nullable: true);
+
+            migrationBuilder.AddColumn<int>(
+                name: "DueDays",
+                table: "InvSalesOrders",
+                type: "int",
+                nullable: true);
+
+            migrationBuilder.AddColumn<bool>(
+                name: "EnableBillDiscount",
+                table: "InvSalesOrders",
+                type: "bit",
+                nullable: false,
+                defaultValue: false);
+
+            migrationBuilder.AddColumn<bool>(
+                name: "EnableGst",
+                table: "InvSalesOrders",
+                type: "bit",
+                nullable: false,
+                defaultValue: false);
+
+            migrationBuilder.AddColumn<bool>(
+                name: "EnableItemDiscount",
+                table: "InvSalesOrders",
+                type: "bit",
+                nullable: false,
+                defaultValue: false);
+
+            migrationBuilder.AddColumn<bool>(
+                name: "EnableProductDiscount",
+                table: "InvSalesOrders",
+                type: "bit",
+                nullable: false,
+                defaultValue: false);
+
+            migrationBuilder.AddColumn<DateOnly>(
+                name: "ExpectedDeliveryDate",
+                table: "InvSalesOrders",
+                type: "date",
+                nullable: true);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "IgstAmount",
+                table: "InvSalesOrders",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<bool>(
+                name: "IsInterState",
+                table: "InvSalesOrders",
+                type: "bit",
+                nullable: false,
+                defaultValue: false);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "ItemDiscountAmount",
+                table: "InvSalesOrders",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<string>(
+                name: "Narration",
+                table: "InvSalesOrders",
+                type: "nvarchar(max)",
+                nullable: true);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "ProductDiscountAmount",
+                table: "InvSalesOrders",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<DateOnly>(
+                name: "ReferenceDate",
+                table: "InvSalesOrders",
+                type: "date",
+                nullable: true);
+
+            migrationBuilder.AddColumn<string>(
+                name: "ReferenceNo",
+                table: "InvSalesOrders",
+                type: "nvarchar(max)",
+                nullable: true);
+
+            migrationBuilder.AddColumn<string>(
+                name: "Representative",
+                table: "InvSalesOrders",
+                type: "nvarchar(max)",
+                nullable: true);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "RoundOffAmount",
+                table: "InvSalesOrders",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "SgstAmount",
+                table: "InvSalesOrders",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<string>(
+                name: "ShipToAddress",
+                table: "InvSalesOrders",
+                type: "nvarchar(max)",
+                nullable: true);
+
+            migrationBuilder.AddColumn<int>(
+                name: "StatusBeforeCancellation",
+                table: "InvSalesOrders",
+                type: "int",
+                nullable: true);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "TaxableAmount",
+                table: "InvSalesOrders",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "TotalDeliveredQuantity",
+                table: "InvSalesOrders",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "TotalQuantity",
+                table: "InvSalesOrders",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "CgstAmount",
+                table: "InvSalesOrderItems",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<string>(
+                name: "HsnSacCode",
+                table: "InvSalesOrderItems",
+                type: "nvarchar(max)",
+                nullable: true);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "IgstAmount",
+                table: "InvSalesOrderItems",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "ItemDiscountAmount",
+                table: "InvSalesOrderItems",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "ItemDiscountPercent",
+                table: "InvSalesOrderItems",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "LineTotal",
+                table: "InvSalesOrderItems",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "ProductDiscountAmount",
+                table: "InvSalesOrderItems",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "ReturnQuantity",
+                table: "InvSalesOrderItems",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "SgstAmount",
+                table: "InvSalesOrderItems",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<decimal>(
+                name: "TaxableAmount",
+                table: "InvSalesOrderItems",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            migrationBuilder.AddColumn<long>(
+                name: "InvSalesOrderId",
+                table: "CtmTransactions",
+                type: "bigint",
+                nullable: true);
+
+            migrationBuilder.AddColumn<bool>(
+                name: "EnableSalesOrder",
+                table: "AccSalesConfigurations",
+                type: "bit",
+                nullable: false,
+                defaultValue: false);
+
+            migrationBuilder.AddColumn<bool>(
+                name: "SalesOrderRequired",
+                table: "AccSalesConfigurations",
+                type: "bit",
+                nullable: false,
+                defaultValue: false);
+
+            migrationBuilder.AlterColumn<decimal>(
+                name: "DeliveredQuantity",
+                table: "InvSalesOrderItems",
+                type: "decimal(18,4)",
+                precision: 18,
+                scale: 4,
+                nullable: false,
+                oldClrType: typeof(decimal),
+                oldType: "decimal(18,2)");
+
+            migrationBuilder.AlterColumn<string>(
+                name: "Description",
+                table: "InvSalesOrderItems",
+                type: "nvarchar(500)",
+                maxLength: 500,
+                nullable: false,
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)");
+
+            migrationBuilder.AlterColumn<decimal>(
+                name: "GstRate",
+                table: "InvSalesOrderItems",
+                type: "decimal(18,4)",
+                precision: 18,
+                scale: 4,
+                nullable: false,
+                oldClrType: typeof(decimal),
+                oldType: "decimal(18,2)");
+
+            migrationBuilder.AlterColumn<decimal>(
+                name: "Quantity",
+                table: "InvSalesOrderItems",
+                type: "decimal(18,4)",
+                precision: 18,
+                scale: 4,
+                nullable: false,
+                oldClrType: typeof(decimal),
+                oldType: "decimal(18,2)");
+
+            migrationBuilder.AlterColumn<decimal>(
+                name: "Rate",
+                table: "InvSalesOrderItems",
+                type: "decimal(18,4)",
+                precision: 18,
+                scale: 4,
+                nullable: false,
+                oldClrType: typeof(decimal),
+                oldType: "decimal(18,2)");
+
+            migrationBuilder.AlterColumn<string>(
+                name: "OrderNo",
+                table: "InvSalesOrders",
+                type: "nvarchar(50)",
+                maxLength: 50,
+                nullable: false,
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)");
+
+            migrationBuilder.AlterColumn<string>(
+                name: "PaymentTerms",
+                table: "InvSalesOrders",
+                type: "nvarchar(100)",
+                maxLength: 100,
+                nullable: true,
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)",
+                oldNullable: true);
+
+            migrationBuilder.AlterColumn<string>(
+                name: "Remarks",
+                table: "InvSalesOrders",
+                type: "nvarchar(1000)",
+                maxLength: 1000,
+                nullable: true,
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)",
+                oldNullable: true);
+
+            migrationBuilder.CreateIndex(
+                name: "IX_CtmTransactions_InvSalesOrderId",
+                table: "CtmTransactions",
+                column: "InvSalesOrderId");
+
+            migrationBuilder.CreateIndex(
+                name: "IX_InvSalesOrderItems_InvSalesOrderId_InvItemId",
+                table: "InvSalesOrderItems",
+                columns: new[] { "InvSalesOrderId", "InvItemId" });
+
+            migrationBuilder.CreateIndex(
+                name: "IX_InvSalesOrderItems_InvSalesOrderId_LineNo",
+                table: "InvSalesOrderItems",
+                columns: new[] { "InvSalesOrderId", "LineNo" },
+                unique: true);
+
+            migrationBuilder.CreateIndex(
+                name: "IX_InvSalesOrders_BranchId_CustomerLedgerId",
+                table: "InvSalesOrders",
+                columns: new[] { "BranchId", "CustomerLedgerId" });
+
+            migrationBuilder.CreateIndex(
+                name: "IX_InvSalesOrders_BranchId_OrderDate",
+                table: "InvSalesOrders",
+                columns: new[] { "BranchId", "OrderDate" });
+
+            migrationBuilder.CreateIndex(
+                name: "IX_InvSalesOrders_BranchId_OrderNo",
+                table: "InvSalesOrders",
+                columns: new[] { "BranchId", "OrderNo" },
+                unique: true);
+
+            migrationBuilder.CreateIndex(
+                name: "IX_InvSalesOrders_BranchId_Status",
+                table: "InvSalesOrders",
+                columns: new[] { "BranchId", "Status" });
+
+            migrationBuilder.AddForeignKey(
+                name: "FK_CtmTransactions_InvSalesOrders_InvSalesOrderId",
+                table: "CtmTransactions",
+                column: "InvSalesOrderId",
+                principalTable: "InvSalesOrders",
+                principalColumn: "InvSalesOrderId");
+
+            migrationBuilder.AddForeignKey(
+                name: "FK_InvSalesOrderItems_InvItems_InvItemId",
+                table: "InvSalesOrderItems",
+                column: "InvItemId",
+                principalTable: "InvItems",
+                principalColumn: "InvItemId",
+                onDelete: ReferentialAction.Cascade);
+
+            migrationBuilder.AddForeignKey(
+                name: "FK_InvSalesOrderItems_InvUnits_InvUnitId",
+                table: "InvSalesOrderItems",
+                column: "InvUnitId",
+                principalTable: "InvUnits",
+                principalColumn: "InvUnitId",
+                onDelete: ReferentialAction.Cascade);
+
+            migrationBuilder.AddForeignKey(
+                name: "FK_InvSalesOrders_AccLedgers_CustomerLedgerId",
+                table: "InvSalesOrders",
+                column: "CustomerLedgerId",
+                principalTable: "AccLedgers",
+                principalColumn: "AccLedgerId",
+                onDelete: ReferentialAction.Cascade);
+
+            migrationBuilder.AddForeignKey(
+                name: "FK_InvSalesOrders_InvGodowns_InvGodownId",
+                table: "InvSalesOrders",
+                column: "InvGodownId",
+                principalTable: "InvGodowns",
+                principalColumn: "InvGodownId");
+        }
+
+        /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
             // Foreign keys are dropped first because the indexes and the InvSalesOrderId column

@@ -1,3 +1,4 @@
+using System.ComponentModel.DataAnnotations.Schema;
 using IxneRex.Core.Entities.Common;
 
 namespace IxneRex.Core.Entities.Inventory
@@ -5,6 +6,7 @@ namespace IxneRex.Core.Entities.Inventory
     /// <summary>
     /// Optional extra details for one item, held apart from the main item row.
     /// </summary>
+    [Table("InvItemAddl")]
     public class InvItemAddl : BaseEntity
     {
         public long InvItemAddlId { get; set; }

@@ -59,6 +59,17 @@ public static class ServiceCollectionExtensions
         // HR and payroll.
 
         // Service (after-sales repair).
+        services.AddScoped<IxneRex.Core.Interfaces.Service.ISrvTechnicianService, Services.Service.SrvTechnicianService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Service.ISrvAccessoryService, Services.Service.SrvAccessoryService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Service.ISrvComplaintService, Services.Service.SrvComplaintService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Service.ISrvServiceCustomerService, Services.Service.SrvServiceCustomerService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Service.ISrvCustomerAssetService, Services.Service.SrvCustomerAssetService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Service.ISrvAMCContractService, Services.Service.SrvAMCContractService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Service.ISrvServiceInwardService, Services.Service.SrvServiceInwardService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Service.ISrvServiceJobService, Services.Service.SrvServiceJobService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Service.ISrvServiceBillingService, Services.Service.SrvServiceBillingService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Service.ISrvServiceDeliveryService, Services.Service.SrvServiceDeliveryService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Service.ISrvReportService, Services.Service.SrvReportService>();
 
         // Logistics.
 

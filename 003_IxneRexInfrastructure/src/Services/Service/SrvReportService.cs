@@ -29,13 +29,12 @@ public class SrvReportService : ISrvReportService
         var today = DateTime.Today;
         var openStatuses = new[]
         {
-            SrvInwardStatus.Inward, SrvInwardStatus.Diagnosed, SrvInwardStatus.QuotationPending,
-            SrvInwardStatus.AwaitingCustomerApproval, SrvInwardStatus.JobOpen
+            SrvInwardStatus.Received, SrvInwardStatus.InProgress
         };
         var activeJobStatuses = new[]
         {
-            SrvJobStatus.TechnicianAssigned, SrvJobStatus.Diagnosis, SrvJobStatus.EstimateCreated,
-            SrvJobStatus.CustomerApprovedEstimate, SrvJobStatus.InProgress, SrvJobStatus.PartsConsumed
+            SrvJobStatus.Assigned, SrvJobStatus.UnderInspection, SrvJobStatus.WaitingForApproval,
+            SrvJobStatus.UnderRepair, SrvJobStatus.Testing
         };
         // First day of the current month at midnight, used as the lower bound for spares revenue.
         // There is no upper bound, so jobs dated later this month are included.
@@ -48,30 +47,30 @@ public class SrvReportService : ISrvReportService
             !x.IsDeleted && x.BranchId == branchId && openStatuses.Contains(x.Status));
         dto.OpenJobCount = await _context.SrvServiceJobs.CountAsync(x =>
             !x.IsDeleted && x.BranchId == branchId && activeJobStatuses.Contains(x.Status));
-        // AwaitingCustomerApproval is also one of the open statuses, so these inwards are counted
-        // in OpenInwardCount as well.
+        // An inward whose job waits for the customer's approval is InProgress, one of the open
+        // statuses, so these inwards are counted in OpenInwardCount as well.
         dto.PendingQuotationCount = await _context.SrvServiceInwards.CountAsync(x =>
-            !x.IsDeleted && x.BranchId == branchId && x.Status == SrvInwardStatus.AwaitingCustomerApproval);
+            !x.IsDeleted && x.BranchId == branchId && x.Jobs.Any(j => !j.IsDeleted && j.Status == SrvJobStatus.WaitingForApproval));
         dto.CompletedJobCount = await _context.SrvServiceJobs.CountAsync(x =>
-            !x.IsDeleted && x.BranchId == branchId && x.Status == SrvJobStatus.Completed);
+            !x.IsDeleted && x.BranchId == branchId && x.Status == SrvJobStatus.ReadyForDelivery);
         dto.ClosedJobCount = await _context.SrvServiceJobs.CountAsync(x =>
-            !x.IsDeleted && x.BranchId == branchId && x.Status == SrvJobStatus.Closed);
+            !x.IsDeleted && x.BranchId == branchId && x.Status == SrvJobStatus.Delivered);
         dto.WaitingPartCount = await _context.SrvServiceJobs.CountAsync(x =>
-            !x.IsDeleted && x.BranchId == branchId && x.Status == SrvJobStatus.WaitingPart);
+            !x.IsDeleted && x.BranchId == branchId && x.Status == SrvJobStatus.WaitingForSpare);
 
         // The AMC window is inclusive at both ends, today through today+30, so a contract ending
         // today still counts as expiring soon.
         var amcHorizon = today.AddDays(30).Date;
         dto.AmcExpiringSoonCount = await _context.SrvAMCContracts.CountAsync(x =>
-            !x.IsDeleted && x.BranchId == branchId && x.Status == SrvAMCStatus.Active
+            !x.IsDeleted && x.BranchId == branchId && x.Status == SrvContractStatus.Active
             && x.EndDate.Date >= today.Date && x.EndDate.Date <= amcHorizon);
 
-        // Counts active, WaitingPart and ReadyForDelivery jobs whose inward's expected delivery
+        // Counts active, WaitingForSpare and ReadyForDelivery jobs whose inward's expected delivery
         // date is before today; a job with no inward or no expected date is never counted as
         // delayed.
         dto.DelayedJobCount = await _context.SrvServiceJobs.CountAsync(x =>
             !x.IsDeleted && x.BranchId == branchId
-            && activeJobStatuses.Concat(new[] { SrvJobStatus.WaitingPart })
+            && activeJobStatuses.Concat(new[] { SrvJobStatus.WaitingForSpare })
                 .Concat(new[] { SrvJobStatus.ReadyForDelivery }).Contains(x.Status)
             && x.Inward != null && x.Inward.ExpectedDeliveryDate != null
             && x.Inward.ExpectedDeliveryDate.Value.Date < today.Date);
@@ -80,11 +79,11 @@ public class SrvReportService : ISrvReportService
         dto.SparesRevenueThisMonth = await _context.SrvServiceJobParts
             .Include(x => x.Job)
             .Where(x => !x.IsDeleted && x.Job != null && x.Job.BranchId == branchId
-                && x.Job.JobDate.Date >= monthStart.Date)
+                && x.Job.UserCreatedOn.Date >= monthStart.Date)
             .SumAsync(x => (decimal?)x.Amount) ?? 0m;
 
         // Technician load = open jobs + actively-worked jobs.
-        var loadStatuses = activeJobStatuses.Concat(new[] { SrvJobStatus.WaitingPart }).ToArray();
+        var loadStatuses = activeJobStatuses.Concat(new[] { SrvJobStatus.WaitingForSpare }).ToArray();
         // Jobs without a technician are excluded, so a technician with no open work does not
         // appear at all. Rows are sorted heaviest load first.
         dto.TechnicianLoad = await _context.SrvServiceJobs
@@ -258,7 +257,7 @@ public class SrvReportService : ISrvReportService
             .Include(x => x.Asset)
             .AsNoTracking()
             .Where(x => x.BranchId == branchId && !x.IsDeleted
-                && x.Status == SrvAMCStatus.Active
+                && x.Status == SrvContractStatus.Active
                 && x.EndDate.Date >= from.Date && x.EndDate.Date <= to.Date)
             .OrderBy(x => x.EndDate)
             .Select(x => new SrvAmcExpiryRowDto
@@ -289,7 +288,7 @@ public class SrvReportService : ISrvReportService
         var query = _context.SrvServiceBillings
             .Include(x => x.Inward).ThenInclude(x => x!.Ledger)
             .AsNoTracking()
-            .Where(x => x.BranchId == branchId && !x.IsDeleted && x.Status == IxneRex.Core.Enums.Service.SrvBillingStatus.Posted);
+            .Where(x => x.BranchId == branchId && !x.IsDeleted && x.Status == IxneRex.Core.Enums.Service.SrvBillingStatus.Billed);
 
         // Filtering by customer drops billings that have no inward, since their ledger is unknown.
         if (filter.LedgerId.HasValue)

@@ -91,10 +91,10 @@ public class SrvServiceDeliveryService : ISrvServiceDeliveryService
         await _context.SaveChangesAsync();
 
         // Completing auto updates inward + job
-        if (dto.Status == SrvDeliveryStatus.Completed)
+        if (dto.Status == SrvDeliveryStatus.Delivered)
         {
             var inward = await _context.SrvServiceInwards.FirstOrDefaultAsync(x => x.SrvServiceInwardId == entity.SrvServiceInwardId && !x.IsDeleted);
-            if (inward is not null) { inward.Status = SrvInwardStatus.Completed; inward.UserModified = user; }
+            if (inward is not null) { inward.Status = SrvInwardStatus.Delivered; inward.UserModified = user; }
 
             if (entity.SrvServiceJobId.HasValue)
             {

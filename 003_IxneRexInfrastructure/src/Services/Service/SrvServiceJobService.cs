@@ -21,7 +21,7 @@ public class SrvServiceJobService : ISrvServiceJobService
 
     public async Task<List<SrvServiceJobDto>> SearchAsync(long branchId, SrvJobStatus? status, string? search, int pageNo, int pageSize)
     {
-        var q = _context.SrvServiceJobs.AsNoTracking().Where(x => x.BranchId == branchId && !x.IsDeleted)
+        IQueryable<SrvServiceJob> q = _context.SrvServiceJobs.AsNoTracking().Where(x => x.BranchId == branchId && !x.IsDeleted)
             .Include(x => x.Technician).Include(x => x.Inward).ThenInclude(x => x!.Ledger).Include(x => x.Inward).ThenInclude(x => x!.Item);
         if (status.HasValue) q = q.Where(x => x.Status == status.Value);
         // Search covers the job card number, service number, stored customer name and the inward
@@ -101,7 +101,7 @@ public class SrvServiceJobService : ISrvServiceJobService
         {
             // The job card number is only drawn for new jobs, after all validation, so a failed
             // save does not consume a number.
-            entity.JobCardNumber = await _numberSeriesService.GenerateOrCreateAsync(branchId, "SRV", "JOB", "Job Card", length: 6, prefix: "JC-");
+            entity.JobCardNumber = await _numberSeriesService.GenerateOrCreateAsync(branchId, "SRV", "JOB", "Job Card", noOfDigits: 6, prefix: "JC-");
             _context.SrvServiceJobs.Add(entity);
         }
 
@@ -134,9 +134,9 @@ public class SrvServiceJobService : ISrvServiceJobService
             entity.Approvals.Add(new SrvServiceApproval { EstimatedLabour = a.EstimatedLabour, EstimatedParts = a.EstimatedParts, OtherCharges = a.OtherCharges, GstAmount = a.GstAmount, TotalEstimate = a.TotalEstimate, ApprovalStatus = a.ApprovalStatus, ApprovedBy = a.ApprovalStatus == SrvApprovalStatus.Approved ? user : null, ApprovalDate = a.ApprovalStatus == SrvApprovalStatus.Approved ? DateTime.Now : null, Remarks = a.Remarks, UserCreated = user });
 
         entity.UserModified = user;
-        // CompletedOn is only set on updates, and only once; a job created directly as Completed
+        // CompletedOn is only set on updates, and only once; a job created directly as ReadyForDelivery
         // keeps it null until a later save or status change.
-        if (!isNew && dto.Status == SrvJobStatus.Completed && entity.CompletedOn == null) entity.CompletedOn = DateTime.Now;
+        if (!isNew && dto.Status == SrvJobStatus.ReadyForDelivery && entity.CompletedOn == null) entity.CompletedOn = DateTime.Now;
         // AssignedOn is stamped the first time a technician is present and is never cleared if the
         // technician is later removed.
         if (dto.TechnicianId.HasValue && entity.AssignedOn == null) entity.AssignedOn = DateTime.Now;
@@ -155,7 +155,7 @@ public class SrvServiceJobService : ISrvServiceJobService
         if (status == SrvJobStatus.Assigned && entity.TechnicianId.HasValue && entity.AssignedOn == null) entity.AssignedOn = DateTime.Now;
         // CompletedOn is kept from the first completion; moving to Delivered later does not
         // overwrite it.
-        if (status is SrvJobStatus.Completed or SrvJobStatus.Delivered) entity.CompletedOn ??= DateTime.Now;
+        if (status is SrvJobStatus.ReadyForDelivery or SrvJobStatus.Delivered) entity.CompletedOn ??= DateTime.Now;
         var inward = await _context.SrvServiceInwards.FirstOrDefaultAsync(x => x.SrvServiceInwardId == entity.SrvServiceInwardId && !x.IsDeleted);
         if (inward != null)
         {
@@ -164,10 +164,9 @@ public class SrvServiceJobService : ISrvServiceJobService
             // inward status.
             inward.Status = status switch
             {
-                SrvJobStatus.Received or SrvJobStatus.Assigned or SrvJobStatus.Diagnosed or SrvJobStatus.AwaitingApproval or SrvJobStatus.AwaitingParts or SrvJobStatus.InProgress or SrvJobStatus.Testing => SrvInwardStatus.InProgress,
-                SrvJobStatus.Completed => SrvInwardStatus.Completed,
+                SrvJobStatus.Received or SrvJobStatus.Assigned or SrvJobStatus.UnderInspection or SrvJobStatus.WaitingForApproval or SrvJobStatus.WaitingForSpare or SrvJobStatus.UnderRepair or SrvJobStatus.Testing => SrvInwardStatus.InProgress,
+                SrvJobStatus.ReadyForDelivery => SrvInwardStatus.ReadyForDelivery,
                 SrvJobStatus.Delivered => SrvInwardStatus.Delivered,
-                SrvJobStatus.Closed => SrvInwardStatus.Closed,
                 _ => inward.Status
             };
             inward.UserModified = user;
@@ -189,14 +188,14 @@ public class SrvServiceJobService : ISrvServiceJobService
 
         // Approving or rejecting only moves the job when it is waiting for approval; otherwise
         // just the approval row changes.
-        if (status == SrvApprovalStatus.Approved && entity.Job?.Status == SrvJobStatus.AwaitingApproval)
+        if (status == SrvApprovalStatus.Approved && entity.Job?.Status == SrvJobStatus.WaitingForApproval)
         {
-            entity.Job.Status = SrvJobStatus.InProgress;
+            entity.Job.Status = SrvJobStatus.UnderRepair;
             entity.Job.UserModified = user;
         }
-        else if (status == SrvApprovalStatus.Rejected && entity.Job?.Status == SrvJobStatus.AwaitingApproval)
+        else if (status == SrvApprovalStatus.Rejected && entity.Job?.Status == SrvJobStatus.WaitingForApproval)
         {
-            entity.Job.Status = SrvJobStatus.Diagnosed;
+            entity.Job.Status = SrvJobStatus.UnderInspection;
             entity.Job.UserModified = user;
         }
         await _context.SaveChangesAsync();

@@ -9,7 +9,7 @@ public class SrvAccessory : MasterEntity
 {
     public long SrvAccessoryId { get; set; }
     public long BranchId { get; set; }
-    public string Remarks { get; set; } = null!;
+    public string? Remarks { get; set; }
     public string AccessoryCode { get; set; } = string.Empty;
 
     public string AccessoryName { get; set; } = string.Empty;

@@ -9,7 +9,7 @@ public class SrvComplaint : MasterEntity
 {
     public long SrvComplaintId { get; set; }
     public long BranchId { get; set; }
-    public string Remarks { get; set; } = null!;
+    public string? Remarks { get; set; }
     public string ComplaintCode { get; set; } = string.Empty;
     public string ComplaintName { get; set; } = string.Empty;
 }

@@ -12,7 +12,7 @@ public class SrvServiceJobLabour : BaseEntity
     public long SrvServiceJobId { get; set; }
     public SrvServiceJob Job { get; set; } = null!;
 
-    public string Description { get; set; } = null!;
+    public string? Description { get; set; }
     public long? TechnicianId { get; set; }
     public SrvTechnician? Technician { get; set; }
 

@@ -15,7 +15,7 @@ public class SrvAMCContractService : ISrvAMCContractService
         _context = context;
     }
 
-    public async Task<List<SrvAMCContractDto>> SearchAsync(long branchId, string search, int pageNo, int pageSize)
+    public async Task<List<SrvAMCContractDto>> SearchAsync(long branchId, string? search, int pageNo, int pageSize)
     {
         var q = BaseQuery(branchId);
         if (!string.IsNullOrWhiteSpace(search))
@@ -35,7 +35,7 @@ public class SrvAMCContractService : ISrvAMCContractService
             .Select(x => Map(x)).ToListAsync();
     }
 
-    public async Task<int> CountAsync(long branchId, string search)
+    public async Task<int> CountAsync(long branchId, string? search)
     {
         var q = _context.SrvAMCContracts.AsNoTracking().Where(x => x.BranchId == branchId && !x.IsDeleted);
         if (!string.IsNullOrWhiteSpace(search))

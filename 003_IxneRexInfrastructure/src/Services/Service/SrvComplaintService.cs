@@ -19,7 +19,7 @@ namespace IxneRex.Infrastructure.Services.Service
         /// <summary>
         /// pageNo is 1-based; page 2 of size 10 skips 10 rows. Search matches code or name.
         /// </summary>
-        public async Task<List<SrvComplaintDto>> SearchAsync(long branchId, string search, int pageNo, int pageSize)
+        public async Task<List<SrvComplaintDto>> SearchAsync(long branchId, string? search, int pageNo, int pageSize)
         {
             var query = _context.SrvComplaints.AsNoTracking()
                 .Where(x => x.BranchId == branchId && !x.IsDeleted);
@@ -45,7 +45,7 @@ namespace IxneRex.Infrastructure.Services.Service
         /// <summary>
         /// Filter must stay equivalent to SearchAsync so counts match the paged results.
         /// </summary>
-        public async Task<int> CountAsync(long branchId, string search)
+        public async Task<int> CountAsync(long branchId, string? search)
         {
             var query = _context.SrvComplaints.AsNoTracking()
                 .Where(x => x.BranchId == branchId && !x.IsDeleted);

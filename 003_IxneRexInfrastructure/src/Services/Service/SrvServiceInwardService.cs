@@ -78,6 +78,7 @@ namespace IxneRex.Infrastructure.Services.Service
         public async Task<SrvServiceInwardDto?> GetAsync(long id, long branchId)
         {
             return await BaseQuery(branchId)
+                .Include(x => x.Accessories.Where(a => !a.IsDeleted)).ThenInclude(a => a.Accessory)
                 .Where(x => x.SrvServiceInwardId == id)
                 .Select(x => MapWithChildren(x))
                 .FirstOrDefaultAsync();
@@ -361,8 +362,8 @@ namespace IxneRex.Infrastructure.Services.Service
         };
 
         /// <summary>
-        /// Accessories are not in BaseQuery's includes, so this relies on them being loaded by the
-        /// projection.
+        /// Accessories are not in BaseQuery's includes; GetAsync includes them, with their
+        /// accessory, for this mapping.
         /// </summary>
         private static SrvServiceInwardDto MapWithChildren(SrvServiceInward x)
         {

@@ -50,8 +50,8 @@ public class SrvServiceJobService : ISrvServiceJobService
 
     public async Task<SrvSaveResultDto> SaveAsync(SrvServiceJobEntryDto dto, long branchId, string user)
     {
-        // A negative customer id is treated as "none", which then fails the customer check below
-        // rather than reaching the query.
+        // A negative customer id is treated as "none", so the customer snapshot then comes from
+        // the inward.
         if (dto.SrvServiceCustomerId is < 0) dto.SrvServiceCustomerId = null;
 
         SrvServiceJob? entity;
@@ -67,18 +67,23 @@ public class SrvServiceJobService : ISrvServiceJobService
                 .AnyAsync(x => x.SrvServiceJobId == entity.SrvServiceJobId && !x.IsDeleted && x.Status != SrvBillingStatus.Cancelled))
             return Fail("This job card is already billed and its work details cannot be changed.");
         if (isNew && dto.SrvServiceInwardId <= 0) return Fail("Service inward is required.");
+        var inward = await _context.SrvServiceInwards.AsNoTracking()
+            .FirstOrDefaultAsync(x => x.SrvServiceInwardId == dto.SrvServiceInwardId && x.BranchId == branchId && !x.IsDeleted);
+        if (inward == null) return Fail("Service inward not found.");
 
-        // Resolve the Service Customer — the job stores its snapshot from here.
+        // Resolve the Service Customer — the job stores its snapshot from here; with none given,
+        // the snapshot is copied from the inward, whose customer profile is optional.
         var customerChanged = entity.SrvServiceCustomerId != dto.SrvServiceCustomerId;
         var customer = dto.SrvServiceCustomerId.HasValue
             ? await _context.SrvServiceCustomers.AsNoTracking()
                 .FirstOrDefaultAsync(x => x.SrvServiceCustomerId == dto.SrvServiceCustomerId.Value
                                           && x.BranchId == branchId && !x.IsDeleted)
             : null;
-        if (customer == null) return Fail("Select a valid service customer.");
+        if (customer == null && dto.SrvServiceCustomerId.HasValue) return Fail("Select a valid service customer.");
+        customer ??= new SrvServiceCustomer { CustomerName = inward.CustomerName ?? string.Empty, ContactPerson = inward.ContactPerson, ContactNo = inward.MobileNo, EmailId = inward.CustomerEmail, City = inward.CustomerCity, PinCode = inward.CustomerPinCode };
         entity.SrvServiceInwardId = dto.SrvServiceInwardId;
         entity.TechnicianId = dto.TechnicianId;
-        entity.SrvServiceCustomerId = customer.SrvServiceCustomerId;
+        entity.SrvServiceCustomerId = dto.SrvServiceCustomerId;
         // Copy the customer snapshot the first time, and whenever the customer changes.
         if (isNew || customerChanged)
         {

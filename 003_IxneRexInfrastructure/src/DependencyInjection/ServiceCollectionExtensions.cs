@@ -55,6 +55,10 @@ public static class ServiceCollectionExtensions
         // Tally integration.
 
         // Inventory and manufacturing.
+        services.AddScoped<IxneRex.Core.Interfaces.Manufacturing.IMfgBomService, Services.Manufacturing.MfgBomService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Manufacturing.IMfgProductionPlanService, Services.Manufacturing.MfgProductionPlanService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Manufacturing.IMfgProductionEntryService, Services.Manufacturing.MfgProductionEntryService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Manufacturing.IMfgReportService, Services.Manufacturing.MfgReportService>();
 
         // HR and payroll.
 

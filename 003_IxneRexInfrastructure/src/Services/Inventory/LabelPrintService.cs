@@ -338,10 +338,10 @@ public class LabelPrintService : ILabelPrintService
         foreach (var it in rows)
         {
             matches.Add((
-                it.TrackId,
-                it.Item?.ItemCode + " - " + it.Item?.ItemName,
-                it.Status.ToString(),
-                it.Purchase?.PurchaseNo ?? string.Empty));
+                it.Purchase?.PurchaseNo ?? string.Empty,
+                it.Item?.ItemCode ?? string.Empty,
+                it.Item?.ItemName ?? string.Empty,
+                it.TrackLevel.ToString()));
         }
 
         return matches;

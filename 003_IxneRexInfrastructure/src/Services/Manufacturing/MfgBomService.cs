@@ -155,7 +155,7 @@ public class MfgBomService : IMfgBomService
         if (dto.Status == MfgBomStatus.Active)
         {
             // Runs only when the saved BOM is Active. The other BOMs are tracked, so their switch
-            // to Archived is written by the same SaveChangesAsync call as this BOM. For a new BOM,
+            // to Inactive is written by the same SaveChangesAsync call as this BOM. For a new BOM,
             // MfgBomId is still 0 here, so no existing row is excluded.
             var others = await _context.MfgBoms
                 .Where(x => x.BranchId == branchId && x.FinishedItemId == dto.FinishedItemId
@@ -163,7 +163,7 @@ public class MfgBomService : IMfgBomService
                 .ToListAsync();
             foreach (var other in others)
             {
-                other.Status = MfgBomStatus.Archived;
+                other.Status = MfgBomStatus.Inactive;
                 other.UserModified = user;
             }
         }

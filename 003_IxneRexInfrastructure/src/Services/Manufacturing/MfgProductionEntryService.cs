@@ -269,7 +269,7 @@ public class MfgProductionEntryService : IMfgProductionEntryService
             var item = componentItems.GetValueOrDefault(line.ComponentItemId)
                 ?? throw new InvalidOperationException($"Component item {line.ComponentItemId} is missing.");
  
-            if (useBatch && item.BatchTrackingMode == TrackingMode.Mandatory && string.IsNullOrWhiteSpace(line.BatchNo))
+            if (useBatch && item.BatchTrackingMode == TrackingMode.Required && string.IsNullOrWhiteSpace(line.BatchNo))
                 return Fail($"Batch number is required for component '{item.ItemName}'.");
  
             // --- Stock availability at the source godown ---
@@ -281,12 +281,12 @@ public class MfgProductionEntryService : IMfgProductionEntryService
             }
  
             // --- Serial handling ---
-            if (useSerial && item.SerialNumberTrackingMode != TrackingMode.NotRequired)
+            if (useSerial && item.SerialNumberTrackingMode != TrackingMode.Disabled)
             {
                 var serialNos = ParseSerials(line.SerialNumbers);
                 // Serial count is compared with a decimal quantity. A fractional consumed quantity
                 // can never match, so it always fails for mandatory serial items.
-                if (item.SerialNumberTrackingMode == TrackingMode.Mandatory && serialNos.Count != line.ConsumedQuantity)
+                if (item.SerialNumberTrackingMode == TrackingMode.Required && serialNos.Count != line.ConsumedQuantity)
                     return Fail($"Component '{item.ItemName}' requires exactly one serial number per unit consumed.");
  
                 foreach (var s in serialNos)
@@ -323,14 +323,14 @@ public class MfgProductionEntryService : IMfgProductionEntryService
         }
  
         // --- Finished-good batch/serial ---
-        if (useBatch && finishedItem.BatchTrackingMode == TrackingMode.Mandatory && string.IsNullOrWhiteSpace(entity.FinishedGoodsBatchNo))
+        if (useBatch && finishedItem.BatchTrackingMode == TrackingMode.Required && string.IsNullOrWhiteSpace(entity.FinishedGoodsBatchNo))
             return Fail($"Batch number is required for finished item '{finishedItem.ItemName}'.");
  
         var finishedSerials = new List<string>();
-        if (useSerial && finishedItem.SerialNumberTrackingMode != TrackingMode.NotRequired)
+        if (useSerial && finishedItem.SerialNumberTrackingMode != TrackingMode.Disabled)
         {
             finishedSerials = ParseSerials(entity.FinishedGoodsSerialNumbers);
-            if (finishedItem.SerialNumberTrackingMode == TrackingMode.Mandatory)
+            if (finishedItem.SerialNumberTrackingMode == TrackingMode.Required)
             {
                 // A fractional production quantity such as 2.5 cannot be matched with a whole
                 // count of serial numbers.
@@ -394,14 +394,14 @@ public class MfgProductionEntryService : IMfgProductionEntryService
                 UserCreated = user
             });
  
-            // Mark the consumed serials as 'Used'.
+            // Mark the consumed serials as 'Consumed'.
             if (consumedSerialEntities.TryGetValue(line, out var serials))
             {
                 foreach (var serial in serials)
                 {
                     // Used serials are also deactivated. CancelAsync restores both Status and
                     // IsActive.
-                    serial.Status = SerialStockStatus.Used;
+                    serial.Status = SerialStockStatus.Consumed;
                     serial.IsActive = false;
                     serial.UserModified = user;
                     _context.InvItemSerialTransactions.Add(new InvItemSerialTransaction
@@ -409,7 +409,7 @@ public class MfgProductionEntryService : IMfgProductionEntryService
                         BranchId = branchId,
                         InvItemSerialId = serial.InvItemSerialId,
                         InvItemId = serial.InvItemId,
-                        TransactionType = SerialTransactionType.ProductionConsumption,
+                        TransactionType = SerialTransactionType.ProductionConsume,
                         TransactionDate = entity.ProductionDate.ToDateTime(TimeOnly.MinValue),
                         FromGodownId = entity.SourceGodownId,
                         ReferenceNo = entity.ProductionNo,
@@ -523,9 +523,9 @@ public class MfgProductionEntryService : IMfgProductionEntryService
             });
         }
  
-        // Reverse serial transactions: consumed serials go back InStock, the received finished-goods serials go back InactiveSoft.
+        // Reverse serial transactions: consumed serials go back InStock, the received finished-goods serials go to Scrapped.
         var consumedSerials = await _context.InvItemSerialTransactions.Include(x => x.ItemSerial)
-            .Where(x => x.BranchId == branchId && x.TransactionType == SerialTransactionType.ProductionConsumption && x.ReferenceNo == entity.ProductionNo).ToListAsync();
+            .Where(x => x.BranchId == branchId && x.TransactionType == SerialTransactionType.ProductionConsume && x.ReferenceNo == entity.ProductionNo).ToListAsync();
  
         foreach (var tx in consumedSerials)
         {
@@ -538,7 +538,7 @@ public class MfgProductionEntryService : IMfgProductionEntryService
                 BranchId = branchId,
                 InvItemSerialId = serial.InvItemSerialId,
                 InvItemId = serial.InvItemId,
-                TransactionType = SerialTransactionType.ReversalEntry,
+                TransactionType = SerialTransactionType.ProductionReversal,
                 TransactionDate = DateTime.Now,
                 ToGodownId = tx.FromGodownId,
                 ReferenceNo = entity.ProductionNo,
@@ -562,9 +562,9 @@ public class MfgProductionEntryService : IMfgProductionEntryService
         foreach (var tx in receivedSerials)
         {
             var serial = tx.ItemSerial!;
-            // Received serials are set to InactiveSoft rather than deleted, so their transaction
+            // Received serials are set to Scrapped rather than deleted, so their transaction
             // history stays attached.
-            serial.Status = SerialStockStatus.InactiveSoft;
+            serial.Status = SerialStockStatus.Scrapped;
             serial.IsActive = false;
             serial.UserModified = user;
             serial.Remarks = $"Reversed - Production Entry {entity.ProductionNo} cancelled";
@@ -573,7 +573,7 @@ public class MfgProductionEntryService : IMfgProductionEntryService
                 BranchId = branchId,
                 InvItemSerialId = serial.InvItemSerialId,
                 InvItemId = serial.InvItemId,
-                TransactionType = SerialTransactionType.ReversalEntry,
+                TransactionType = SerialTransactionType.ProductionReversal,
                 TransactionDate = DateTime.Now,
                 FromGodownId = tx.ToGodownId,
                 ReferenceNo = entity.ProductionNo,

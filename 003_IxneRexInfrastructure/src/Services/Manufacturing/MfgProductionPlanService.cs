@@ -332,7 +332,7 @@ public class MfgProductionPlanService : IMfgProductionPlanService
     }
 
     /// <summary>
-    /// Counts quantity on Draft and Submitted purchases in the branch as stock already on its way,
+    /// Counts quantity on Draft and Saved purchases in the branch as stock already on its way,
     /// so purchases in other statuses are not counted.
     /// </summary>
     private async Task<decimal> GetOpenPurchaseQuantityAsync(long branchId, long itemId)
@@ -340,7 +340,7 @@ public class MfgProductionPlanService : IMfgProductionPlanService
         var qty = await _context.AccPurchaseItems.AsNoTracking()
             .Where(x => x.InvItemId == itemId && !x.IsDeleted
                         && x.Purchase.BranchId == branchId && !x.Purchase.IsDeleted
-                        && (x.Purchase.Status == PurchaseStatus.Draft || x.Purchase.Status == PurchaseStatus.Submitted))
+                        && (x.Purchase.Status == PurchaseStatus.Draft || x.Purchase.Status == PurchaseStatus.Saved))
             .SumAsync(x => (decimal?)x.Quantity);
         return qty ?? 0m;
     }

@@ -15,6 +15,8 @@ namespace IxneRex.Core.Enums
 
         SEZ = 5,
 
-        Export = 6
+        Export = 6,
+
+        Import = 7
     }
 }

@@ -45,6 +45,12 @@ public static class ServiceCollectionExtensions
         services.AddScoped<IxneRex.Core.Interfaces.Administration.ITallyIntegrationHistoryService, Services.Administration.TallyIntegrationHistoryService>();
 
         // Accounts and GST returns.
+        services.AddScoped<IxneRex.Core.Interfaces.IAccGroupService, IxneRex.Core.Services.AccGroupService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Accounts.IAccLedgerAddlService, IxneRex.Core.Services.AccLedgerAddlService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Accounts.IAccLedgerBankService, IxneRex.Core.Services.AccLedgerBankService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Sales.IGstr1B2bReportService, Services.Sales.Gstr1B2bReportService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Sales.IGstr1B2cReportService, Services.Sales.Gstr1B2cReportService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Sales.IGstr1HsnReportService, Services.Sales.Gstr1HsnReportService>();
 
         // Owner dashboard.
 

@@ -89,9 +89,9 @@ public static class Gstr1B2bExcelExportService
                     }
                     else
                     {
-                        // Later rate rows leave columns 1 to 8 empty. The mask clears every option
-                        // except DataType.
-                        ws.Range(row, 1, row, 8).Clear(XLClearOptions.All & ~XLClearOptions.DataType);
+                        // Later rate rows leave columns 1 to 8 empty. All clears every option; the
+                        // data type is no longer an option of its own.
+                        ws.Range(row, 1, row, 8).Clear(XLClearOptions.All);
                     }
 
                     ws.Cell(row, 9).Value = (double)rg.Key;

@@ -66,7 +66,7 @@ public class Gstr1B2bReportService : IGstr1B2bReportService
             // B2B requires the RECIPIENT to be registered.
             // Include Registered (1) and Sez (5) — both have a GSTIN.
             if (customer.GstType != Core.Enums.GstType.Registered &&
-                customer.GstType != Core.Enums.GstType.Sez) continue;
+                customer.GstType != Core.Enums.GstType.SEZ) continue;
 
             var gstin = customer.GstNo;
             // A registered or SEZ customer with a blank GSTIN is dropped here as well, which means
@@ -83,7 +83,7 @@ public class Gstr1B2bReportService : IGstr1B2bReportService
             var pos = ResolvePlaceOfSupply(customer.State);
 
             // Invoice type label for this row
-            var invType = customer.GstType == Core.Enums.GstType.Sez
+            var invType = customer.GstType == Core.Enums.GstType.SEZ
                 ? "SEZ supplies with payment of IGST"
                 : "Regular";
 

@@ -10,7 +10,7 @@ namespace IxneRex.Infrastructure.Services.Sales;
 
 /// <summary>
 /// Builds B2C report rows, one per sale line, for a company's active branches, and sums them; only
-/// fully fulfilled sales with GST enabled are read.
+/// posted sales with GST enabled are read.
 /// </summary>
 public class Gstr1B2cReportService : IGstr1B2cReportService
 {
@@ -36,7 +36,7 @@ public class Gstr1B2cReportService : IGstr1B2cReportService
             // B2C specific filter
             .Where(s => branchIds.Contains(s.BranchId)
                      && s.SalesDate >= filter.FromDate && s.SalesDate <= filter.ToDate
-                     && s.Status == TransactionStatus.FullyFulfilled
+                     && s.Status == Core.Enums.Sales.SalesStatus.Posted
                      && s.EnableGst);
 
         // Zero or negative BranchId means all active branches of the company.
@@ -62,7 +62,7 @@ public class Gstr1B2cReportService : IGstr1B2cReportService
             if (customer == null) continue;
 
             // B2C: exclude registered buyers (GST types 1, 5, 6)
-            if (customer.GstType == GstType.Registered || customer.GstType == GstType.SEZ || customer.GstType == GstType.Deemed)
+            if (customer.GstType == GstType.Registered || customer.GstType == GstType.SEZ || customer.GstType == GstType.Export)
                 continue;
 
             string placeOfSupply = ResolvePlaceOfSupply(customer.State);

@@ -27,6 +27,7 @@ public class Gstr1HsnReportService : IGstr1HsnReportService
             .Include(i => i.SalesTransaction)
             .Include(i => i.Item)
                 .ThenInclude(it => it.BaseUnit)
+            .Include(i => i.Unit)
             .Where(i =>
                 branchIds.Contains(i.SalesTransaction.BranchId) &&
                 i.SalesTransaction.SalesDate >= filter.FromDate &&

@@ -53,6 +53,9 @@ public static class ServiceCollectionExtensions
         services.AddScoped<IxneRex.Core.Tenancy.ITenantContext>(sp => sp.GetRequiredService<IxneRex.Core.Tenancy.TenantContext>());
 
         // Tally integration.
+        services.AddScoped<IxneRex.Core.Interfaces.Tally.ITallyExportService, Services.Tally.TallyExportService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Tally.ITallyMasterExportService, Services.Tally.TallyMasterExportService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Tally.ITallyMasterImportService, Services.Tally.TallyMasterImportService>();
 
         // Inventory and manufacturing.
 

@@ -286,8 +286,8 @@ public class TallyExportService : ITallyExportService
         // negative amount marks a debit, so a net amount of 1180 is sent as -1180.
         sb.Append("<ALLLEDGERENTRIES.LIST><LEDGERNAME>").Append(Esc(sale.CustomerLedger.LedgerName)).Append("</LEDGERNAME><ISDEEMEDPOSITIVE>Yes</ISDEEMEDPOSITIVE><AMOUNT>-").Append(Num(sale.NetAmount)).Append("</AMOUNT></ALLLEDGERENTRIES.LIST>");
 
-        // Only Item lines that have a loaded item become inventory entries. Other line types add
-        // nothing beyond the totals already carried by the party and tax lines.
+        // Only Goods lines that have a loaded item become inventory entries. Every other line (a
+        // Service line, or one with no item) credits its sales ledger directly, after this loop.
         foreach (var line in sale.Items.Where(x => x.LineType == SalesLineType.Goods && x.Item is not null))
         {
             var unit = line.Item!.BaseUnit?.Symbol ?? "Nos";
@@ -304,6 +304,11 @@ public class TallyExportService : ITallyExportService
             // round-off credits, it should add up to the party debit.
             sb.Append("<ACCOUNTINGALLOCATIONS.LIST><LEDGERNAME>").Append(Esc(salesLedgerName)).Append("</LEDGERNAME><ISDEEMEDPOSITIVE>No</ISDEEMEDPOSITIVE><AMOUNT>").Append(Num(line.TaxableAmount)).Append("</AMOUNT></ACCOUNTINGALLOCATIONS.LIST>");
             sb.Append("</ALLINVENTORYENTRIES.LIST>");
+        }
+
+        foreach (var line in sale.Items.Where(x => x.LineType != SalesLineType.Goods || x.Item is null))
+        {
+            AppendTaxLine(sb, salesLedgers.GetValueOrDefault(line.SalesLedgerId, "Sales Accounts"), line.TaxableAmount);
         }
 
         AppendTaxLine(sb, taxLedgerNames.GetValueOrDefault(LedgerSystemType.OutputCGST), sale.CgstAmount);

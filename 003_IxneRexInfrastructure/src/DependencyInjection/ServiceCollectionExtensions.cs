@@ -60,6 +60,14 @@ public static class ServiceCollectionExtensions
         // Inventory and manufacturing.
 
         // HR and payroll.
+        services.AddScoped<IxneRex.Core.Interfaces.HR.IHrDepartmentService, Services.HR.HrDepartmentService>();
+        services.AddScoped<IxneRex.Core.Interfaces.HR.IHrDesignationService, Services.HR.HrDesignationService>();
+        services.AddScoped<IxneRex.Core.Interfaces.HR.IHrEmployeeService, Services.HR.HrEmployeeService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Payroll.IPaySalaryComponentService, Services.Payroll.PaySalaryComponentService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Payroll.IPaySalaryStructureService, Services.Payroll.PaySalaryStructureService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Payroll.IPayEmployeePayrollSetupService, Services.Payroll.PayEmployeePayrollSetupService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Payroll.IPayPayrollConfigService, Services.Payroll.PayPayrollConfigService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Payroll.IPayPayrollService, Services.Payroll.PayPayrollService>();
 
         // Service (after-sales repair).
 

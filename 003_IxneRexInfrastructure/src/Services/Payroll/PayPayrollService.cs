@@ -208,7 +208,7 @@ public class PayPayrollService : IPayPayrollService
                 {
                     // Only fixed-amount components are copied into the draft. Other calculation
                     // types produce no earning or deduction line.
-                    if (comp.CalculationType == PayComponentCalculationType.FixedAmount)
+                    if (comp.CalculationType == PayComponentCalculationType.Fixed)
                     {
                         var salaryComponent = await _context.PaySalaryComponents.AsNoTracking()
                             .FirstOrDefaultAsync(c => c.PaySalaryComponentId == comp.SalaryComponentId);
@@ -255,7 +255,7 @@ public class PayPayrollService : IPayPayrollService
                     if (sd.SalaryComponent is null) continue;
 
                     // Only fixed amounts for now in creation
-                    if (sd.CalculationType == PayComponentCalculationType.FixedAmount)
+                    if (sd.CalculationType == PayComponentCalculationType.Fixed)
                     {
                         if (sd.SalaryComponent.ComponentType == PayComponentType.Earning)
                         {
@@ -350,7 +350,7 @@ public class PayPayrollService : IPayPayrollService
             d.NetPay = d.GrossEarnings - d.TotalDeductions;
 
             // Rounding
-            if (config is not null && config.RoundingType == PayRoundingType.Round)
+            if (config is not null && config.RoundingType == PayRoundingType.Nearest)
                 d.NetPay = Math.Round(d.NetPay, config.RoundingDigits, MidpointRounding.AwayFromZero);
 
             totalGross += d.GrossEarnings;

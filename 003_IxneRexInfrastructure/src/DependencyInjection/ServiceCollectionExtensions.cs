@@ -59,6 +59,9 @@ public static class ServiceCollectionExtensions
         services.AddScoped<IxneRex.Core.Tenancy.ITenantContext>(sp => sp.GetRequiredService<IxneRex.Core.Tenancy.TenantContext>());
 
         // Tally integration.
+        services.AddScoped<IxneRex.Core.Interfaces.Tally.ITallyExportService, Services.Tally.TallyExportService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Tally.ITallyMasterExportService, Services.Tally.TallyMasterExportService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Tally.ITallyMasterImportService, Services.Tally.TallyMasterImportService>();
 
         // Inventory and manufacturing.
         services.AddScoped<IxneRex.Core.Interfaces.Manufacturing.IMfgBomService, Services.Manufacturing.MfgBomService>();
@@ -67,6 +70,14 @@ public static class ServiceCollectionExtensions
         services.AddScoped<IxneRex.Core.Interfaces.Manufacturing.IMfgReportService, Services.Manufacturing.MfgReportService>();
 
         // HR and payroll.
+        services.AddScoped<IxneRex.Core.Interfaces.HR.IHrDepartmentService, Services.HR.HrDepartmentService>();
+        services.AddScoped<IxneRex.Core.Interfaces.HR.IHrDesignationService, Services.HR.HrDesignationService>();
+        services.AddScoped<IxneRex.Core.Interfaces.HR.IHrEmployeeService, Services.HR.HrEmployeeService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Payroll.IPaySalaryComponentService, Services.Payroll.PaySalaryComponentService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Payroll.IPaySalaryStructureService, Services.Payroll.PaySalaryStructureService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Payroll.IPayEmployeePayrollSetupService, Services.Payroll.PayEmployeePayrollSetupService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Payroll.IPayPayrollConfigService, Services.Payroll.PayPayrollConfigService>();
+        services.AddScoped<IxneRex.Core.Interfaces.Payroll.IPayPayrollService, Services.Payroll.PayPayrollService>();
 
         // Service (after-sales repair).
         services.AddScoped<IxneRex.Core.Interfaces.Service.ISrvTechnicianService, Services.Service.SrvTechnicianService>();

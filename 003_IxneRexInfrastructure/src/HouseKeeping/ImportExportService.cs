@@ -712,8 +712,8 @@ public class ImportExportService : IImportExportService
     private async Task<HashSet<string>> LoadExistingCodesAsync(ErpDbContext db, MasterTableDefinition d, long branchId)
     {
         // The generic query is built by reflection because the entity type is known only at
-        // runtime.
-        if (d.BranchScoped)
+        // runtime. A table with no code column (rates, rentals) has no codes to load.
+        if (d.BranchScoped && !string.IsNullOrEmpty(d.CodeProperty))
         {
             MethodInfo method =
                 GetType().GetMethod(nameof(LoadCodesByBranchAsync), BindingFlags.Instance | BindingFlags.NonPublic)!

@@ -75,6 +75,26 @@ public static class MasterImportRegistry
                 ],
             },
 
+            // The account groups that ledgers look up by name under this key.
+            new MasterTableDefinition
+            {
+                TableKey = "ACC_GROUPS",
+                DisplayName = "Account Groups",
+                Description = "Accounts groups",
+                EntityType = typeof(AccGroup),
+                CodeProperty = nameof(AccGroup.GroupCode),
+                IdProperty = nameof(AccGroup.AccGroupId),
+                Factory = () => new AccGroup(),
+                Columns =
+                [
+                    Col("Group Code", nameof(AccGroup.GroupCode), required: true, max: 30),
+                    Col("Group Name", nameof(AccGroup.GroupName), required: true, max: 150),
+                    LookupByName("Parent Group Name", nameof(AccGroup.ParentGroupId), "ACC_GROUPS", nameof(AccGroup.GroupName), nameof(AccGroup.AccGroupId)),
+                    Bool("Is Active", nameof(AccGroup.IsActive)),
+                    Col("Remarks", nameof(AccGroup.Remarks), max: 250),
+                ],
+            },
+
             new MasterTableDefinition
             {
                 TableKey = "LEDGERS",
@@ -525,7 +545,6 @@ public static class MasterImportRegistry
                 EntityType = typeof(CtmPartyItemRate),
                 CodeProperty = "",
                 IdProperty = nameof(CtmPartyItemRate.CtmPartyItemRateId),
-                BranchScoped = false,
                 Factory = () => new CtmPartyItemRate(),
                 Columns =
                 [
@@ -547,7 +566,6 @@ public static class MasterImportRegistry
                 EntityType = typeof(CtmPartyItemRental),
                 CodeProperty = "",
                 IdProperty = nameof(CtmPartyItemRental.CtmPartyItemRentalId),
-                BranchScoped = false,
                 Factory = () => new CtmPartyItemRental(),
                 Columns =
                 [

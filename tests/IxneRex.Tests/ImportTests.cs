@@ -111,6 +111,23 @@ public class ImportTests : IClassFixture<ErpFactory>
         Assert.Equal("CompletedWithErrors", log.Status);
     }
 
+    [Fact]
+    public async Task The_background_import_writes_while_the_caller_still_reads_the_file()
+    {
+        var (branchId, companyId) = await BranchAsync();
+        var preview = await PreviewAsync("ACC_GROUPS", "Group Code=HELD1;Group Name=Held Open");
+
+        var progress = await _factory.DbAsync(async db =>
+        {
+            // An open reader keeps the caller's read lock on the file while the import commits.
+            await using var groups = db.AccGroups.AsAsyncEnumerable().GetAsyncEnumerator();
+            await groups.MoveNextAsync();
+            return await StartAndWaitAsync(preview, branchId, companyId);
+        });
+
+        Assert.Equal(("Completed", 1), (progress.Status, progress.Imported));
+    }
+
     /// <summary>
     /// Fills the exported template with rows written as "Header=Value;Header=Value", previews it,
     /// starts the import and waits for the run to leave Running in the progress store.
@@ -119,6 +136,11 @@ public class ImportTests : IClassFixture<ErpFactory>
     {
         var (branchId, companyId) = await BranchAsync();
         var preview = await PreviewAsync(table, rows);
+        return (preview, await StartAndWaitAsync(preview, branchId, companyId));
+    }
+
+    private async Task<ImportProgressDto> StartAndWaitAsync(ImportPreviewDto preview, long branchId, long companyId)
+    {
         long runId = await RunAsync(s => Task.FromResult(s.StartImport(preview, branchId, companyId, "tester")));
         var store = _factory.Services.GetRequiredService<IImportProgressStore>();
         var deadline = DateTime.UtcNow.AddSeconds(30);
@@ -129,7 +151,7 @@ public class ImportTests : IClassFixture<ErpFactory>
             await Task.Delay(50);
         }
 
-        return (preview, progress);
+        return progress;
     }
 
     private async Task<ImportPreviewDto> PreviewAsync(string table, params string[] rows)

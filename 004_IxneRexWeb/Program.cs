@@ -52,8 +52,6 @@ using (var scope = app.Services.CreateScope())
     if (context.Database.IsSqlite())
     {
         await CreateSqliteSchemaAsync(context);
-        // WAL lets the background import write while other scopes read the same file.
-        await context.Database.ExecuteSqlRawAsync("PRAGMA journal_mode=WAL;");
     }
     await scope.ServiceProvider.GetRequiredService<IDbSeeder>().SeedAsync();
 }

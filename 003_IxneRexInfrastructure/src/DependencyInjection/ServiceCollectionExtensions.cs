@@ -47,6 +47,7 @@ public static class ServiceCollectionExtensions
         // Accounts and GST returns.
 
         // Owner dashboard.
+        services.AddScoped<IxneRex.Core.Interfaces.Owner.IOwnerDashboardService, Services.Owner.OwnerDashboardService>();
 
         // Master import: the tenant of each scope.
         services.AddScoped<IxneRex.Core.Tenancy.TenantContext>();
@@ -63,6 +64,16 @@ public static class ServiceCollectionExtensions
         // Logistics.
 
         // CTMS.
+        services.AddScoped<IxneRex.Core.Interfaces.CTMS.ICtmConfigurationService, Services.CTMS.CtmConfigurationService>();
+        services.AddScoped<IxneRex.Core.Interfaces.CTMS.ICtmPartyRateService, Services.CTMS.CtmPartyRateService>();
+        services.AddScoped<IxneRex.Core.Interfaces.CTMS.ICtmRentalService, Services.CTMS.CtmRentalService>();
+        services.AddScoped<IxneRex.Core.Interfaces.CTMS.ICtmVehicleLoadService, Services.CTMS.CtmVehicleLoadService>();
+        services.AddScoped<IxneRex.Core.Interfaces.CTMS.ICtmTransactionService, Services.CTMS.CtmTransactionService>();
+        services.AddScoped<IxneRex.Core.Interfaces.CTMS.ICtmProductionBatchService, Services.CTMS.CtmProductionBatchService>();
+        services.AddScoped<IxneRex.Core.Interfaces.CTMS.ICtmEmptyReceiveService, Services.CTMS.CtmEmptyReceiveService>();
+        services.AddScoped<IxneRex.Core.Interfaces.CTMS.ICtmDispatchService, Services.CTMS.CtmDispatchService>();
+        services.AddScoped<IxneRex.Core.Interfaces.CTMS.ICtmBillingService, Services.CTMS.CtmBillingService>();
+        services.AddScoped<IxneRex.Core.Interfaces.CTMS.ICtmReportService, Services.CTMS.CtmReportService>();
 
         // Import / Export.
         services.AddScoped<IxneRex.Core.Interfaces.IImportExportService, IxneRex.Infrastructure.HouseKeeping.ImportExportService>();

@@ -30,7 +30,7 @@ public class CtmBillingService : ICtmBillingService
         // Voided and deleted links do not count as billed, so their DCs show again in the unbilled
         // list.
         List<long> billedTxIds = await _context.CtmInvoiceDcLinks.AsNoTracking().Where((CtmInvoiceDcLink x) => x.BranchId == branchId && !x.IsVoid && !x.IsDeleted).Select((CtmInvoiceDcLink x) => x.CtmTransactionId).ToListAsync();
-        List<CtmTransaction> list = await _context.CtmTransactions.AsNoTracking().Include((CtmTransaction x) => x.Details).Where((CtmTransaction x) => x.BranchId == branchId && !x.IsDeleted && x.Status == CtmTransactionStatus.Completed && x.MoveType == CtmMoveType.SalesDC)
+        List<CtmTransaction> list = await _context.CtmTransactions.AsNoTracking().Include((CtmTransaction x) => x.Details).Where((CtmTransaction x) => x.BranchId == branchId && !x.IsDeleted && x.Status == CtmTransactionStatus.Posted && x.MoveType == CtmMoveType.Sales)
             .ToListAsync();
         List<CtmInvoiceDcDto> result = [];
         foreach (CtmTransaction tx in list.Where((CtmTransaction x) => !billedTxIds.Contains(x.CtmTransactionId)))
@@ -70,9 +70,9 @@ public class CtmBillingService : ICtmBillingService
             return Fail("This DC has a cancelled invoice link. Restore/review the original invoice instead of generating a duplicate.");
         }
         CtmTransaction? dc = await _context.CtmTransactions.AsNoTracking().Include((CtmTransaction x) => x.Details).FirstOrDefaultAsync((CtmTransaction x) => x.CtmTransactionId == ctmTransactionId && x.BranchId == branchId && !x.IsDeleted);
-        if (dc == null || dc.Status != CtmTransactionStatus.Completed || dc.MoveType != CtmMoveType.SalesDC)
+        if (dc == null || dc.Status != CtmTransactionStatus.Posted || dc.MoveType != CtmMoveType.Sales)
         {
-            return Fail("Select a completed Sales DC before generating an invoice.");
+            return Fail("Select a posted Sales DC before generating an invoice.");
         }
         string preparationError = await CheckPreparationAsync(dc);
         if (preparationError != null)
@@ -128,7 +128,7 @@ public class CtmBillingService : ICtmBillingService
             {
                 CtmTransaction newTransaction = await _context.CtmTransactions.Include((CtmTransaction x) => x.Details).SingleAsync((CtmTransaction x) => x.CtmTransactionId == ctmTransactionId && x.BranchId == branchId && !x.IsDeleted);
                 CtmInvoiceDcLink? link = null;
-                if (newTransaction.Status != CtmTransactionStatus.Completed || newTransaction.MoveType != CtmMoveType.SalesDC)
+                if (newTransaction.Status != CtmTransactionStatus.Posted || newTransaction.MoveType != CtmMoveType.Sales)
                 {
                     return Fail("The DC is no longer available for billing.");
                 }

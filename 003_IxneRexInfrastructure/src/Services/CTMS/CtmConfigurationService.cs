@@ -39,7 +39,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             {
                 BranchId = null,
                 TrackingMethod = CtmTrackingMethod.Cylinder,
-                CylinderTrackingLevel = CtmCylinderTrackingLevel.BarCode,
+                CylinderTrackingLevel = CtmCylinderTrackingLevel.AllTransactions,
                 RentalEnabled = false,
                 SalesOutwardMultipleBranches = false,
                 OrderReferenceRequired = false,

@@ -416,7 +416,7 @@ public class CtmDispatchService : ICtmDispatchService
                 .Where(x => x.ItemId == line.ItemId)
                 .OrderByDescending(x => x.EffectiveDate)
                 .ThenByDescending(x => x.CtmPartyItemRateId)
-                .Select(x => x.Rate)
+                .Select(x => (decimal?)x.Rate)
                 .FirstOrDefaultAsync();
             // A zero or missing rate aborts the whole repost; lines already given a new rate in
             // this loop are rolled back with the transaction.

@@ -19,7 +19,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
 
         private IxneRex.Core.Interfaces.CTMS.ICtmTransactionService ate;
 
-        private static readonly IxneRex.Core.Enums.CTMS.CtmVehicleLoadStatus[] ActiveLoadStatuses = new IxneRex.Core.Enums.CTMS.CtmVehicleLoadStatus[]{CtmVehicleLoadStatus.Dispatched, CtmVehicleLoadStatus.InTransit};
+        private static readonly IxneRex.Core.Enums.CTMS.CtmVehicleLoadStatus[] ActiveLoadStatuses = new IxneRex.Core.Enums.CTMS.CtmVehicleLoadStatus[]{CtmVehicleLoadStatus.Loaded, CtmVehicleLoadStatus.InTransit};
 
         private static readonly System.Text.Json.JsonSerializerOptions DraftJsonOptions = new System.Text.Json.JsonSerializerOptions{WriteIndented = false};
 
@@ -35,7 +35,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                 System.Linq.Queryable.OrderBy<IxneRex.Core.Entities.CTMS.CtmCylinder, string>(
                     System.Linq.Queryable.Where(
                         Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(this.atd.CtmCylinders),
-                        x => x.BranchId == branchId && !x.IsDeleted && x.IsActive && x.Status == CtmCylinderStatus.Filled && x.CurrentLedgerId == ledgerId),
+                        x => x.BranchId == branchId && !x.IsDeleted && x.IsActive && x.Status == CtmCylinderStatus.WithParty && x.CurrentLedgerId == ledgerId),
                     (System.Linq.Expressions.Expression<System.Func<IxneRex.Core.Entities.CTMS.CtmCylinder, string>>)(x => x.CylinderName)),
                 x => new IxneRex.Core.DTOs.CTMS.CtmEmptyHoldingDto
                 {
@@ -138,7 +138,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             // decides whether case matters; the removal below ignores case.
             System.Collections.Generic.List<string> pendingDuplicates = await this.atd.CtmEmptyReceiveExceptions
                 .AsNoTracking()
-                .Where(x => x.BranchId == branchId && !x.IsDeleted && x.LedgerId == request.LedgerId && x.Status == CtmEmptyReceiveExceptionStatus.Pending && notInListNos.Contains(x.CylinderNo))
+                .Where(x => x.BranchId == branchId && !x.IsDeleted && x.LedgerId == request.LedgerId && x.Status == CtmEmptyReceiveExceptionStatus.PendingVerification && notInListNos.Contains(x.CylinderNo))
                 .Select(x => x.CylinderNo)
                 .ToListAsync();
 
@@ -159,7 +159,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                 IxneRex.Core.DTOs.CTMS.CtmTransactionEntryDto dto = new IxneRex.Core.DTOs.CTMS.CtmTransactionEntryDto
                 {
                     RefDate = System.DateTime.Now,
-                    MoveType = CtmMoveType.CylinderReceived,
+                    MoveType = CtmMoveType.EmptyCylinderReturn,
                     LedgerId = request.LedgerId,
                     TruckNo = load?.TruckNo,
                     Remarks = BuildRemarks(driverLabel, load?.RefNo, request.Remarks),
@@ -179,7 +179,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                         detail.Capacity = (c.Capacity > 0m) ? c.Capacity : (decimal?)null;
                         detail.UnitId = c.UnitId;
                         // Status sent per line is Filled, the status the holding query required.
-                        detail.CylinderStatus = CtmCylinderStatus.Filled;
+                        detail.CylinderStatus = CtmCylinderStatus.WithParty;
                         return detail;
                     }))
                 };
@@ -241,7 +241,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                         LoadRefNo = load?.RefNo,
                         CollectedOn = System.DateTime.Now,
                         EcrinRefNo = ecrinNo,
-                        Status = CtmEmptyReceiveExceptionStatus.Pending,
+                        Status = CtmEmptyReceiveExceptionStatus.PendingVerification,
                         Remarks = request.Remarks,
                         UserCreated = driverLabel
                     });
@@ -354,7 +354,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                 return response;
             }
             // Only pending rows can change status, so a verified row cannot be changed again.
-            if (row.Status != IxneRex.Core.Enums.CTMS.CtmEmptyReceiveExceptionStatus.Pending)
+            if (row.Status != IxneRex.Core.Enums.CTMS.CtmEmptyReceiveExceptionStatus.PendingVerification)
             {
                 response = new IxneRex.Core.DTOs.CTMS.CtmSaveResultDto
                 {
@@ -365,7 +365,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             }
             // When confirming a match without a linked cylinder, it tries an exact lookup by name,
             // QR code or original number. The stored status changes even if no cylinder is found.
-            if (status == IxneRex.Core.Enums.CTMS.CtmEmptyReceiveExceptionStatus.Matched)
+            if (status == IxneRex.Core.Enums.CTMS.CtmEmptyReceiveExceptionStatus.Registered)
             {
                 bool notMatched = !row.MatchedCylinderId.HasValue;
 
@@ -614,7 +614,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                 .AsNoTracking()
                 .Include(x => x.Details)
                 .Include(x => x.Ledger)
-                .Where(x => x.BranchId == branchId && !x.IsDeleted && x.MoveType == CtmMoveType.CylinderReceived && x.RefDate >= start && x.RefDate < end && x.Status != CtmTransactionStatus.Cancelled);
+                .Where(x => x.BranchId == branchId && !x.IsDeleted && x.MoveType == CtmMoveType.EmptyCylinderReturn && x.RefDate >= start && x.RefDate < end && x.Status != CtmTransactionStatus.Cancelled);
             if (!allDrivers)
             {
                 transactionQuery = transactionQuery.Where(x => x.UserCreated == driverName);
@@ -645,7 +645,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
 
             IQueryable<CtmEmptyReceiveException> exceptionQuery = this.atd.CtmEmptyReceiveExceptions
                 .AsNoTracking()
-                .Where(x => x.BranchId == branchId && !x.IsDeleted && x.CollectedOn >= start && x.CollectedOn < end && x.Status == CtmEmptyReceiveExceptionStatus.Pending);
+                .Where(x => x.BranchId == branchId && !x.IsDeleted && x.CollectedOn >= start && x.CollectedOn < end && x.Status == CtmEmptyReceiveExceptionStatus.PendingVerification);
             if (!allDrivers)
             {
                 exceptionQuery = exceptionQuery.Where(x => x.DriverUserId == driverUserId);

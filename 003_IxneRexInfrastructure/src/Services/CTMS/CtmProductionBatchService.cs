@@ -114,7 +114,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                 OperatorName = operatorUser.FullName,
                 TargetQty = dto.TargetQty,
                 CompletedQty = 0,
-                Status = CtmProductionBatchStatus.Open,
+                Status = CtmProductionBatchStatus.InProgress,
                 Remarks = dto.Remarks?.Trim(), UserCreated = user
             };
             _context.CtmProductionBatches.Add(entity);
@@ -149,7 +149,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             if (key.Length == 0) return Reject(result, "Enter a cylinder name / QR code / track id.");
             var cyl = await ResolveCylinderAsync(key, branchId);
             if (cyl == null) return Reject(result, $"Cylinder '{key}' was not found.");
-            if (cyl.MovementStatus != CtmCylinderMovementStatus.EcrIn)
+            if (cyl.MovementStatus != CtmCylinderMovementStatus.EmptyReceipt)
                 return Reject(result,
                     $"Cylinder '{cyl.CylinderName}' cannot be added to this Production Batch because its " +
                     $"current status is '{MovementLabel(cyl.MovementStatus)}'. Only ECR In cylinders can be added to Production.",
@@ -187,7 +187,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                 CtmProductionBatchId = batch.CtmProductionBatchId, BranchId = branchId, LineNo = maxLine + 1,
                 CylinderId = cyl.CtmCylinderId, CylinderName = cyl.CylinderName,
                 ItemId = cyl.CurrentItemId, UnitId = cyl.UnitId, Capacity = cyl.Capacity,
-                AddedBy = user
+                AddedOn = DateTime.Now, AddedBy = user
             };
             _context.CtmProductionBatchItems.Add(item);
             // The item row and the counter increment are saved together, so CompletedQty tracks
@@ -217,7 +217,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
         }
 
         /// <summary>
-        /// Posts one Stock-In (<see cref="CtmMoveType.StockIn"/>) voucher for every still-<see cref="CtmCylinderMovementStatus.EcrIn"/>
+        /// Posts one Stock-In (<see cref="CtmMoveType.StockIn"/>) voucher for every still-<see cref="CtmCylinderMovementStatus.EmptyReceipt"/>
         /// cylinder in the batch, then marks the batch <see cref="CtmProductionBatchStatus.Closed"/>. The
         /// voucher is saved as a draft, posted through <see cref="ICtmTransactionService.PostAsync"/>,
         /// and each batch row is linked back to the posted detail line of its cylinder. If posting fails
@@ -252,7 +252,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                 // In may have moved since. Skipped cylinders are reported in the result message,
                 // and their rows are left unlinked.
                 if (!cylinders.TryGetValue(item.CylinderId, out var cyl)) { skipped.Add($"{item.CylinderName} (inactive/removed)"); continue; }
-                if (cyl.MovementStatus != CtmCylinderMovementStatus.EcrIn)
+                if (cyl.MovementStatus != CtmCylinderMovementStatus.EmptyReceipt)
                 {
                     skipped.Add($"{item.CylinderName} (now at {MovementLabel(cyl.MovementStatus)})");
                     continue;
@@ -396,7 +396,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
         private async Task<string> GenerateRefNoAsync(long branchId, string fy)
         {
             // The series key includes the financial year, so each year gets its own counter.
-            var number = await _numberSeriesService.GenerateOrCreateAsync(branchId, "CTM", $"PRDB-{fy}", $"PRDB {{fy}}", 5);
+            var number = await _numberSeriesService.GenerateOrCreateAsync(branchId, "CTM", $"PRDB-{fy}", $"PRDB {fy}", 5);
             return $"PROD-{fy}-{number}";
         }
 
@@ -404,10 +404,10 @@ namespace IxneRex.Infrastructure.Services.CTMS
         {
             CtmCylinderMovementStatus.StockIn => "Stock In (STKIN)",
             CtmCylinderMovementStatus.Sales => "Sales (SALES)",
-            CtmCylinderMovementStatus.EcrIn => "ECR In (ECRIN)",
+            CtmCylinderMovementStatus.EmptyReceipt => "ECR In (ECRIN)",
             CtmCylinderMovementStatus.SalesReturn => "Sales Return (SLRTN)",
             CtmCylinderMovementStatus.DamageReturn => "Damage Return (DMGTN)",
-            CtmCylinderMovementStatus.ExternalOut => "Sent for refilling (EMOUT)",
+            CtmCylinderMovementStatus.EmptyOutForRefilling => "Sent for refilling (EMOUT)",
             CtmCylinderMovementStatus.Scrap => "Scrapped (SCRAP)",
             _ => movement.ToString(),
         };

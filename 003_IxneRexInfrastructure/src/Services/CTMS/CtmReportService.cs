@@ -157,7 +157,7 @@ public class CtmReportService : ICtmReportService
     /// Cylinder-item stock reconciliation:
     /// opening (quantity openings) + inward - outward
     /// reconciled against the physical count of cylinders with
-    /// CurrentItemId = item and Status = In.
+    /// CurrentItemId = item and Status = AtStore.
     /// </summary>
     public async Task<List<CtmReconciliationDto>> ReconciliationAsync(long branchId)
     {
@@ -170,9 +170,9 @@ public class CtmReportService : ICtmReportService
             .Select(g => new { ItemId = g.Key, Opening = g.Sum(x => x.OpeningQty) })
             .ToListAsync();
 
-        // Every posted, non-deleted detail counts, whatever its date. Returnable, NonReturnable
-        // and Damaged add to Outward; Returned, OpeningBalance, Return, Adjustment and Purchase
-        // add to Inward. A move type in neither list adds to neither total, so a new move type has
+        // Every posted, non-deleted detail counts, whatever its date. Sales, EmptyOutward
+        // and Scrap add to Outward; EmptyCylinderReturn, StockIn, SalesReturn, EmptyOutwardReturn and
+        // DamageReturn add to Inward. A move type in neither list adds to neither total, so a new move type has
         // to be placed here deliberately.
         var movementByItem = await _context.CtmTransactionDetails.AsNoTracking()
             .Where(x => x.Transaction != null
@@ -184,25 +184,25 @@ public class CtmReportService : ICtmReportService
             .Select(g => new
             {
                 ItemId = g.Key,
-                Outward = g.Sum(x => x.Transaction.MoveType == CtmMoveType.Returnable
-                    || x.Transaction.MoveType == CtmMoveType.NonReturnable
-                    || x.Transaction.MoveType == CtmMoveType.Damaged
+                Outward = g.Sum(x => x.Transaction.MoveType == CtmMoveType.Sales
+                    || x.Transaction.MoveType == CtmMoveType.EmptyOutward
+                    || x.Transaction.MoveType == CtmMoveType.Scrap
                         ? x.CylinderQty : 0),
-                Inward = g.Sum(x => x.Transaction.MoveType == CtmMoveType.Returned
-                    || x.Transaction.MoveType == CtmMoveType.OpeningBalance
-                    || x.Transaction.MoveType == CtmMoveType.Return
-                    || x.Transaction.MoveType == CtmMoveType.Adjustment
-                    || x.Transaction.MoveType == CtmMoveType.Purchase
+                Inward = g.Sum(x => x.Transaction.MoveType == CtmMoveType.EmptyCylinderReturn
+                    || x.Transaction.MoveType == CtmMoveType.StockIn
+                    || x.Transaction.MoveType == CtmMoveType.SalesReturn
+                    || x.Transaction.MoveType == CtmMoveType.EmptyOutwardReturn
+                    || x.Transaction.MoveType == CtmMoveType.DamageReturn
                         ? x.CylinderQty : 0)
             })
             .ToListAsync();
 
         // The physical side counts cylinder rows, not quantities: each non-deleted cylinder whose
-        // Status is In adds one to the item it currently holds. IsActive is not checked here.
+        // Status is AtStore adds one to the item it currently holds. IsActive is not checked here.
         var physicalByItem = await _context.CtmCylinders.AsNoTracking()
             .Where(x => x.BranchId == branchId
                 && !x.IsDeleted
-                && x.Status == CtmCylinderStateStatus.In)
+                && x.Status == CtmCylinderStatus.AtStore)
             .GroupBy(x => x.CurrentItemId)
             .Select(g => new { ItemId = g.Key, Qty = g.Count() })
             .ToListAsync();
@@ -213,7 +213,7 @@ public class CtmReportService : ICtmReportService
             .Where(x => x.BranchId == branchId)
             .ToDictionaryAsync(x => x.InvItemId, x => x.ItemName);
 
-        // An item shows up if it has any opening, any posted movement or any cylinder that is In.
+        // An item shows up if it has any opening, any posted movement or any cylinder that is AtStore.
         // Items missing from a source get 0 for that column in the loop below.
         var allItemIds = openingByItem.Select(x => x.ItemId)
             .Union(movementByItem.Select(x => x.ItemId))
@@ -260,8 +260,8 @@ public class CtmReportService : ICtmReportService
         var cylinders = await _context.CtmCylinders.AsNoTracking()
             .Where(x => x.BranchId == branchId
                 && !x.IsDeleted
-                && x.Status != CtmCylinderStateStatus.Returned
-                && x.Status != CtmCylinderStateStatus.Scrap
+                && x.Status != CtmCylinderStatus.ReturnedToOwner
+                && x.Status != CtmCylinderStatus.Scrapped
                 && (x.TestOn == null
                     || x.TestOn.Value.AddDays(x.NextTestDurationDays) <= cutOff))
             .OrderBy(x => x.TestOn == null

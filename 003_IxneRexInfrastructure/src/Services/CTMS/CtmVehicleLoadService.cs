@@ -368,7 +368,7 @@ public class CtmVehicleLoadService : ICtmVehicleLoadService
     private async Task<string> GenerateRefNoAsync(long branchId, string fy)
     {
         var assigned = await _numberSeriesService.GenerateOrCreateAsync(
-            branchId, "CTM", $"VEHLOAD-{fy}", "VEHLOAD {fy}", 5, "");
+            branchId, "CTM", $"VEHLOAD-{fy}", $"VEHLOAD {fy}", 5, "");
         return $"VEHLOAD-{fy}-{assigned}";
     }
 

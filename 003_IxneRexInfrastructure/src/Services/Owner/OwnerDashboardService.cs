@@ -116,18 +116,18 @@ namespace IxneRex.Infrastructure.Services.Owner
                     l.Status,
                     l.DriverName,
                     l.DriverMobileNo,
-                    DeliveredQty = l.Details.Count(d => d.Status == CtmLoadDetailStatus.Delivered),
-                    TotalQty = l.Details.Count(d => d.Status != CtmLoadDetailStatus.Cancelled),
+                    DeliveredQty = l.Details.Count(d => d.Status == CtmVehicleLoadDetailStatus.Delivered),
+                    TotalQty = l.Details.Count(d => d.Status != CtmVehicleLoadDetailStatus.Cancelled),
                     PendingOld = false
                 })
                 .ToListAsync();
 
             dto.Deliveries.Date = today;
             dto.Deliveries.Total = loadsToday.Count;
-            dto.Deliveries.Completed = loadsToday.Count(l => l.Status == CtmVehicleLoadStatus.Delivered);
-            // ReturnPending counts as pending along with Pending and InTransit, so Total minus
+            dto.Deliveries.Completed = loadsToday.Count(l => l.Status == CtmVehicleLoadStatus.Completed);
+            // PartiallyDelivered counts as pending along with Loaded and InTransit, so Total minus
             // Completed, Pending and Cancelled leaves loads in other statuses.
-            dto.Deliveries.Pending = loadsToday.Count(l => l.Status == CtmVehicleLoadStatus.Pending || l.Status == CtmVehicleLoadStatus.InTransit || l.Status == CtmVehicleLoadStatus.ReturnPending);
+            dto.Deliveries.Pending = loadsToday.Count(l => l.Status == CtmVehicleLoadStatus.Loaded || l.Status == CtmVehicleLoadStatus.InTransit || l.Status == CtmVehicleLoadStatus.PartiallyDelivered);
             dto.Deliveries.Cancelled = loadsToday.Count(l => l.Status == CtmVehicleLoadStatus.Cancelled);
             // This counts delivered detail rows, one per delivered cylinder line, across today's
             // loads regardless of load status.
@@ -154,18 +154,18 @@ namespace IxneRex.Infrastructure.Services.Owner
             {
                 switch (x.MovementStatus)
                 {
-                    case CtmCylinderMovementStatus.AtStore:
+                    case CtmCylinderMovementStatus.StockIn:
                         // Every cylinder at the store counts as filled stock, whatever its Status,
                         // unlike the other locations, which also require a matching Status.
                         dto.Cylinders.FilledStockIn += x.Count;
                         break;
-                    case CtmCylinderMovementStatus.AtEcrReceiving:
-                        if (x.Status == CtmCylinderStatus.Empty) dto.Cylinders.EcrIn += x.Count;
+                    case CtmCylinderMovementStatus.EmptyReceipt:
+                        if (x.Status == CtmCylinderStatus.AtStore) dto.Cylinders.EcrIn += x.Count;
                         break;
-                    case CtmCylinderMovementStatus.AtExternalRefill:
-                        if (x.Status == CtmCylinderStatus.OutForRefill) dto.Cylinders.ExternalRefill += x.Count;
+                    case CtmCylinderMovementStatus.EmptyOutForRefilling:
+                        if (x.Status == CtmCylinderStatus.AtFillingStation) dto.Cylinders.ExternalRefill += x.Count;
                         break;
-                    case CtmCylinderMovementStatus.WithParty:
+                    case CtmCylinderMovementStatus.Sales:
                         if (x.Status == CtmCylinderStatus.WithParty) dto.Cylinders.WithParty += x.Count;
                         break;
                 }
@@ -173,7 +173,7 @@ namespace IxneRex.Infrastructure.Services.Owner
                 // counted in a location bucket above.
                 switch (x.Status)
                 {
-                    case CtmCylinderStatus.OutForDelivery:
+                    case CtmCylinderStatus.InTransit:
                         dto.Cylinders.OutForDelivery += x.Count;
                         break;
                     case CtmCylinderStatus.Scrapped:
@@ -190,9 +190,9 @@ namespace IxneRex.Infrastructure.Services.Owner
                 {
                     Target = g.Sum(x => x.TargetQty),
                     Completed = g.Sum(x => x.CompletedQty),
-                    Active = g.Count(x => x.Status == CtmBatchStatus.InProgress),
-                    CompletedBatches = g.Count(x => x.Status == CtmBatchStatus.Completed),
-                    Pending = g.Count(x => x.Status == CtmBatchStatus.InProgress && x.CompletedQty < x.TargetQty)
+                    Active = g.Count(x => x.Status == CtmProductionBatchStatus.InProgress),
+                    CompletedBatches = g.Count(x => x.Status == CtmProductionBatchStatus.Closed),
+                    Pending = g.Count(x => x.Status == CtmProductionBatchStatus.InProgress && x.CompletedQty < x.TargetQty)
                 })
                 .FirstOrDefaultAsync();
 
@@ -208,7 +208,7 @@ namespace IxneRex.Infrastructure.Services.Owner
             // Drivers are named on CtmVehicleLoad rows, not linked to a
             // user account, so the only way to bucket them is by the
             // DriverMobileNo string. Only loads still in transit are read;
-            // PendingQty counts Pending details, DeliveredQty counts only
+            // PendingQty counts Loaded details, DeliveredQty counts only
             // Delivered ones.
             var driverLoads = await _context.CtmVehicleLoads.AsNoTracking()
                 .Where(l => l.BranchId == branchId && !l.IsDeleted && l.Status == CtmVehicleLoadStatus.InTransit)
@@ -218,13 +218,13 @@ namespace IxneRex.Infrastructure.Services.Owner
                     l.RefNo,
                     l.DriverName,
                     l.DriverMobileNo,
-                    PendingQty = l.Details.Count(d => d.Status == CtmLoadDetailStatus.Pending),
-                    DeliveredQty = l.Details.Count(d => d.Status == CtmLoadDetailStatus.Delivered)
+                    PendingQty = l.Details.Count(d => d.Status == CtmVehicleLoadDetailStatus.Loaded),
+                    DeliveredQty = l.Details.Count(d => d.Status == CtmVehicleLoadDetailStatus.Delivered)
                 })
                 .ToListAsync();
 
-            // Only InTransit loads are read here, so a driver whose load is still Pending or
-            // ReturnPending shows as Available or Offline rather than OnDelivery.
+            // Only InTransit loads are read here, so a driver whose load is still Loaded or
+            // PartiallyDelivered shows as Available or Offline rather than OnDelivery.
             var activeLoads = driverLoads;
 
             var drivers = await _context.AdmUsers.AsNoTracking()
@@ -258,7 +258,7 @@ namespace IxneRex.Infrastructure.Services.Owner
                 if (load != null)
                 {
                     row.Status = "OnDelivery";
-                    // AssignedOrders counts only Pending and Delivered details, so details in any
+                    // AssignedOrders counts only Loaded and Delivered details, so details in any
                     // other status are excluded from both figures.
                     row.AssignedOrders = load.PendingQty + load.DeliveredQty;
                     row.DeliveredOrders = load.DeliveredQty;

@@ -14,7 +14,7 @@ public interface ICtmTransactionService
     Task<CtmTransactionEntryDto?> GetAsync(long id, long branchId);
     Task<List<CtmTransactionEntryDto>> SearchAsync(long branchId, CtmMoveType? moveType, CtmTransactionStatus? status, int pageNo, int pageSize);
     Task<int> CountAsync(long branchId, CtmMoveType? moveType, CtmTransactionStatus? status);
-    /// <summary>Create/update and post - equivalent of sp_cm_SaveTransaction.</summary>
+    /// <summary>Create/update as a draft, posted by PostAsync - equivalent of sp_cm_SaveTransaction.</summary>
     Task<CtmTransactionResultDto> SaveAsync(CtmTransactionEntryDto dto, long branchId, string user);
     /// <summary>
     /// Saves header fields only, without touching lines or posting.

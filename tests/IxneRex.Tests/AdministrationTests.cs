@@ -74,6 +74,15 @@ public class AdministrationTests : IClassFixture<ErpFactory>
             s => s.HasEffectivePermissionAsync(adminRoleId, moduleMenu.MenuCode, 0, ho.CompanyId)));
         var branchMenus = await _factory.RunAsync<IMenuService, List<AdmMenu>>(s => s.GetMenusAsync(adminRoleId, ho.BranchId, ho.CompanyId));
         Assert.DoesNotContain(branchMenus, m => m.MenuId == moduleMenu.MenuId);
+
+        // An unlicensed module's menus are hidden from every branch.
+        await _factory.DbAsync(async db =>
+        {
+            (await db.AdmBusinessModules.SingleAsync(m => m.ModuleCode == moduleCode)).IsLicensed = false;
+            return await db.SaveChangesAsync();
+        });
+        Assert.DoesNotContain(await _factory.RunAsync<IMenuService, List<AdmMenu>>(s => s.GetMenusAsync(adminRoleId)),
+            m => m.MenuId == moduleMenu.MenuId);
     }
 
     [Fact]

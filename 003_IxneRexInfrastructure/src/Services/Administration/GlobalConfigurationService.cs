@@ -22,7 +22,7 @@ public class GlobalConfigurationService : IGlobalConfigurationService
     /// Reading a company that has no row inserts and saves a default one, so this read can also
     /// write.
     /// </summary>
-    public async Task<GlobalConfigurationDto> GetAsync(long companyId)
+    public async Task<GlobalConfigurationDto?> GetAsync(long companyId)
     {
         var entity = await _context.AdmGlobalConfigurations
             .AsNoTracking()

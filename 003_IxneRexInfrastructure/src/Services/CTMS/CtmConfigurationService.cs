@@ -20,7 +20,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
         /// Returns the active configuration for a branch, preferring it over the global one, and
         /// writes a default global record when neither exists.
         /// </summary>
-        public async Task<CtmConfigurationDto> GetActiveAsync(long branchId)
+        public async Task<CtmConfigurationDto?> GetActiveAsync(long branchId)
         {
             // HasValue sorts true first under descending order, so a branch record beats a global
             // one; among equals the highest id wins.

@@ -198,7 +198,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             return Counters(result, batch, item.CtmProductionBatchItemId, cyl);
         }
 
-        public async Task<CtmProductionCountersDto> RemoveItemAsync(long batchId, long itemId, long branchId, string user)
+        public async Task<CtmProductionCountersDto?> RemoveItemAsync(long batchId, long itemId, long branchId, string user)
         {
             var result = new CtmProductionCountersDto();
             var batch = await LoadEditableAsync(batchId, branchId);

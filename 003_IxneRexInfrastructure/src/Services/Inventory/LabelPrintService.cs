@@ -78,7 +78,7 @@ public class LabelPrintService : ILabelPrintService
 
     // ==================== LABEL GENERATION ====================
 
-    public async Task<PurchaseLabelPrintContext> LoadPurchaseForPrintAsync(long purchaseId, long branchId)
+    public async Task<PurchaseLabelPrintContext?> LoadPurchaseForPrintAsync(long purchaseId, long branchId)
     {
         var purchase = await _context.AccPurchases
             .AsNoTracking()

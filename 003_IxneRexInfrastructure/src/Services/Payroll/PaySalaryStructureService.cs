@@ -11,7 +11,7 @@ public class PaySalaryStructureService : IPaySalaryStructureService
     private readonly ErpDbContext _context;
     public PaySalaryStructureService(ErpDbContext context) { _context = context; }
 
-    public async Task<List<PaySalaryStructureDto>> SearchAsync(long branchId, string search, int pageNo, int pageSize)
+    public async Task<List<PaySalaryStructureDto>> SearchAsync(long branchId, string? search, int pageNo, int pageSize)
     {
         var q = BaseQuery(branchId);
         if (!string.IsNullOrWhiteSpace(search))
@@ -32,7 +32,7 @@ public class PaySalaryStructureService : IPaySalaryStructureService
             }).ToListAsync();
     }
 
-    public async Task<int> CountAsync(long branchId, string search)
+    public async Task<int> CountAsync(long branchId, string? search)
     {
         var q = BaseQuery(branchId);
         if (!string.IsNullOrWhiteSpace(search))

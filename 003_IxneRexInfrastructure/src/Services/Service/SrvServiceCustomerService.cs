@@ -19,7 +19,7 @@ namespace IxneRex.Infrastructure.Services.Service
         /// pageNo is 1-based: page 1 of size 20 skips 0 rows, page 3 skips 40. Ordering by name
         /// keeps pages stable between calls.
         /// </summary>
-        public async Task<List<SrvServiceCustomerDto>> SearchAsync(long branchId, string search, int pageNo, int pageSize)
+        public async Task<List<SrvServiceCustomerDto>> SearchAsync(long branchId, string? search, int pageNo, int pageSize)
         {
             var query = _context.SrvServiceCustomers.AsNoTracking()
                 .Where(x => x.BranchId == branchId && !x.IsDeleted);
@@ -49,7 +49,7 @@ namespace IxneRex.Infrastructure.Services.Service
         /// <summary>
         /// Must apply the same filters as SearchAsync so the total agrees with the pages shown.
         /// </summary>
-        public async Task<int> CountAsync(long branchId, string search)
+        public async Task<int> CountAsync(long branchId, string? search)
         {
             var query = _context.SrvServiceCustomers.AsNoTracking()
                 .Where(x => x.BranchId == branchId && !x.IsDeleted);

@@ -22,19 +22,8 @@ public class AccountsTests : IClassFixture<ErpFactory>
     private Task Do<T>(Func<T, Task> job) where T : notnull =>
         _factory.RunAsync<T, bool>(async s => { await job(s); return true; });
 
-    /// <summary>A party ledger under Current Assets; ledgers are not a job of this issue.</summary>
-    private async Task<long> LedgerAsync(string code)
-    {
-        var branchId = await BranchIdAsync();
-        var groupId = await GroupIdAsync("A01001");
-        return await _factory.DbAsync(async db =>
-        {
-            var ledger = new AccLedger { BranchId = branchId, LedgerCode = code, LedgerName = "Party " + code, AccGroupId = groupId };
-            db.AccLedgers.Add(ledger);
-            await db.SaveChangesAsync();
-            return ledger.AccLedgerId;
-        });
-    }
+    /// <summary>A party ledger; ledgers are not a job of this issue.</summary>
+    private async Task<long> LedgerAsync() => await InventoryTestData.LedgerAsync(_factory, await BranchIdAsync());
 
     private static AccLedgerBankCreateDto Bank(long ledgerId, string accountNo, string ifsc = "SBIN0000001", bool isDefault = false) => new()
     {
@@ -91,7 +80,7 @@ public class AccountsTests : IClassFixture<ErpFactory>
     [Fact]
     public async Task Ledger_additional_details_are_kept_once_per_ledger()
     {
-        var ledgerId = await LedgerAsync("ADDL1");
+        var ledgerId = await LedgerAsync();
         var id = await _factory.RunAsync<IAccLedgerAddlService, long>(s => s.CreateAsync(new AccLedgerAddlCreateDto
         {
             AccLedgerId = ledgerId, ShortName = "Acme", DLNo20B = "DL-20B", DLNo21B = "DL-21B", DLNo20 = "DL-20",
@@ -120,7 +109,7 @@ public class AccountsTests : IClassFixture<ErpFactory>
     [Fact]
     public async Task Ledger_bank_accounts_prefer_the_default_and_are_updated()
     {
-        var ledgerId = await LedgerAsync("BANK1");
+        var ledgerId = await LedgerAsync();
         var first = await _factory.RunAsync<IAccLedgerBankService, long>(s => s.CreateAsync(Bank(ledgerId, "111")));
         var second = await _factory.RunAsync<IAccLedgerBankService, long>(s => s.CreateAsync(Bank(ledgerId, " 222 ", isDefault: true)));
 
@@ -143,7 +132,7 @@ public class AccountsTests : IClassFixture<ErpFactory>
     [InlineData(true, "NEW-2", "SBIN0000001", typeof(DbUpdateException))]           // no such ledger
     public async Task Ledger_bank_account_mistakes_are_refused(bool missingLedger, string accountNo, string ifsc, Type expected)
     {
-        var ledgerId = missingLedger ? 999999L : await LedgerAsync("BK-" + accountNo);
+        var ledgerId = missingLedger ? 999999L : await LedgerAsync();
         if (accountNo.StartsWith("DUP"))
         {
             await _factory.RunAsync<IAccLedgerBankService, long>(s => s.CreateAsync(Bank(ledgerId, accountNo)));

@@ -113,7 +113,7 @@ public class AdministrationTests : IClassFixture<ErpFactory>
     {
         var ho = await HoAsync();
         Assert.False(await _factory.RunAsync<IGlobalConfigurationService, bool>(s => s.IsTallyIntegrationEnabledAsync(ho.CompanyId)));
-        var settings = await _factory.RunAsync<IGlobalConfigurationService, GlobalConfigurationDto>(s => s.GetAsync(ho.CompanyId));
+        var settings = (await _factory.RunAsync<IGlobalConfigurationService, GlobalConfigurationDto?>(s => s.GetAsync(ho.CompanyId)))!;
         Assert.False(settings.EnableTallyIntegration);
         settings.EnableTallyIntegration = true;
         var saved = await _factory.RunAsync<IGlobalConfigurationService, GlobalConfigurationSaveResultDto>(s => s.SaveAsync(settings, "TEST"));

@@ -16,14 +16,14 @@ public class CtmsTests : IClassFixture<ErpFactory>
     public async Task Settings_default_is_written_once_and_edited_in_place()
     {
         var w = await CtmsTestData.CreateAsync(_f, "S1", 0);
-        var active = await _f.RunAsync<ICtmConfigurationService, CtmConfigurationDto>(s => s.GetActiveAsync(w.BranchId));
+        var active = (await _f.RunAsync<ICtmConfigurationService, CtmConfigurationDto?>(s => s.GetActiveAsync(w.BranchId)))!;
         Assert.Equal(CtmCylinderTrackingLevel.AllTransactions, active.CylinderTrackingLevel);
 
         active.CtmConfigurationId = 0;
         var duplicate = await _f.RunAsync<ICtmConfigurationService, CtmSaveResultDto>(s => s.SaveAsync(active, w.BranchId, "admin"));
         Assert.False(duplicate.Success);
 
-        var edit = await _f.RunAsync<ICtmConfigurationService, CtmConfigurationDto>(s => s.GetActiveAsync(w.BranchId));
+        var edit = (await _f.RunAsync<ICtmConfigurationService, CtmConfigurationDto?>(s => s.GetActiveAsync(w.BranchId)))!;
         edit.CylinderTrackingLevel = null;
         Assert.False((await _f.RunAsync<ICtmConfigurationService, CtmSaveResultDto>(s => s.SaveAsync(edit, w.BranchId, "admin"))).Success);
         edit.CylinderTrackingLevel = CtmCylinderTrackingLevel.InOutOnly;
@@ -147,6 +147,11 @@ public class CtmsTests : IClassFixture<ErpFactory>
         Assert.All(back, x => Assert.Equal((CtmCylinderStatus.AtStore, CtmCylinderMovementStatus.StockIn, (long?)null), (x.Status, x.MovementStatus, x.CurrentLedgerId)));
 
         var draft = await Run(s => s.SaveAsync(Entry(CtmMoveType.Scrap, w.Item2Id), w.BranchId, "admin"));
+        // Saving the draft again replaces its lines.
+        var redo = Entry(CtmMoveType.Scrap, w.Item2Id);
+        (redo.CtmTransactionId, redo.Details) = (draft.CtmTransactionId!.Value, redo.Details.Take(1).ToList());
+        Assert.True((await Run(s => s.SaveAsync(redo, w.BranchId, "admin"))).Success);
+        Assert.Single((await _f.RunAsync<ICtmTransactionService, CtmTransactionEntryDto?>(s => s.GetAsync(redo.CtmTransactionId, w.BranchId)))!.Details);
         Assert.True((await Run(s => s.DeleteAsync(draft.CtmTransactionId!.Value, w.BranchId, "admin"))).Success);
         var sales = await _f.RunAsync<ICtmTransactionService, List<CtmTransactionEntryDto>>(s => s.SearchAsync(w.BranchId, CtmMoveType.Sales, CtmTransactionStatus.Cancelled, 1, 10));
         Assert.Equal("KL01X", Assert.Single(sales, x => x.CtmTransactionId == sale.CtmTransactionId).TruckNo);

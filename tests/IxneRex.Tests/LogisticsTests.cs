@@ -1,5 +1,4 @@
 using IxneRex.Core.DTOs.Logistics;
-using IxneRex.Core.Entities.Accounts;
 using IxneRex.Core.Entities.Logistics;
 using IxneRex.Core.Enums.Logistics;
 using IxneRex.Core.Interfaces.Logistics;
@@ -18,18 +17,7 @@ public class LogisticsTests : IClassFixture<ErpFactory>
         _factory.DbAsync(db => db.AdmBranches.Where(b => b.BranchCode == "HO").Select(b => b.BranchId).FirstAsync());
 
     // No logistics job creates ledgers: they go in through the DbContext.
-    private Task<long> LedgerAsync(long branchId) => _factory.DbAsync(async db =>
-    {
-        var code = "L" + Guid.NewGuid().ToString("N")[..8];
-        var ledger = new AccLedger
-        {
-            BranchId = branchId, LedgerCode = code, LedgerName = "Party " + code, UserCreated = User,
-            AccGroupId = await db.AccGroups.Select(g => g.AccGroupId).FirstAsync()
-        };
-        db.AccLedgers.Add(ledger);
-        await db.SaveChangesAsync();
-        return ledger.AccLedgerId;
-    });
+    private Task<long> LedgerAsync(long branchId) => InventoryTestData.LedgerAsync(_factory, branchId);
 
     private Task SettingsAsync(long branchId, bool autoNumbers) =>
         _factory.RunAsync<ILogisticsConfigurationService, (bool, string)>(s =>

@@ -117,7 +117,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                 return result;
             }
 
-            // Only cylinders currently marked filled and held by this party count as returnable.
+            // Only cylinders currently marked WithParty and held by this party count as returnable.
             // Anything else becomes a not-in-list number.
             System.Collections.Generic.List<IxneRex.Core.DTOs.CTMS.CtmEmptyHoldingDto> holding = await this.GetPartyHoldingAsync(branchId, request.LedgerId);
             System.Collections.Generic.List<IxneRex.Core.DTOs.CTMS.CtmEmptyHoldingDto> valid = new System.Collections.Generic.List<IxneRex.Core.DTOs.CTMS.CtmEmptyHoldingDto>();
@@ -178,7 +178,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                         // A capacity of zero or less is sent as null rather than 0.
                         detail.Capacity = (c.Capacity > 0m) ? c.Capacity : (decimal?)null;
                         detail.UnitId = c.UnitId;
-                        // Status sent per line is Filled, the status the holding query required.
+                        // Status sent per line is WithParty, the status the holding query required.
                         detail.CylinderStatus = CtmCylinderStatus.WithParty;
                         return detail;
                     }))
@@ -220,7 +220,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
 
                 // Case-insensitive lookup over the cylinder masters fetched above. It links a
                 // not-in-list number to a known cylinder of this branch, even one held by another
-                // party or not filled. If nothing matches, it gives null and the exception is
+                // party or in another status. If nothing matches, it gives null and the exception is
                 // stored without a match.
                 long? MatchCylinder(string no) => masters.FirstOrDefault(m =>
                     m.CylinderName.Equals(no, System.StringComparison.OrdinalIgnoreCase)
@@ -785,7 +785,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
 
 
         /// <summary>
-        /// Prefers the newest dispatched or in-transit load assigned to this user. It then falls
+        /// Prefers the newest loaded or in-transit load assigned to this user. It then falls
         /// back to loads with no assigned user, matched by mobile number. If the user has no
         /// mobile, it matches by full name, ignoring case and surrounding spaces. When the user is
         /// null, both strings are empty and the name fallback runs with an empty name.

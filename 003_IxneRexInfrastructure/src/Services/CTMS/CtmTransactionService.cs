@@ -84,8 +84,13 @@ public class CtmTransactionService : ICtmTransactionService
             if (existing is null) return Fail("Movement not found.");
             if (existing.Status != CtmTransactionStatus.Draft) return Fail($"Only draft movements can be edited; {existing.RefNo} is {existing.Status}.");
             entity = existing;
-            foreach (var old in entity.Details.Where(x => !x.IsDeleted).ToList())
-                _context.CtmTransactionDetails.Remove(old);
+            // The old lines are deleted outright, as a vehicle load's draft edit does: a soft-deleted
+            // line would keep its LineNo and collide with the new lines in the unique index.
+            await _context.CtmTransactionDetails.IgnoreQueryFilters()
+                .Where(x => x.CtmTransactionId == entity.CtmTransactionId).ExecuteDeleteAsync();
+            foreach (var old in entity.Details.ToList())
+                _context.Entry(old).State = EntityState.Detached;
+            entity.Details.Clear();
             entity.UserModified = user;
         }
         else

@@ -73,4 +73,7 @@ static async Task CreateSqliteSchemaAsync(ErpDbContext context)
     }
 }
 
+/// <summary>
+/// Public so that the tests can start the program with WebApplicationFactory&lt;Program&gt;.
+/// </summary>
 public partial class Program;

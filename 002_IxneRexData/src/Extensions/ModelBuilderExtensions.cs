@@ -4,6 +4,9 @@ using Microsoft.EntityFrameworkCore;
 
 namespace IxneRex.Data.Extensions;
 
+/// <summary>
+/// Model-building helpers that ErpDbContext applies to every entity type.
+/// </summary>
 public static class ModelBuilderExtensions
 {
     /// <summary>

@@ -1,9 +1,8 @@
 namespace IxneRex.Core.Domain.Base;
 
 /// <summary>
-/// Base of the domain entities, keyed by an id of type TId.
+/// Base of the domain entities; TId is the type of their id.
 /// </summary>
 public abstract class Entity<TId>
 {
-    public TId Id { get; set; } = default!;
 }

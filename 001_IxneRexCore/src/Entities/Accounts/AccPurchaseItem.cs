@@ -29,7 +29,7 @@ public class AccPurchaseItem:BaseEntity
     public PurchaseLineType LineType{get;set;}=PurchaseLineType.Goods;
 
     // ----------------------------------------------------------------
-    // Item dimensions (only meaningful for LineType == Item)
+    // Item dimensions (only meaningful for LineType == Goods)
     // ----------------------------------------------------------------
     public long? InvItemId{get;set;}
     public InvItem Item{get;set;}=null!;

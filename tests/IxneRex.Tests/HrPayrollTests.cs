@@ -82,7 +82,7 @@ public class HrPayrollTests : IClassFixture<ErpFactory>
         var staff = await StaffAsync(branchId);
 
         var earnings = await _factory.RunAsync<IPaySalaryComponentService, List<PayLookupDto>>(s => s.LookupAsync(branchId, PayComponentType.Earning));
-        Assert.Equal(new[] { "Basic", "HRA" }, earnings.Select(x => x.Name));
+        Assert.Equal(new[] { "Basic", "Food Coupon", "HRA" }, earnings.Select(x => x.Name));
         Assert.Equal(PayStatutoryType.PF, (await _factory.RunAsync<IPaySalaryComponentService, PaySalaryComponentDto?>(s => s.GetAsync(staff.PfId, branchId)))!.StatutoryType);
         Assert.Equal(1, await _factory.RunAsync<IPaySalaryComponentService, int>(s => s.CountAsync(branchId, "PF")));
 
@@ -117,22 +117,27 @@ public class HrPayrollTests : IClassFixture<ErpFactory>
 
         var saved = await _factory.RunAsync<IPayEmployeePayrollSetupService, PaySaveResultDto>(s => s.SaveAsync(new PayEmployeePayrollSetupEntryDto
         {
-            EmployeeId = employee.Id!.Value, SalaryStructureId = staff.StructureId, GrossSalary = 20000, EffectiveFrom = new DateTime(2026, 4, 1),
-            Details = { new() { SalaryComponentId = staff.BasicId, Value = 20000 } }
+            EmployeeId = employee.Id!.Value, SalaryStructureId = staff.StructureId, GrossSalary = 0, EffectiveFrom = new DateTime(2026, 4, 1),
+            Details =
+            {
+                new() { SalaryComponentId = staff.BasicId, Value = 20000 }, new() { SalaryComponentId = staff.HraId, Value = 7450.55m },
+                new() { SalaryComponentId = staff.PfId, Value = 1800 }, new() { SalaryComponentId = staff.FoodId, CalculationType = PayComponentCalculationType.Percentage, Value = 10, PercentageOf = 20000 }
+            }
         }, branchId, "admin"));
 
         Assert.Equal((true, "Payroll setup created."), (saved.Success, saved.Message));
         var setup = await _factory.RunAsync<IPayEmployeePayrollSetupService, PayEmployeePayrollSetupEntryDto?>(s => s.GetAsync(saved.Id!.Value, branchId));
-        Assert.Equal((staff.BasicId, 20000m), (Assert.Single(setup!.Details).SalaryComponentId, setup.Details[0].Value));
+        Assert.Equal((staff.BasicId, 20000m), (setup!.Details[0].SalaryComponentId, setup.Details[0].Value));
+        // The gross sent (0) is replaced by the Fixed earning lines: 20000 + 7450.55, without PF or the percentage line.
         var listed = Assert.Single(await _factory.RunAsync<IPayEmployeePayrollSetupService, List<PayEmployeePayrollSetupDto>>(s => s.SearchAsync(branchId, "Meena", 1, 10)));
-        Assert.Equal(("E901", "Staff Standard", "Active"), (listed.EmployeeCode, listed.SalaryStructureName, listed.PayrollStatus));
+        Assert.Equal(("E901", "Staff Standard", "Active", 27450.55m), (listed.EmployeeCode, listed.SalaryStructureName, listed.PayrollStatus, listed.GrossSalary));
         Assert.Equal(1, await _factory.RunAsync<IPayEmployeePayrollSetupService, int>(s => s.CountAsync(branchId, "E901")));
         // Deleted again, so the payroll runs below take only their own two employees.
         Assert.True((await _factory.RunAsync<IPayEmployeePayrollSetupService, PaySaveResultDto>(s => s.DeleteAsync(saved.Id!.Value, branchId))).Success);
         Assert.Equal(0, await _factory.RunAsync<IPayEmployeePayrollSetupService, int>(s => s.CountAsync(branchId, "E901")));
 
         var config = await _factory.RunAsync<IPayPayrollConfigService, PayPayrollConfigDto?>(s => s.GetAsync(branchId));
-        Assert.Equal((PayRoundingType.Nearest, 0, 26), (config!.RoundingType, config.RoundingDigits, config.WorkingDaysPerMonth));
+        Assert.Equal((PayRoundingType.Down, 0, 26), (config!.RoundingType, config.RoundingDigits, config.WorkingDaysPerMonth));
     }
 
     [Fact]
@@ -166,16 +171,49 @@ public class HrPayrollTests : IClassFixture<ErpFactory>
             Assert.Equal(expected, (await _factory.RunAsync<IPayPayrollService, PayPayrollDto?>(s => s.GetAsync(id, branchId)))!.Status);
         }
 
-        // Asha's own setup lines: 25000.50 + 5000 less PF 1800.25 = 28200.25, rounded to 28200.
-        // Ravi has no lines, so his structure's fixed lines count: 18000.60 less PF 1500 = 16500.60, rounded to 16501.
+        // Asha's own setup lines: Basic 25000.50 + HRA 20% of 25000.50 (5000.10) less PF 12% of 15000.50 (1800.06)
+        // = 28200.54, rounded down to 28200. Ravi has no lines, so his structure's count: Basic 18000.60 + HRA 40%
+        // of it (7200.24) less PF 12% of it (2160.07) = 23040.77, rounded down to 23040 (Nearest would give 23041).
         var details = await _factory.RunAsync<IPayPayrollService, List<PayPayrollDetailDto>>(s => s.GetDetailsAsync(id, branchId));
-        Assert.Equal(new[] { ("Asha Rao", 30000.50m, 1800.25m, 28200m), ("Ravi Kumar", 18000.60m, 1500m, 16501m) },
+        Assert.Equal(new[] { ("Asha Rao", 30000.60m, 1800.06m, 28200m), ("Ravi Kumar", 25200.84m, 2160.07m, 23040m) },
             details.Select(x => (x.EmployeeName!, x.GrossEarnings, x.TotalDeductions, x.NetPay)));
         Assert.Equal(new[] { "Basic", "HRA" }, details[0].Earnings.Select(x => x.ComponentName));
-        Assert.Equal((PayStatutoryType.PF, 1800.25m), (Assert.Single(details[0].Deductions).StatutoryType, details[0].TotalStatutoryDeductions));
+        Assert.Equal((PayStatutoryType.PF, 1800.06m), (Assert.Single(details[0].Deductions).StatutoryType, details[0].TotalStatutoryDeductions));
         var payroll = Assert.Single(await _factory.RunAsync<IPayPayrollService, List<PayPayrollDto>>(s => s.SearchAsync(branchId, "PAY-202605", 1, 10)));
-        Assert.Equal((2, 48001.10m, 3300.25m, 44701m), (payroll.TotalEmployees, payroll.TotalGrossEarnings, payroll.TotalDeductions, payroll.TotalNetPay));
+        Assert.Equal((2, 55201.44m, 3960.13m, 51240m), (payroll.TotalEmployees, payroll.TotalGrossEarnings, payroll.TotalDeductions, payroll.TotalNetPay));
         Assert.Equal((false, "Posted payrolls cannot be deleted."), await ResultAsync(s => s.DeleteAsync(id, branchId)));
+    }
+
+    [Fact]
+    public async Task Payroll_run_takes_only_payroll_employees_setups_of_its_month_capped_lines_and_net_pay_lines()
+    {
+        var branchId = await BranchAsync();
+        var staff = await StaffAsync(branchId);
+        async Task Setup(string code, string name, bool inPayroll, params (DateTime From, DateTime? To, List<PayEmployeePayrollSetupDetailEntryDto> Lines)[] setups)
+        {
+            var employee = await _factory.RunAsync<IHrEmployeeService, (bool, string, long? Id)>(s => s.SaveAsync(new HrEmployeeDto { Code = code, FullName = name, IsPayrollActive = inPayroll }, branchId, "admin"));
+            foreach (var (from, to, lines) in setups)
+                await _factory.RunAsync<IPayEmployeePayrollSetupService, PaySaveResultDto>(s => s.SaveAsync(new PayEmployeePayrollSetupEntryDto
+                {
+                    EmployeeId = employee.Id!.Value, SalaryStructureId = staff.StructureId, EffectiveFrom = from, EffectiveTo = to, Details = lines
+                }, branchId, "admin"));
+        }
+        await Setup("E003", "Nisha Pal", false, (new DateTime(2026, 4, 1), null, new() { new() { SalaryComponentId = staff.BasicId, Value = 15000 } }));
+        await Setup("E004", "Vikram Shah", true, (new DateTime(2026, 7, 1), new DateTime(2026, 7, 31), new() { new() { SalaryComponentId = staff.BasicId, Value = 19000 } }),
+            (new DateTime(2026, 8, 1), null, new()
+            {
+                new() { SalaryComponentId = staff.BasicId, Value = 20000 }, new() { SalaryComponentId = staff.FoodId, Value = 1000 }, new() { SalaryComponentId = staff.RecoveryId, Value = 400 },
+                new() { SalaryComponentId = staff.LwfId, CalculationType = PayComponentCalculationType.Percentage, Value = 0.2m, PercentageOf = 20000 }
+            }));
+
+        var created = await _factory.RunAsync<IPayPayrollService, PaySaveResultDto>(s => s.CreatePayrollAsync(branchId, 8, 2026, "admin"));
+        await _factory.RunAsync<IPayPayrollService, PaySaveResultDto>(s => s.CalculateAsync(created.Id!.Value, branchId, "admin"));
+
+        // Nisha is out of payroll and Vikram's July setup is closed. His LWF (0.2% of 20000 = 40) is capped at 25;
+        // the food coupon (1000) and its recovery (400) stay in his totals but not in his net pay: 20000 - 25.
+        var details = await _factory.RunAsync<IPayPayrollService, List<PayPayrollDetailDto>>(s => s.GetDetailsAsync(created.Id!.Value, branchId));
+        Assert.Equal(new[] { "Asha Rao", "Ravi Kumar", "Vikram Shah" }, details.Select(x => x.EmployeeName));
+        Assert.Equal((21000m, 425m, 19975m), (details[2].GrossEarnings, details[2].TotalDeductions, details[2].NetPay));
     }
 
     [Fact]
@@ -197,11 +235,12 @@ public class HrPayrollTests : IClassFixture<ErpFactory>
         return (result.Success, result.Message);
     }
 
-    private record Staff(long DepartmentId, long DesignationId, long BasicId, long HraId, long PfId, long StructureId);
+    private record Staff(long DepartmentId, long DesignationId, long BasicId, long HraId, long PfId, long StructureId, long FoodId, long RecoveryId, long LwfId);
 
     /// <summary>
     /// Through the services, the first time: a department and designation, Basic/HRA/PF components,
-    /// a structure, payroll settings (round to the rupee) and two employees with active setups.
+    /// a structure, payroll settings (round down to the rupee) and two employees with active setups; also a food
+    /// coupon and its recovery that do not affect net pay, and LWF capped at 25.
     /// </summary>
     private async Task<Staff> StaffAsync(long branchId)
     {
@@ -210,25 +249,28 @@ public class HrPayrollTests : IClassFixture<ErpFactory>
         {
             var dept = await _factory.RunAsync<IHrDepartmentService, (bool, string, long? Id)>(s => s.SaveAsync(new HrDepartmentDto { Code = "OPS", Name = "Operations" }, branchId, "admin"));
             var desig = await _factory.RunAsync<IHrDesignationService, (bool, string, long? Id)>(s => s.SaveAsync(new HrDesignationDto { Code = "OPR", Name = "Operator" }, branchId, "admin"));
-            async Task<long> Component(string code, string name, PayComponentType type, PayStatutoryType statutory) =>
+            async Task<long> Component(string code, string name, PayComponentType type, PayStatutoryType statutory, bool affectsNetPay = true, decimal maxValue = 0) =>
                 (await _factory.RunAsync<IPaySalaryComponentService, (bool, string, long? Id)>(s => s.SaveAsync(
-                    new PaySalaryComponentDto { Code = code, Name = name, ComponentType = type, StatutoryType = statutory }, branchId, "admin"))).Id!.Value;
+                    new PaySalaryComponentDto { Code = code, Name = name, ComponentType = type, StatutoryType = statutory, AffectsNetPay = affectsNetPay, MaxValue = maxValue }, branchId, "admin"))).Id!.Value;
             var basic = await Component("BASIC", "Basic", PayComponentType.Earning, PayStatutoryType.None);
             var hra = await Component("HRA", "HRA", PayComponentType.Earning, PayStatutoryType.None);
             var pf = await Component("PF", "PF", PayComponentType.Deduction, PayStatutoryType.PF);
+            await Component("FOOD", "Food Coupon", PayComponentType.Earning, PayStatutoryType.None, affectsNetPay: false);
+            await Component("FOODREC", "Food Coupon Recovery", PayComponentType.Deduction, PayStatutoryType.None, affectsNetPay: false);
+            await Component("LWF", "Labour Welfare", PayComponentType.Deduction, PayStatutoryType.None, maxValue: 25);
             var structure = await _factory.RunAsync<IPaySalaryStructureService, PaySaveResultDto>(s => s.SaveAsync(new PaySalaryStructureEntryDto
             {
                 Code = "STD", Name = "Staff Standard", EffectiveFrom = new DateTime(2026, 4, 1),
                 Details =
                 {
                     new() { SalaryComponentId = basic, DefaultValue = 18000.60m },
-                    new() { SalaryComponentId = hra, CalculationType = PayComponentCalculationType.Percentage, PercentageOf = 40 },
-                    new() { SalaryComponentId = pf, DefaultValue = 1500 }
+                    new() { SalaryComponentId = hra, CalculationType = PayComponentCalculationType.Percentage, DefaultValue = 40, PercentageOf = 18000.60m },
+                    new() { SalaryComponentId = pf, CalculationType = PayComponentCalculationType.Percentage, DefaultValue = 12, PercentageOf = 18000.60m }
                 }
             }, branchId, "admin"));
             await _factory.RunAsync<IPayPayrollConfigService, (bool, string)>(s => s.SaveAsync(new PayPayrollConfigDto
             {
-                PayFrequency = PayFrequency.Monthly, WorkingDaysPerMonth = 26, WorkingDaysPerWeek = 6, OvertimeRateMultiplier = 2, RoundingType = PayRoundingType.Nearest, RoundingDigits = 0
+                PayFrequency = PayFrequency.Monthly, WorkingDaysPerMonth = 26, WorkingDaysPerWeek = 6, OvertimeRateMultiplier = 2, RoundingType = PayRoundingType.Down, RoundingDigits = 0
             }, branchId, "admin"));
 
             async Task Employee(string code, string name, List<PayEmployeePayrollSetupDetailEntryDto> lines)
@@ -241,7 +283,12 @@ public class HrPayrollTests : IClassFixture<ErpFactory>
                 }, branchId, "admin"));
                 Assert.True(setup.Success, setup.Message);
             }
-            await Employee("E001", "Asha Rao", new() { new() { SalaryComponentId = basic, Value = 25000.50m }, new() { SalaryComponentId = hra, Value = 5000 }, new() { SalaryComponentId = pf, Value = 1800.25m } });
+            await Employee("E001", "Asha Rao", new()
+            {
+                new() { SalaryComponentId = basic, Value = 25000.50m },
+                new() { SalaryComponentId = hra, CalculationType = PayComponentCalculationType.Percentage, Value = 20, PercentageOf = 25000.50m },
+                new() { SalaryComponentId = pf, CalculationType = PayComponentCalculationType.Percentage, Value = 12, PercentageOf = 15000.50m }
+            });
             await Employee("E002", "Ravi Kumar", new());
             components = await _factory.RunAsync<IPaySalaryComponentService, List<PayLookupDto>>(s => s.LookupAsync(branchId));
         }
@@ -251,6 +298,6 @@ public class HrPayrollTests : IClassFixture<ErpFactory>
         var designations = await _factory.RunAsync<IHrDesignationService, List<HrDesignationDto>>(s => s.GetAllAsync(branchId));
         var structures = await _factory.RunAsync<IPaySalaryStructureService, List<PayLookupDto>>(s => s.LookupAsync(branchId));
         return new Staff(departments.Single(x => x.Code == "OPS").Id, designations.Single(x => x.Code == "OPR").Id,
-            ids["BASIC"], ids["HRA"], ids["PF"], structures.Single(x => x.Code == "STD").Id);
+            ids["BASIC"], ids["HRA"], ids["PF"], structures.Single(x => x.Code == "STD").Id, ids["FOOD"], ids["FOODREC"], ids["LWF"]);
     }
 }

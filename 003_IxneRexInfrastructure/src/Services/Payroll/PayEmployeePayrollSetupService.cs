@@ -1,6 +1,7 @@
 using IxneRex.Core.DTOs.Payroll;
 using IxneRex.Core.Entities.HR;
 using IxneRex.Core.Entities.Payroll;
+using IxneRex.Core.Enums.Payroll;
 using IxneRex.Core.Interfaces.Payroll;
 using IxneRex.Data.Context;
 using Microsoft.EntityFrameworkCore;
@@ -151,7 +152,13 @@ namespace IxneRex.Infrastructure.Services.Payroll
 
             entity.EmployeeId = dto.EmployeeId;
             entity.SalaryStructureId = dto.SalaryStructureId;
-            entity.GrossSalary = dto.GrossSalary;
+            // With lines, the gross is the sum of the Fixed earning lines, not the value sent.
+            var componentIds = dto.Details.Select(d => d.SalaryComponentId).ToList();
+            var earningIds = await _context.PaySalaryComponents
+                .Where(c => componentIds.Contains(c.PaySalaryComponentId) && c.ComponentType == PayComponentType.Earning)
+                .Select(c => c.PaySalaryComponentId).ToListAsync();
+            entity.GrossSalary = dto.Details.Count == 0 ? dto.GrossSalary
+                : dto.Details.Where(d => d.CalculationType == PayComponentCalculationType.Fixed && earningIds.Contains(d.SalaryComponentId)).Sum(d => d.Value);
             entity.PayrollStatus = dto.PayrollStatus;
             entity.EffectiveFrom = dto.EffectiveFrom;
             entity.EffectiveTo = dto.EffectiveTo;

@@ -162,9 +162,12 @@ public class PayPayrollService : IPayPayrollService
         if (await _context.PayPayrolls.AnyAsync(x => x.BranchId == branchId && x.PayrollMonth == month && x.PayrollYear == year && !x.IsDeleted))
             return Fail($"Payroll for {month}/{year} already exists.");
 
-        // Get all active employee setups
+        // Get the active setups in force during the month, of employees in payroll runs
+        var monthStart = new DateTime(year, month, 1);
+        var monthEnd = monthStart.AddMonths(1);
         var activeSetups = await _context.PayEmployeePayrollSetups.AsNoTracking()
             .Where(x => x.BranchId == branchId && x.PayrollStatus == PayEmployeePayrollStatus.Active && !x.IsDeleted)
+            .Where(x => x.Employee.IsPayrollActive && x.EffectiveFrom < monthEnd && (x.EffectiveTo == null || x.EffectiveTo >= monthStart))
             .Include(x => x.Employee)
             .Include(x => x.Details)
             .ToListAsync();
@@ -206,22 +209,26 @@ public class PayPayrollService : IPayPayrollService
             {
                 foreach (var comp in setup.Details)
                 {
-                    // Only fixed-amount components are copied into the draft. Other calculation
-                    // types produce no earning or deduction line.
-                    if (comp.CalculationType == PayComponentCalculationType.Fixed)
+                    // Fixed and percentage components are copied into the draft. Formula lines
+                    // produce no earning or deduction line.
+                    if (comp.CalculationType is PayComponentCalculationType.Fixed or PayComponentCalculationType.Percentage)
                     {
                         var salaryComponent = await _context.PaySalaryComponents.AsNoTracking()
                             .FirstOrDefaultAsync(c => c.PaySalaryComponentId == comp.SalaryComponentId);
 
                         if (salaryComponent != null)
                         {
+                            // A percentage line is Value percent of PercentageOf, capped at the
+                            // component's MaxValue when that is above 0.
+                            var amount = comp.CalculationType == PayComponentCalculationType.Fixed ? comp.Value
+                                : Math.Min(Math.Round(comp.Value * comp.PercentageOf / 100, 2), salaryComponent.MaxValue > 0 ? salaryComponent.MaxValue : decimal.MaxValue);
                             // Any component type other than Earning is recorded as a deduction.
                             if (salaryComponent.ComponentType == PayComponentType.Earning)
                             {
                                 detail.Earnings.Add(new PayPayrollDetailEarning
                                 {
                                     SalaryComponentId = comp.SalaryComponentId,
-                                    Amount = comp.Value,
+                                    Amount = amount,
                                     UserCreated = user
                                 });
                             }
@@ -230,7 +237,7 @@ public class PayPayrollService : IPayPayrollService
                                 detail.Deductions.Add(new PayPayrollDetailDeduction
                                 {
                                     SalaryComponentId = comp.SalaryComponentId,
-                                    Amount = comp.Value,
+                                    Amount = amount,
                                     StatutoryType = salaryComponent.StatutoryType,
                                     IsEmployerContribution = false,
                                     UserCreated = user
@@ -254,15 +261,19 @@ public class PayPayrollService : IPayPayrollService
                     // the run.
                     if (sd.SalaryComponent is null) continue;
 
-                    // Only fixed amounts for now in creation
-                    if (sd.CalculationType == PayComponentCalculationType.Fixed)
+                    // Fixed and percentage lines are copied (a percentage is DefaultValue percent of
+                    // PercentageOf, capped at the component's MaxValue when that is above 0);
+                    // Formula lines are not.
+                    if (sd.CalculationType is PayComponentCalculationType.Fixed or PayComponentCalculationType.Percentage)
                     {
+                        var amount = sd.CalculationType == PayComponentCalculationType.Fixed ? sd.DefaultValue
+                            : Math.Min(Math.Round(sd.DefaultValue * sd.PercentageOf / 100, 2), sd.SalaryComponent.MaxValue > 0 ? sd.SalaryComponent.MaxValue : decimal.MaxValue);
                         if (sd.SalaryComponent.ComponentType == PayComponentType.Earning)
                         {
                             detail.Earnings.Add(new PayPayrollDetailEarning
                             {
                                 SalaryComponentId = sd.SalaryComponentId,
-                                Amount = sd.DefaultValue,
+                                Amount = amount,
                                 UserCreated = user
                             });
                         }
@@ -271,7 +282,7 @@ public class PayPayrollService : IPayPayrollService
                             detail.Deductions.Add(new PayPayrollDetailDeduction
                             {
                                 SalaryComponentId = sd.SalaryComponentId,
-                                Amount = sd.DefaultValue,
+                                Amount = amount,
                                 StatutoryType = sd.SalaryComponent.StatutoryType,
                                 IsEmployerContribution = false,
                                 UserCreated = user
@@ -308,7 +319,8 @@ public class PayPayrollService : IPayPayrollService
             .FirstOrDefaultAsync(x => x.BranchId == branchId);
 
         var details = await _context.PayPayrollDetails
-            .Include(x => x.Earnings).Include(x => x.Deductions)
+            .Include(x => x.Earnings).ThenInclude(e => e.SalaryComponent)
+            .Include(x => x.Deductions).ThenInclude(e => e.SalaryComponent)
             .Where(x => x.PayPayrollId == payrollId && !x.IsDeleted)
             .ToListAsync();
 
@@ -347,11 +359,18 @@ public class PayPayrollService : IPayPayrollService
             d.TotalEmployerContributions = d.Deductions.Where(d => d.IsEmployerContribution).Sum(d => d.Amount);
 
             d.GrossEarnings = d.TotalEarnings + d.TotalOvertime;
-            d.NetPay = d.GrossEarnings - d.TotalDeductions;
+            // Lines whose component does not affect net pay stay in the totals above but not in net pay.
+            d.NetPay = d.GrossEarnings - d.TotalDeductions
+                - d.Earnings.Where(e => !e.SalaryComponent.AffectsNetPay).Sum(e => e.Amount)
+                + d.Deductions.Where(x => !x.IsEmployerContribution && !x.SalaryComponent.AffectsNetPay).Sum(x => x.Amount);
 
             // Rounding
             if (config is not null && config.RoundingType == PayRoundingType.Nearest)
                 d.NetPay = Math.Round(d.NetPay, config.RoundingDigits, MidpointRounding.AwayFromZero);
+            else if (config is not null && config.RoundingType == PayRoundingType.Up)
+                d.NetPay = Math.Round(d.NetPay, config.RoundingDigits, MidpointRounding.ToPositiveInfinity);
+            else if (config is not null && config.RoundingType == PayRoundingType.Down)
+                d.NetPay = Math.Round(d.NetPay, config.RoundingDigits, MidpointRounding.ToNegativeInfinity);
 
             totalGross += d.GrossEarnings;
             totalDeductions += d.TotalDeductions;

@@ -62,12 +62,13 @@ public class ServiceModuleTests : IClassFixture<ErpFactory>
         var acc = await _factory.RunAsync<ISrvAccessoryService, SrvSaveResultDto>(s => s.SaveAsync(new SrvAccessoryEntryDto { AccessoryName = "Charger" }, branch, User));
         Assert.True(acc.Success, acc.Message);
         Assert.StartsWith("ACC", (await _factory.RunAsync<ISrvAccessoryService, SrvAccessoryDto?>(s => s.GetAsync(acc.Id!.Value, branch)))!.AccessoryCode);
+        var complaints = await _factory.RunAsync<ISrvComplaintService, int>(s => s.CountAsync(branch, null));
         var complaint = await _factory.RunAsync<ISrvComplaintService, SrvSaveResultDto>(s => s.SaveAsync(new SrvComplaintEntryDto { ComplaintName = "No display" }, branch, User));
         Assert.True(complaint.Success, complaint.Message);
 
         var defaults = await _factory.RunAsync<ISrvComplaintService, SrvSaveResultDto>(s => s.ApplyDefaultsAsync(SrvComplaintCatalog.Printer, branch, User));
         Assert.True(defaults.Success, defaults.Message);
-        Assert.Equal(SrvComplaintCatalog.Names(SrvComplaintCatalog.Printer)!.Count + 1,
+        Assert.Equal(complaints + SrvComplaintCatalog.Names(SrvComplaintCatalog.Printer)!.Count + 1,
             await _factory.RunAsync<ISrvComplaintService, int>(s => s.CountAsync(branch, null)));
         Assert.Contains("already exist", (await _factory.RunAsync<ISrvComplaintService, SrvSaveResultDto>(s => s.ApplyDefaultsAsync(SrvComplaintCatalog.Printer, branch, User))).Message);
 
@@ -97,11 +98,62 @@ public class ServiceModuleTests : IClassFixture<ErpFactory>
     }
 
     [Fact]
+    public async Task Generated_codes_do_not_repeat_a_live_one_after_a_delete()
+    {
+        var (branch, debtor, _, _) = await SetupAsync();
+        // Saves two rows with generated codes, deletes the first and saves a third: the codes of the second and third.
+        async Task<(string?, string?)> CodesAsync<T>(Func<T, string, Task<SrvSaveResultDto>> save, Func<T, long, Task<SrvSaveResultDto>> delete, Func<T, long, Task<string?>> code) where T : notnull
+        {
+            var first = await _factory.RunAsync<T, SrvSaveResultDto>(s => save(s, "Gen A"));
+            var second = await _factory.RunAsync<T, SrvSaveResultDto>(s => save(s, "Gen B"));
+            await _factory.RunAsync<T, SrvSaveResultDto>(s => delete(s, first.Id!.Value));
+            var third = await _factory.RunAsync<T, SrvSaveResultDto>(s => save(s, "Gen C"));
+            return (await _factory.RunAsync<T, string?>(s => code(s, second.Id!.Value)), await _factory.RunAsync<T, string?>(s => code(s, third.Id!.Value)));
+        }
+
+        var codes = new[]
+        {
+            await CodesAsync<ISrvTechnicianService>((s, n) => s.SaveAsync(new SrvTechnicianEntryDto { TechnicianName = n }, branch, User), (s, id) => s.DeleteAsync(id, branch), async (s, id) => (await s.GetAsync(id, branch))?.TechnicianCode),
+            await CodesAsync<ISrvAccessoryService>((s, n) => s.SaveAsync(new SrvAccessoryEntryDto { AccessoryName = n }, branch, User), (s, id) => s.DeleteAsync(id, branch), async (s, id) => (await s.GetAsync(id, branch))?.AccessoryCode),
+            await CodesAsync<ISrvComplaintService>((s, n) => s.SaveAsync(new SrvComplaintEntryDto { ComplaintName = n }, branch, User), (s, id) => s.DeleteAsync(id, branch), async (s, id) => (await s.GetAsync(id, branch))?.ComplaintCode),
+            await CodesAsync<ISrvAMCContractService>((s, n) => s.SaveAsync(new SrvAMCContractEntryDto { LedgerId = debtor, Plan = n, StartDate = DateTime.Today, EndDate = DateTime.Today.AddYears(1) }, branch, User), (s, id) => s.DeleteAsync(id, branch), async (s, id) => (await s.GetAsync(id, branch))?.AMCNumber),
+        };
+        Assert.All(codes, c => Assert.NotEqual(c.Item1, c.Item2));
+
+        // The complaint catalogue's defaults are numbered the same way, after the deleted complaint above.
+        await _factory.RunAsync<ISrvComplaintService, SrvSaveResultDto>(s => s.ApplyDefaultsAsync(SrvComplaintCatalog.XeroxCopier, branch, User));
+        var complaintCodes = await _factory.DbAsync(db => db.SrvComplaints.Where(c => c.BranchId == branch).Select(c => c.ComplaintCode).ToListAsync());
+        Assert.Equal(complaintCodes.Count, complaintCodes.Distinct().Count());
+    }
+
+    [Fact]
+    public async Task Counts_take_the_same_search_as_their_pages()
+    {
+        var (branch, debtor, _, item) = await SetupAsync();
+        await _factory.RunAsync<ISrvTechnicianService, SrvSaveResultDto>(s => s.SaveAsync(new SrvTechnicianEntryDto { TechnicianName = "Counted", MobileNo = "9877700001" }, branch, User));
+        var inwardId = (await SaveInwardAsync(branch, new SrvServiceInwardEntryDto { LedgerId = debtor, CustomerName = "Count Customer", IsNewAsset = true, ItemId = item, SerialNumber = "SN-COUNT-1" })).Id!.Value;
+        var assetId = (await _factory.RunAsync<ISrvServiceInwardService, SrvServiceInwardDto?>(s => s.GetAsync(inwardId, branch)))!.AssetId;
+        var jobId = (await SaveJobAsync(branch, new SrvServiceJobEntryDto { SrvServiceInwardId = inwardId, Status = SrvJobStatus.ReadyForDelivery, Labour = { new() { Amount = 300 } } })).Id!.Value;
+        Assert.True((await _factory.RunAsync<ISrvServiceBillingService, SrvSaveResultDto>(s => s.SaveAsync(new SrvServiceBillingEntryDto { SrvServiceJobId = jobId }, branch, User))).Success);
+        await _factory.RunAsync<ISrvAMCContractService, SrvSaveResultDto>(s => s.SaveAsync(new SrvAMCContractEntryDto { LedgerId = debtor, AssetId = assetId, StartDate = DateTime.Today, EndDate = DateTime.Today.AddYears(1) }, branch, User));
+
+        // Each search term is matched only by the field its count left out: mobile number, serial, customer name, customer name, asset serial.
+        Assert.Equal(new[] { (1, 1), (1, 1), (1, 1), (1, 1), (1, 1) }, new[]
+        {
+            ((await _factory.RunAsync<ISrvTechnicianService, List<SrvTechnicianDto>>(s => s.SearchAsync(branch, "98777", 1, 50))).Count, await _factory.RunAsync<ISrvTechnicianService, int>(s => s.CountAsync(branch, "98777"))),
+            ((await _factory.RunAsync<ISrvServiceInwardService, List<SrvServiceInwardDto>>(s => s.SearchAsync(branch, null, "SN-COUNT", 1, 50))).Count, await _factory.RunAsync<ISrvServiceInwardService, int>(s => s.CountAsync(branch, null, "SN-COUNT"))),
+            ((await _factory.RunAsync<ISrvServiceJobService, List<SrvServiceJobDto>>(s => s.SearchAsync(branch, null, "Count Customer", 1, 50))).Count, await _factory.RunAsync<ISrvServiceJobService, int>(s => s.CountAsync(branch, null, "Count Customer"))),
+            ((await _factory.RunAsync<ISrvServiceBillingService, List<SrvServiceBillingDto>>(s => s.SearchAsync(branch, "Count Customer", 1, 50))).Count, await _factory.RunAsync<ISrvServiceBillingService, int>(s => s.CountAsync(branch, "Count Customer"))),
+            ((await _factory.RunAsync<ISrvAMCContractService, List<SrvAMCContractDto>>(s => s.SearchAsync(branch, "SN-COUNT", 1, 50))).Count, await _factory.RunAsync<ISrvAMCContractService, int>(s => s.CountAsync(branch, "SN-COUNT"))),
+        });
+    }
+
+    [Fact]
     public async Task Customer_assets_and_AMC_contracts_are_kept_per_ledger()
     {
         var (branch, debtor, _, item) = await SetupAsync();
 
-        var asset = await _factory.RunAsync<ISrvCustomerAssetService, SrvSaveResultDto>(s => s.SaveAsync(new SrvCustomerAssetEntryDto { LedgerId = debtor, ItemId = item, SerialNumber = "SN-AMC-1", Model = "X1" }, branch, User));
+        var asset = await _factory.RunAsync<ISrvCustomerAssetService, SrvSaveResultDto>(s => s.SaveAsync(new SrvCustomerAssetEntryDto { LedgerId = debtor, ItemId = item, SerialNumber = "SN-AMC-1 ", Model = "X1" }, branch, User));
         Assert.True(asset.Success, asset.Message);
         var owned = await _factory.RunAsync<ISrvCustomerAssetService, List<SrvCustomerAssetDto>>(s => s.ForLedgerAsync(branch, debtor));
         Assert.Contains(owned, a => a.SrvCustomerAssetId == asset.Id && a.ItemName == "Laptop Battery" && a.CustomerName == "Ravi Traders");
@@ -118,7 +170,9 @@ public class ServiceModuleTests : IClassFixture<ErpFactory>
 
         var expiring = await _factory.RunAsync<ISrvReportService, List<SrvAmcExpiryRowDto>>(s => s.AmcExpiryAsync(branch, new SrvServiceReportFilterDto()));
         Assert.Contains(expiring, r => r.SrvAMCContractId == saved.Id && r.AssetSerial == "SN-AMC-1");
-        Assert.True((await _factory.RunAsync<ISrvReportService, SrvDashboardDto>(s => s.GetDashboardAsync(branch))).AmcExpiringSoonCount >= 1);
+        var dashboard = await _factory.RunAsync<ISrvReportService, SrvDashboardDto>(s => s.GetDashboardAsync(branch));
+        Assert.Contains(dashboard.UpcomingAmc, r => r.SrvAMCContractId == saved.Id && r.AssetSerial == "SN-AMC-1");
+        Assert.True(dashboard.ExpiringAmcContracts >= 1);
 
         amc.EndDate = amc.StartDate.AddDays(-1);
         Assert.Equal("End date must be after the start date.", (await _factory.RunAsync<ISrvAMCContractService, SrvSaveResultDto>(s => s.SaveAsync(amc, branch, User))).Message);
@@ -143,10 +197,13 @@ public class ServiceModuleTests : IClassFixture<ErpFactory>
         Assert.Equal("Adapter", Assert.Single(inward.Accessories).AccessoryName);
         Assert.Null(inward.IsWarrantyValid);
 
-        // A second visit for the registered asset under warranty.
+        // Two more visits for the registered asset, whose warranty runs to next month and whose AMC ended 60 days ago.
+        await _factory.RunAsync<ISrvCustomerAssetService, SrvSaveResultDto>(s => s.SaveAsync(new SrvCustomerAssetEntryDto { SrvCustomerAssetId = inward.AssetId!.Value, LedgerId = debtor, ItemId = item, SerialNumber = "SN-IN-1", WarrantyTo = DateTime.Today.AddMonths(1), AMCFrom = DateTime.Today.AddYears(-1), AMCTo = DateTime.Today.AddDays(-60) }, branch, User));
         var second = await SaveInwardAsync(branch, new SrvServiceInwardEntryDto { LedgerId = debtor, AssetId = inward.AssetId, CoverageType = SrvCoverageType.Warranty });
         var again = (await _factory.RunAsync<ISrvServiceInwardService, SrvServiceInwardDto?>(s => s.GetAsync(second.Id!.Value, branch)))!;
         Assert.Equal(("SN-IN-1", item, true), (again.SerialNumber, again.ItemId, again.IsWarrantyValid));
+        var third = await SaveInwardAsync(branch, new SrvServiceInwardEntryDto { LedgerId = debtor, AssetId = inward.AssetId, CoverageType = SrvCoverageType.AMC });
+        Assert.False((await _factory.RunAsync<ISrvServiceInwardService, SrvServiceInwardDto?>(s => s.GetAsync(third.Id!.Value, branch)))!.IsAMCActive);
         Assert.Contains(await _factory.RunAsync<ISrvServiceInwardService, List<SrvServiceInwardDto>>(s => s.SearchAsync(branch, null, "SN-IN-1", 1, 10)), x => x.SrvServiceInwardId == first.Id);
     }
 
@@ -182,15 +239,17 @@ public class ServiceModuleTests : IClassFixture<ErpFactory>
         var card = Assert.Single(await _factory.RunAsync<ISrvServiceJobService, List<SrvServiceJobDto>>(s => s.ForInwardAsync(branch, inwardId)));
         Assert.StartsWith("JC-", card.JobCardNumber);
         Assert.Equal(("Ravi Traders", "9800000001", "Murugan", 1, 1), (card.CustomerName, card.ContactNo, card.TechnicianName, card.Parts.Count, card.Labour.Count));
-        Assert.Equal(before.PendingQuotationCount + 1, (await _factory.RunAsync<ISrvReportService, SrvDashboardDto>(s => s.GetDashboardAsync(branch))).PendingQuotationCount);
+        var quoted = await _factory.RunAsync<ISrvReportService, SrvDashboardDto>(s => s.GetDashboardAsync(branch));
+        Assert.Equal((before.InwardToday + 1, before.PendingApprovals + 1), (quoted.InwardToday, quoted.PendingApprovals));
 
         // Approval moves the job from waiting for approval to repair.
         var approved = await _factory.RunAsync<ISrvServiceJobService, SrvSaveResultDto>(s => s.ApproveAsync(card.Approvals.Single().SrvServiceApprovalId, SrvApprovalStatus.Approved, branch, User));
         Assert.True(approved.Success, approved.Message);
         var mid = await _factory.RunAsync<ISrvReportService, SrvDashboardDto>(s => s.GetDashboardAsync(branch));
-        Assert.Equal(before.OpenJobCount + 1, mid.OpenJobCount);
+        Assert.Equal(before.ActiveJobs + 1, mid.ActiveJobs);
+        Assert.Equal(("SN-FLOW-1", SrvJobStatus.UnderRepair), mid.PendingJobs.Where(r => r.SrvServiceJobId == jobId).Select(r => (r.SerialNumber, r.Status)).Single());
         Assert.Equal(1, mid.TechnicianLoad.Single(t => t.TechnicianId == tech).JobCount);
-        Assert.Equal(before.SparesRevenueThisMonth + 1000, mid.SparesRevenueThisMonth);
+        Assert.Equal(before.MonthRevenue + 1000, mid.MonthRevenue);
 
         // The job is ready; the inward follows it.
         Assert.True((await _factory.RunAsync<ISrvServiceJobService, SrvSaveResultDto>(s => s.ChangeStatusAsync(jobId, SrvJobStatus.ReadyForDelivery, branch, User))).Success);
@@ -214,7 +273,7 @@ public class ServiceModuleTests : IClassFixture<ErpFactory>
         // Reports. Posting the bill to accounts is not a job of this module: it is marked billed through the DbContext.
         await _factory.DbAsync(async db => await db.SrvServiceBillings.Where(b => b.SrvServiceBillingId == bill.Id).ExecuteUpdateAsync(u => u.SetProperty(b => b.Status, SrvBillingStatus.Billed)));
         var after = await _factory.RunAsync<ISrvReportService, SrvDashboardDto>(s => s.GetDashboardAsync(branch));
-        Assert.Equal((before.ClosedJobCount + 1, before.OpenJobCount, before.OpenInwardCount), (after.ClosedJobCount, after.OpenJobCount, after.OpenInwardCount));
+        Assert.Equal((before.ClosedJobCount + 1, before.ActiveJobs, before.OpenInwards), (after.ClosedJobCount, after.ActiveJobs, after.OpenInwards));
         var filter = new SrvServiceReportFilterDto { FromDate = DateTime.Today, ToDate = DateTime.Today };
         var row = (await _factory.RunAsync<ISrvReportService, List<SrvJobStatusRowDto>>(s => s.JobStatusAsync(branch, new() { TechnicianId = tech }))).Single();
         Assert.Equal((card.JobCardNumber, "Ravi Traders", "SN-FLOW-1", SrvJobStatus.Delivered), (row.JobCardNumber, row.CustomerName, row.SerialNumber, row.Status));
@@ -223,6 +282,30 @@ public class ServiceModuleTests : IClassFixture<ErpFactory>
         Assert.Contains(await _factory.RunAsync<ISrvReportService, List<SrvPartsUsageRowDto>>(s => s.PartsUsageAsync(branch, filter)), p => p.ItemId == item && p.Amount >= 1000);
         var revenue = (await _factory.RunAsync<ISrvReportService, List<SrvServiceRevenueRowDto>>(s => s.ServiceRevenueAsync(branch, new() { LedgerId = debtor }))).Single();
         Assert.Equal((billed.BillingNo, ready.ServiceNumber, 1780m), (revenue.BillingNo, revenue.ServiceNumber, revenue.TotalAmount));
+    }
+
+    [Fact]
+    public async Task Job_card_save_keeps_a_recorded_approval_and_a_job_created_ready_is_completed()
+    {
+        var (branch, debtor, _, _) = await SetupAsync();
+        var inwardId = (await SaveInwardAsync(branch, new SrvServiceInwardEntryDto { LedgerId = debtor })).Id!.Value;
+        var entry = new SrvServiceJobEntryDto { SrvServiceInwardId = inwardId, Status = SrvJobStatus.WaitingForApproval, Approvals = { new() { TotalEstimate = 500 } } };
+        var jobId = (await SaveJobAsync(branch, entry)).Id!.Value;
+        var estimate = (await _factory.RunAsync<ISrvServiceJobService, SrvServiceJobDto?>(s => s.GetAsync(jobId, branch)))!.Approvals.Single();
+        await _factory.RunAsync<ISrvServiceJobService, SrvSaveResultDto>(s => s.ApproveAsync(estimate.SrvServiceApprovalId, SrvApprovalStatus.Approved, branch, "mgr.ravi"));
+        var recorded = (await _factory.RunAsync<ISrvServiceJobService, SrvServiceJobDto?>(s => s.GetAsync(jobId, branch)))!.Approvals.Single();
+
+        // The technician saves the work with the approved estimate and a second estimate approved now.
+        entry.SrvServiceJobId = jobId;
+        entry.Status = SrvJobStatus.UnderRepair;
+        entry.Approvals = [new() { SrvServiceApprovalId = recorded.SrvServiceApprovalId, TotalEstimate = 500, ApprovalStatus = SrvApprovalStatus.Approved }, new() { TotalEstimate = 200, ApprovalStatus = SrvApprovalStatus.Approved }];
+        Assert.True((await _factory.RunAsync<ISrvServiceJobService, SrvSaveResultDto>(s => s.SaveAsync(entry, branch, "tech.bhavani"))).Success);
+        var approvals = (await _factory.RunAsync<ISrvServiceJobService, SrvServiceJobDto?>(s => s.GetAsync(jobId, branch)))!.Approvals.OrderByDescending(a => a.TotalEstimate).ToList();
+        Assert.Equal(("mgr.ravi", recorded.ApprovalDate), (approvals[0].ApprovedBy, approvals[0].ApprovalDate));
+        Assert.Equal("tech.bhavani", approvals[1].ApprovedBy);
+
+        var ready = (await SaveJobAsync(branch, new SrvServiceJobEntryDto { SrvServiceInwardId = inwardId, Status = SrvJobStatus.ReadyForDelivery })).Id!.Value;
+        Assert.NotNull((await _factory.RunAsync<ISrvServiceJobService, SrvServiceJobDto?>(s => s.GetAsync(ready, branch)))!.CompletedOn);
     }
 
     [Fact]

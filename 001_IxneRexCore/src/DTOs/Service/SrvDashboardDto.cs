@@ -16,17 +16,11 @@ public class SrvDashboardDto
     public decimal MonthRevenue { get; set; }
 
     /// <summary>
-    /// The counts, spares revenue and technician load that the report service fills.
+    /// The further counts and technician load that the report service fills.
     /// </summary>
-    public int OpenInwardCount { get; set; }
-    public int OpenJobCount { get; set; }
-    public int PendingQuotationCount { get; set; }
-    public int CompletedJobCount { get; set; }
     public int ClosedJobCount { get; set; }
     public int WaitingPartCount { get; set; }
-    public int AmcExpiringSoonCount { get; set; }
     public int DelayedJobCount { get; set; }
-    public decimal SparesRevenueThisMonth { get; set; }
     public List<SrvTechnicianLoadRowDto> TechnicianLoad { get; set; } = new();
 
     /// <summary>

@@ -1,22 +1,29 @@
 using IxneRex.Core.DTOs.Service;
+using IxneRex.Core.Entities.Service;
 using IxneRex.Core.Enums.Service;
 
 namespace IxneRex.Infrastructure.Services.Service;
 
 public static class CoverageEligibility
 {
-    public static bool? WarrantyValid(SrvServiceInwardEntryDto dto)
+    /// <summary>
+    /// Valid when today falls inside the asset's warranty period; a missing From is open, a missing
+    /// To is not valid.
+    /// </summary>
+    public static bool? WarrantyValid(SrvServiceInwardEntryDto dto, SrvCustomerAsset? asset)
     {
         if (dto.AssetId is null) return null;
         if (!dto.CoverageType.Equals(SrvCoverageType.Warranty)) return null;
-        _ = DateTime.Today;
-        return true;
+        return (asset?.WarrantyFrom == null || asset.WarrantyFrom <= DateTime.Today) && asset?.WarrantyTo >= DateTime.Today;
     }
 
-    public static bool? AMCActive(SrvServiceInwardEntryDto dto)
+    /// <summary>
+    /// Active when today falls inside the asset's AMC period, read the same way as the warranty.
+    /// </summary>
+    public static bool? AMCActive(SrvServiceInwardEntryDto dto, SrvCustomerAsset? asset)
     {
         if (dto.AssetId is null) return null;
         if (!dto.CoverageType.Equals(SrvCoverageType.AMC)) return null;
-        return true;
+        return (asset?.AMCFrom == null || asset.AMCFrom <= DateTime.Today) && asset?.AMCTo >= DateTime.Today;
     }
 }

@@ -41,11 +41,11 @@ public class SrvAMCContractService : ISrvAMCContractService
         if (!string.IsNullOrWhiteSpace(search))
         {
             var s = search.Trim();
-            // Unlike SearchAsync, this filter does not look at the asset serial number.
             q = q.Where(x => x.AMCNumber.Contains(s)
                 || (x.CustomerName != null && x.CustomerName.Contains(s))
                 || (x.Ledger != null && x.Ledger.LedgerName.Contains(s))
-                || (x.ContactNo != null && x.ContactNo.Contains(s)));
+                || (x.ContactNo != null && x.ContactNo.Contains(s))
+                || (x.Asset != null && x.Asset.SerialNumber != null && x.Asset.SerialNumber.Contains(s)));
         }
         return await q.CountAsync();
     }
@@ -101,7 +101,7 @@ public class SrvAMCContractService : ISrvAMCContractService
 
         if (amcNumber == null)
         {
-            var count = await _context.SrvAMCContracts.CountAsync(x => x.BranchId == branchId);
+            var count = await _context.SrvAMCContracts.IgnoreQueryFilters().CountAsync(x => x.BranchId == branchId);
             // Numbering counts every row of the branch, deleted ones included, and pads to six
             // digits, so 41 existing rows give "AMC000042".
             row.AMCNumber = $"AMC{count + 1:000000}";

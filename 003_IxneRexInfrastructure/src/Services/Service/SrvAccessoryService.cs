@@ -106,7 +106,7 @@ public class SrvAccessoryService : ISrvAccessoryService
         // The count covers all branch rows, including deleted ones, plus one: 9 rows give
         // ACC000010. A blank code on update also receives a fresh number.
         entity.AccessoryCode = accessoryCode
-            ?? $"ACC{(await _context.SrvAccessories.CountAsync(x => x.BranchId == branchId) + 1):000000}";
+            ?? $"ACC{(await _context.SrvAccessories.IgnoreQueryFilters().CountAsync(x => x.BranchId == branchId) + 1):000000}";
         entity.AccessoryName = dto.AccessoryName;
         entity.IsActive = dto.IsActive;
         entity.Remarks = dto.Remarks;

@@ -115,7 +115,7 @@ namespace IxneRex.Infrastructure.Services.Service
             // Generated codes are "CMP" plus a six-digit number from the count of all branch rows
             // including deleted ones: with 41 rows the next is CMP000042. On update with a blank
             // code the existing code is replaced by a newly generated one.
-            entity.ComplaintCode = code ?? ("CMP" + (await _context.SrvComplaints.CountAsync(x => x.BranchId == branchId) + 1).ToString("000000"));
+            entity.ComplaintCode = code ?? ("CMP" + (await _context.SrvComplaints.IgnoreQueryFilters().CountAsync(x => x.BranchId == branchId) + 1).ToString("000000"));
             entity.ComplaintName = dto.ComplaintName;
             entity.IsActive = dto.IsActive;
             entity.Remarks = dto.Remarks;
@@ -159,7 +159,7 @@ namespace IxneRex.Infrastructure.Services.Service
 
             // Starts numbering after the current branch row count, same rule as SaveAsync;
             // incremented per added row so codes in one batch are consecutive.
-            var seq = await _context.SrvComplaints.CountAsync(x => x.BranchId == branchId) + 1;
+            var seq = await _context.SrvComplaints.IgnoreQueryFilters().CountAsync(x => x.BranchId == branchId) + 1;
             var added = 0;
 
             foreach (var name in defaults)

@@ -99,8 +99,7 @@ public class SrvCustomerAssetService : ISrvCustomerAssetService
         entity.CategoryId = dto.CategoryId;
         entity.BrandId = dto.BrandId;
         entity.Model = dto.Model;
-        // The check above compares the trimmed serial, but the value stored here is untrimmed.
-        entity.SerialNumber = dto.SerialNumber;
+        entity.SerialNumber = dto.SerialNumber?.Trim();
         entity.AssetNumber = dto.AssetNumber;
         entity.PurchaseDate = dto.PurchaseDate;
         entity.PurchaseInvoiceNo = dto.PurchaseInvoiceNo;

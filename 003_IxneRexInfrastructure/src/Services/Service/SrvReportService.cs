@@ -1,4 +1,6 @@
+using System.Linq.Expressions;
 using IxneRex.Core.DTOs.Service;
+using IxneRex.Core.Entities.Service;
 using IxneRex.Core.Enums.Service;
 using IxneRex.Core.Interfaces.Service;
 using IxneRex.Data.Context;
@@ -43,27 +45,30 @@ public class SrvReportService : ISrvReportService
         var dto = new SrvDashboardDto();
         // Each count is a separate round trip on the same context and is awaited in turn; the
         // calls must not run in parallel on one DbContext.
-        dto.OpenInwardCount = await _context.SrvServiceInwards.CountAsync(x =>
+        dto.InwardToday = await _context.SrvServiceInwards.CountAsync(x =>
+            !x.IsDeleted && x.BranchId == branchId && x.ServiceDate.Date == today);
+        dto.OpenInwards = await _context.SrvServiceInwards.CountAsync(x =>
             !x.IsDeleted && x.BranchId == branchId && openStatuses.Contains(x.Status));
-        dto.OpenJobCount = await _context.SrvServiceJobs.CountAsync(x =>
-            !x.IsDeleted && x.BranchId == branchId && activeJobStatuses.Contains(x.Status));
+        // The active jobs as job status rows; ActiveJobs counts them.
+        dto.PendingJobs = await _context.SrvServiceJobs.AsNoTracking()
+            .Where(x => !x.IsDeleted && x.BranchId == branchId && activeJobStatuses.Contains(x.Status))
+            .OrderByDescending(x => x.JobCardNumber).Select(JobStatusRow).ToListAsync();
+        dto.ActiveJobs = dto.PendingJobs.Count;
         // An inward whose job waits for the customer's approval is InProgress, one of the open
-        // statuses, so these inwards are counted in OpenInwardCount as well.
-        dto.PendingQuotationCount = await _context.SrvServiceInwards.CountAsync(x =>
+        // statuses, so these inwards are counted in OpenInwards as well.
+        dto.PendingApprovals = await _context.SrvServiceInwards.CountAsync(x =>
             !x.IsDeleted && x.BranchId == branchId && x.Jobs.Any(j => !j.IsDeleted && j.Status == SrvJobStatus.WaitingForApproval));
-        dto.CompletedJobCount = await _context.SrvServiceJobs.CountAsync(x =>
+        dto.ReadyForDelivery = await _context.SrvServiceJobs.CountAsync(x =>
             !x.IsDeleted && x.BranchId == branchId && x.Status == SrvJobStatus.ReadyForDelivery);
         dto.ClosedJobCount = await _context.SrvServiceJobs.CountAsync(x =>
             !x.IsDeleted && x.BranchId == branchId && x.Status == SrvJobStatus.Delivered);
         dto.WaitingPartCount = await _context.SrvServiceJobs.CountAsync(x =>
             !x.IsDeleted && x.BranchId == branchId && x.Status == SrvJobStatus.WaitingForSpare);
 
-        // The AMC window is inclusive at both ends, today through today+30, so a contract ending
-        // today still counts as expiring soon.
-        var amcHorizon = today.AddDays(30).Date;
-        dto.AmcExpiringSoonCount = await _context.SrvAMCContracts.CountAsync(x =>
-            !x.IsDeleted && x.BranchId == branchId && x.Status == SrvContractStatus.Active
-            && x.EndDate.Date >= today.Date && x.EndDate.Date <= amcHorizon);
+        // AmcExpiryAsync's default window is inclusive at both ends, today through today+30, so a
+        // contract ending today still counts as expiring soon.
+        dto.UpcomingAmc = await AmcExpiryAsync(branchId, new SrvServiceReportFilterDto());
+        dto.ExpiringAmcContracts = dto.UpcomingAmc.Count;
 
         // Counts active, WaitingForSpare and ReadyForDelivery jobs whose inward's expected delivery
         // date is before today; a job with no inward or no expected date is never counted as
@@ -76,7 +81,7 @@ public class SrvReportService : ISrvReportService
             && x.Inward.ExpectedDeliveryDate.Value.Date < today.Date);
 
         // Spares revenue booked this month (statement value of part lines).
-        dto.SparesRevenueThisMonth = await _context.SrvServiceJobParts
+        dto.MonthRevenue = await _context.SrvServiceJobParts
             .Include(x => x.Job)
             .Where(x => !x.IsDeleted && x.Job != null && x.Job.BranchId == branchId
                 && x.Job.UserCreatedOn.Date >= monthStart.Date)
@@ -127,30 +132,35 @@ public class SrvReportService : ISrvReportService
         if (filter.ToDate.HasValue)
             query = query.Where(x => x.Inward != null && x.Inward.ServiceDate.Date <= filter.ToDate.Value.Date);
 
-        // Rows are ordered by job card number descending, with no date tie-break. Missing inward
-        // data is projected as an empty service number, Normal priority and DateTime.MinValue
-        // service date.
+        // Rows are ordered by job card number descending, with no date tie-break.
         var rows = await query
             .OrderByDescending(x => x.JobCardNumber)
-            .Select(x => new SrvJobStatusRowDto
-            {
-                SrvServiceJobId = x.SrvServiceJobId,
-                SrvServiceInwardId = x.SrvServiceInwardId,
-                ServiceNumber = x.Inward != null ? x.Inward.ServiceNumber : "",
-                JobCardNumber = x.JobCardNumber,
-                CustomerName = x.Inward != null && x.Inward.Ledger != null ? x.Inward.Ledger.LedgerName : null,
-                ItemName = x.Inward != null && x.Inward.Item != null ? x.Inward.Item.ItemName : null,
-                SerialNumber = x.Inward != null ? x.Inward.SerialNumber : null,
-                TechnicianName = x.Technician != null ? x.Technician.TechnicianName : null,
-                Status = x.Status,
-                Priority = x.Inward != null ? x.Inward.Priority : IxneRex.Core.Enums.Service.SrvPriority.Normal,
-                ServiceDate = x.Inward != null ? x.Inward.ServiceDate : DateTime.MinValue,
-                ExpectedDeliveryDate = x.Inward != null ? x.Inward.ExpectedDeliveryDate : null
-            })
+            .Select(JobStatusRow)
             .ToListAsync();
 
         return rows;
     }
+
+    /// <summary>
+    /// One job card as a job status row, for JobStatusAsync and the dashboard's pending jobs.
+    /// Missing inward data is projected as an empty service number, Normal priority and
+    /// DateTime.MinValue service date.
+    /// </summary>
+    private static readonly Expression<Func<SrvServiceJob, SrvJobStatusRowDto>> JobStatusRow = x => new SrvJobStatusRowDto
+    {
+        SrvServiceJobId = x.SrvServiceJobId,
+        SrvServiceInwardId = x.SrvServiceInwardId,
+        ServiceNumber = x.Inward != null ? x.Inward.ServiceNumber : "",
+        JobCardNumber = x.JobCardNumber,
+        CustomerName = x.Inward != null && x.Inward.Ledger != null ? x.Inward.Ledger.LedgerName : null,
+        ItemName = x.Inward != null && x.Inward.Item != null ? x.Inward.Item.ItemName : null,
+        SerialNumber = x.Inward != null ? x.Inward.SerialNumber : null,
+        TechnicianName = x.Technician != null ? x.Technician.TechnicianName : null,
+        Status = x.Status,
+        Priority = x.Inward != null ? x.Inward.Priority : IxneRex.Core.Enums.Service.SrvPriority.Normal,
+        ServiceDate = x.Inward != null ? x.Inward.ServiceDate : DateTime.MinValue,
+        ExpectedDeliveryDate = x.Inward != null ? x.Inward.ExpectedDeliveryDate : null
+    };
 
     /// <summary>Inward register visibility (prd §2).</summary>
     public async Task<List<SrvInwardRegisterRowDto>> InwardRegisterAsync(long branchId, SrvServiceReportFilterDto filter)

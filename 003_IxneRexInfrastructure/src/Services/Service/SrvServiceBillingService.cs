@@ -39,9 +39,12 @@ namespace IxneRex.Infrastructure.Services.Service
         public async Task<int> CountAsync(long branchId, string? search)
         {
             var q = _context.SrvServiceBillings.AsNoTracking().Where(x => x.BranchId == branchId && !x.IsDeleted);
-            // The count matches on bill number only, while the search above also matches service
-            // number and customer names, so the count can fall short of the rows a search returns.
-            if (!string.IsNullOrWhiteSpace(search)) { var s = search.Trim(); q = q.Where(x => x.BillingNo.Contains(s)); }
+            if (!string.IsNullOrWhiteSpace(search))
+            {
+                var s = search.Trim();
+                q = q.Where(x => x.BillingNo.Contains(s) || (x.Inward != null && x.Inward.ServiceNumber.Contains(s)) ||
+                                 x.CustomerName.Contains(s) || (x.Inward != null && x.Inward.Ledger != null && x.Inward.Ledger.LedgerName.Contains(s)));
+            }
             return await q.CountAsync();
         }
 

@@ -34,8 +34,6 @@ namespace IxneRex.Infrastructure.Services.Service
             if (!string.IsNullOrWhiteSpace(search))
             {
                 var s = search.Trim();
-                // This search also matches serial numbers, while CountAsync does not, so a
-                // serial-only match can appear in a page yet not be counted.
                 query = query.Where(x =>
                     x.ServiceNumber.Contains(s) ||
                     (x.CustomerName != null && x.CustomerName.Contains(s)) ||
@@ -69,7 +67,8 @@ namespace IxneRex.Infrastructure.Services.Service
                     x.ServiceNumber.Contains(s) ||
                     (x.CustomerName != null && x.CustomerName.Contains(s)) ||
                     (x.Ledger != null && x.Ledger.LedgerName.Contains(s)) ||
-                    (x.MobileNo != null && x.MobileNo.Contains(s)));
+                    (x.MobileNo != null && x.MobileNo.Contains(s)) ||
+                    (x.SerialNumber != null && x.SerialNumber.Contains(s)));
             }
 
             return await query.CountAsync();
@@ -240,8 +239,8 @@ namespace IxneRex.Infrastructure.Services.Service
             entity.DamageDescription = dto.DamageDescription;
             entity.ReceivedBy = dto.ReceivedBy;
             entity.Remarks = dto.Remarks;
-            entity.IsWarrantyValid = CoverageEligibility.WarrantyValid(dto);
-            entity.IsAMCActive = CoverageEligibility.AMCActive(dto);
+            entity.IsWarrantyValid = CoverageEligibility.WarrantyValid(dto, asset);
+            entity.IsAMCActive = CoverageEligibility.AMCActive(dto, asset);
 
             if (isNew)
             {

@@ -36,9 +36,7 @@ public class SrvServiceJobService : ISrvServiceJobService
     {
         var q = _context.SrvServiceJobs.AsNoTracking().Where(x => x.BranchId == branchId && !x.IsDeleted);
         if (status.HasValue) q = q.Where(x => x.Status == status.Value);
-        // The count filters search only on the job card number, so with search text it can differ
-        // from the rows SearchAsync returns and page totals may not match.
-        if (!string.IsNullOrWhiteSpace(search)) { var s = search.Trim(); q = q.Where(x => x.JobCardNumber.Contains(s)); }
+        if (!string.IsNullOrWhiteSpace(search)) { var s = search.Trim(); q = q.Where(x => x.JobCardNumber.Contains(s) || (x.Inward != null && x.Inward.ServiceNumber.Contains(s)) || x.CustomerName.Contains(s) || (x.Inward != null && x.Inward.Ledger != null && x.Inward.Ledger.LedgerName.Contains(s))); }
         return await q.CountAsync();
     }
 
@@ -111,8 +109,10 @@ public class SrvServiceJobService : ISrvServiceJobService
         }
 
         // Child rows are replaced wholesale on every update: existing parts, labour and approvals
-        // are removed and rebuilt from the dto, so row ids change on each save and an approval's
-        // recorded approver and date are reset to this user and now.
+        // are removed and rebuilt from the dto, so row ids change on each save. A rebuilt approval
+        // that was already Approved keeps its recorded approver and date; only a new approval takes
+        // this user and now.
+        var approved = entity.Approvals.Where(a => a.ApprovalStatus == SrvApprovalStatus.Approved).ToDictionary(a => a.SrvServiceApprovalId);
         if (!isNew)
         {
             _context.SrvServiceJobParts.RemoveRange(entity.Parts);
@@ -136,12 +136,10 @@ public class SrvServiceJobService : ISrvServiceJobService
         // Only estimates with a positive total are kept, so a zero estimate row disappears on
         // save.
         foreach (var a in dto.Approvals.Where(x => x.TotalEstimate > 0))
-            entity.Approvals.Add(new SrvServiceApproval { EstimatedLabour = a.EstimatedLabour, EstimatedParts = a.EstimatedParts, OtherCharges = a.OtherCharges, GstAmount = a.GstAmount, TotalEstimate = a.TotalEstimate, ApprovalStatus = a.ApprovalStatus, ApprovedBy = a.ApprovalStatus == SrvApprovalStatus.Approved ? user : null, ApprovalDate = a.ApprovalStatus == SrvApprovalStatus.Approved ? DateTime.Now : null, Remarks = a.Remarks, UserCreated = user });
+            entity.Approvals.Add(new SrvServiceApproval { EstimatedLabour = a.EstimatedLabour, EstimatedParts = a.EstimatedParts, OtherCharges = a.OtherCharges, GstAmount = a.GstAmount, TotalEstimate = a.TotalEstimate, ApprovalStatus = a.ApprovalStatus, ApprovedBy = a.ApprovalStatus == SrvApprovalStatus.Approved ? approved.GetValueOrDefault(a.SrvServiceApprovalId)?.ApprovedBy ?? user : null, ApprovalDate = a.ApprovalStatus == SrvApprovalStatus.Approved ? approved.GetValueOrDefault(a.SrvServiceApprovalId)?.ApprovalDate ?? DateTime.Now : null, Remarks = a.Remarks, UserCreated = user });
 
         entity.UserModified = user;
-        // CompletedOn is only set on updates, and only once; a job created directly as ReadyForDelivery
-        // keeps it null until a later save or status change.
-        if (!isNew && dto.Status == SrvJobStatus.ReadyForDelivery && entity.CompletedOn == null) entity.CompletedOn = DateTime.Now;
+        if (dto.Status == SrvJobStatus.ReadyForDelivery && entity.CompletedOn == null) entity.CompletedOn = DateTime.Now;
         // AssignedOn is stamped the first time a technician is present and is never cleared if the
         // technician is later removed.
         if (dto.TechnicianId.HasValue && entity.AssignedOn == null) entity.AssignedOn = DateTime.Now;

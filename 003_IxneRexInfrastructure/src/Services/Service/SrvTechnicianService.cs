@@ -48,8 +48,8 @@ public class SrvTechnicianService : ISrvTechnicianService
         if (!string.IsNullOrWhiteSpace(search))
         {
             var s = search.Trim();
-            // Matches on name and code only.
-            q = q.Where(x => x.TechnicianName.Contains(s) || x.TechnicianCode.Contains(s));
+            q = q.Where(x => x.TechnicianCode.Contains(s) || x.TechnicianName.Contains(s)
+                || (x.MobileNo != null && x.MobileNo.Contains(s)));
         }
         return await q.CountAsync();
     }
@@ -114,7 +114,7 @@ public class SrvTechnicianService : ISrvTechnicianService
         // TECH000042. On an update with a blank code, this replaces the stored code with a fresh
         // number.
         entity.TechnicianCode = technicianCode
-            ?? GenerateCode(await _context.SrvTechnicians.CountAsync(x => x.BranchId == branchId) + 1);
+            ?? GenerateCode(await _context.SrvTechnicians.IgnoreQueryFilters().CountAsync(x => x.BranchId == branchId) + 1);
         entity.TechnicianName = dto.TechnicianName;
         entity.MobileNo = dto.MobileNo;
         entity.Specialization = dto.Specialization;

@@ -86,6 +86,11 @@ public class ManufacturingTests : IClassFixture<ErpFactory>
         Assert.True((await Mfg<IMfgBomService, MfgSaveResultDto>(x => x.DeleteAsync(id, s.BranchId))).Success);
         Assert.Null(await Mfg<IMfgBomService, MfgBomEntryDto?>(x => x.GetAsync(id, s.BranchId)));
         Assert.Equal(1, await Mfg<IMfgBomService, int>(x => x.CountAsync(s.BranchId, null, s.F.ItemName)));
+
+        // With v1 deleted, the next BOM is v3: versions never repeat.
+        var third = await Mfg<IMfgBomService, MfgSaveResultDto>(x => x.SaveAsync(BomDto(s, 0, (s.B, 1m, 0m)), s.BranchId, "admin"));
+        active = Assert.Single(await Mfg<IMfgBomService, List<MfgBomDto>>(x => x.ActiveBomsForItemAsync(s.BranchId, s.F.InvItemId)));
+        Assert.Equal((third.Id, 3), (active.MfgBomId, active.Version));
     }
 
     [Theory]
@@ -182,9 +187,12 @@ public class ManufacturingTests : IClassFixture<ErpFactory>
         var lines = (await Mfg<IMfgProductionEntryService, MfgProductionEntryEntryDto?>(x => x.GetAsync(entry.MfgProductionEntryId, s.BranchId)))!.Details;
         Assert.Equal(new[] { 4m, 2m }, lines.Select(d => d.ConsumedQuantity));
 
-        // Components go out of the source godown once per BOM line; the finished good comes in at 23 each.
-        Assert.Equal(new[] { (s.A.InvItemId, s.Src, 0m, 4m, 5m), (s.B.InvItemId, s.Src, 0m, 2m, 8m), (s.F.InvItemId, s.Dst, 2m, 0m, 23m) },
-            (await MovementsAsync(entry.ProductionNo)).Select(m => (m.InvItemId, m.InvGodownId, m.InwardQuantity, m.OutwardQuantity, m.Rate)));
+        // Components go out of the source godown once per BOM line, valued at rate x quantity and
+        // pointing at their lines; the finished good comes in at 23 each.
+        var lineIds = await _f.DbAsync(db => db.MfgProductionEntryDetails.Where(d => d.MfgProductionEntryId == entry.MfgProductionEntryId)
+            .OrderBy(d => d.Sequence).Select(d => (long?)d.MfgProductionEntryDetailId).ToListAsync());
+        Assert.Equal(new[] { (s.A.InvItemId, s.Src, 0m, 4m, 5m, 20m, lineIds[0]), (s.B.InvItemId, s.Src, 0m, 2m, 8m, 16m, lineIds[1]), (s.F.InvItemId, s.Dst, 2m, 0m, 23m, 46m, null) },
+            (await MovementsAsync(entry.ProductionNo)).Select(m => (m.InvItemId, m.InvGodownId, m.InwardQuantity, m.OutwardQuantity, m.Rate, m.StockValue, m.SourceDocumentLineId)));
         var made = await _f.DbAsync(db => db.InvItemSerials.Where(x => x.InvItemId == s.F.InvItemId).ToListAsync());
         Assert.Equal(serials.Order(), made.Select(x => x.SerialNo).Order());
         Assert.All(made, x => Assert.Equal((SerialStockStatus.InStock, s.Dst), (x.Status, x.InvGodownId!.Value)));
@@ -205,6 +213,31 @@ public class ManufacturingTests : IClassFixture<ErpFactory>
         Assert.Equal(1, await Mfg<IMfgProductionEntryService, int>(x => x.CountAsync(s.BranchId, MfgProductionStatus.Draft, s.F.ItemName)));
         Assert.True((await Mfg<IMfgProductionEntryService, MfgSaveResultDto>(x => x.DeleteAsync(draft.Id!.Value, s.BranchId))).Success);
         Assert.Null(await Mfg<IMfgProductionEntryService, MfgProductionEntryEntryDto?>(x => x.GetAsync(draft.Id!.Value, s.BranchId)));
+    }
+
+    [Fact]
+    public async Task Editing_a_draft_production_entry_explodes_the_new_bom_for_the_new_quantity()
+    {
+        var s = await ShopAsync();
+        var firstBom = await EditedBomAsync(s, (s.A, 2m, 0m), (s.B, 1m, 0m));
+        var draft = await Mfg<IMfgProductionEntryService, MfgSaveResultDto>(x => x.SaveAsync(EntryDto(s, firstBom, 1m), s.BranchId, "admin", false));
+        Assert.True(draft.Success, draft.Message);
+
+        // 6 of the new BOM need 6 x 1 x 1.05 = 6.3 of B and 12 of A, more than the 10 in stock: refused.
+        var newBom = await EditedBomAsync(s, (s.B, 1m, 5m), (s.A, 2m, 0m));
+        var edit = EntryDto(s, newBom, 6m);
+        edit.MfgProductionEntryId = draft.Id!.Value;
+        var refused = await Mfg<IMfgProductionEntryService, MfgSaveResultDto>(x => x.SaveAsync(edit, s.BranchId, "admin", true));
+        Assert.StartsWith($"Insufficient stock for component '{s.A.ItemName}'", refused.Message);
+
+        edit.ProductionQuantity = 2m;
+        var posted = await Mfg<IMfgProductionEntryService, MfgSaveResultDto>(x => x.SaveAsync(edit, s.BranchId, "admin", true));
+        Assert.True(posted.Success, posted.Message);
+        var lines = (await Mfg<IMfgProductionEntryService, MfgProductionEntryEntryDto?>(x => x.GetAsync(draft.Id!.Value, s.BranchId)))!.Details;
+        Assert.Equal(new[] { (s.B.InvItemId, 2.1m), (s.A.InvItemId, 4m) }, lines.Select(d => (d.ComponentItemId, d.ConsumedQuantity)));
+        var productionNo = (await Mfg<IMfgProductionEntryService, List<MfgProductionEntryDto>>(x => x.SearchAsync(s.BranchId, null, s.F.ItemName, 1, 10))).Single().ProductionNo;
+        Assert.Equal(new[] { (s.B.InvItemId, 2.1m), (s.A.InvItemId, 4m), (s.F.InvItemId, 0m) },
+            (await MovementsAsync(productionNo)).Select(m => (m.InvItemId, m.OutwardQuantity)));
     }
 
     [Theory]

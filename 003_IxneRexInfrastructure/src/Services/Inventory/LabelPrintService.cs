@@ -83,8 +83,8 @@ public class LabelPrintService : ILabelPrintService
         var purchase = await _context.AccPurchases
             .AsNoTracking()
             .Include(x => x.SupplierLedger)
-            .FirstOrDefaultAsync(x => x.AccPurchaseId == purchaseId && x.BranchId == branchId)
-            ?? throw new InvalidOperationException("Purchase document not found.");
+            .FirstOrDefaultAsync(x => x.AccPurchaseId == purchaseId && x.BranchId == branchId);
+        if (purchase == null) return null;
 
         var itemIds = await _context.AccPurchaseItems.AsNoTracking()
             .Where(x => x.AccPurchaseId == purchaseId && x.InvItemId != null)
@@ -94,15 +94,22 @@ public class LabelPrintService : ILabelPrintService
         var items = await _context.InvItems.AsNoTracking()
             .Where(x => itemIds.Contains(x.InvItemId))
             .ToDictionaryAsync(x => x.InvItemId, x => x);
-        // Units are keyed by id so each item's base-unit name can be looked up per line below.
-        var units = await _context.InvUnits.AsNoTracking()
-            .Where(u => items.Values.Select(i => i.BaseUnitId).Contains(u.InvUnitId))
-            .ToDictionaryAsync(u => u.InvUnitId, u => u);
-
-        // The purchase lines, resolved to item names + base-unit names for display.
+        // The purchase lines, resolved to item names + line-unit names for display.
         var purchaseItems = await _context.AccPurchaseItems.AsNoTracking()
             .Where(x => x.AccPurchaseId == purchaseId && x.InvItemId != null)
             .OrderBy(x => x.LineNo)
+            .ToListAsync();
+        // Units are keyed by id so each line's unit name, or its item's base-unit name when the
+        // line has no unit, can be looked up per line below.
+        var units = await _context.InvUnits.AsNoTracking()
+            .Where(u => items.Values.Select(i => i.BaseUnitId).Contains(u.InvUnitId)
+                || purchaseItems.Select(l => l.InvUnitId).Contains(u.InvUnitId))
+            .ToDictionaryAsync(u => u.InvUnitId, u => u);
+        // Labels already made for this purchase: they lower the printable quantity of their item,
+        // and their serials are not offered again.
+        var printed = await _context.InvItemTracks.AsNoTracking()
+            .Where(t => t.AccPurchaseId == purchaseId)
+            .Select(t => new { t.InvItemId, t.SerialNo })
             .ToListAsync();
 
         var printable = new List<PrintLabelItemDto>();
@@ -114,6 +121,8 @@ public class LabelPrintService : ILabelPrintService
             // description and to the Normal track level.
             var item = items.GetValueOrDefault(line.InvItemId!.Value);
             var trackLevel = item == null ? ItemTrackLevel.Normal : TrackLevelOf(item);
+            var unitId = line.InvUnitId ?? item?.BaseUnitId;
+            var itemPrinted = printed.Where(t => t.InvItemId == line.InvItemId).ToList();
 
             printable.Add(new PrintLabelItemDto
             {
@@ -121,13 +130,13 @@ public class LabelPrintService : ILabelPrintService
                 InvItemId = line.InvItemId,
                 ItemName = item?.PrintName ?? item?.ItemName ?? line.Description,
                 ItemCode = item?.ItemCode ?? string.Empty,
-                UnitName = item != null && units.TryGetValue(item.BaseUnitId, out var u) ? u.UnitName : string.Empty,
+                UnitName = unitId != null && units.TryGetValue(unitId.Value, out var u) ? u.UnitName : string.Empty,
                 PurchaseQty = line.Quantity,
-                PrintableQty = line.Quantity,
+                PrintableQty = line.Quantity - itemPrinted.Count,
                 TrackLevel = trackLevel,
                 BatchNo = line.BatchNo ?? string.Empty,
                 Expiry = line.ExpiryDate?.ToString("dd-MMM-yyyy") ?? string.Empty,
-                Serials = SplitSerials(line.SerialNumbers)
+                Serials = SplitSerials(line.SerialNumbers).Where(x => !itemPrinted.Any(t => t.SerialNo == x)).ToList()
             });
         }
 
@@ -152,9 +161,9 @@ public class LabelPrintService : ILabelPrintService
             return (false, "No printable items were selected.", new List<LabelLine>());
 
         var contextData = await LoadPurchaseForPrintAsync(accPurchaseId, branchId);
+        if (contextData == null) return (false, "Purchase document not found.", null);
         var purchase = await _context.AccPurchases.AsNoTracking()
-            .FirstOrDefaultAsync(x => x.AccPurchaseId == accPurchaseId && x.BranchId == branchId)
-            ?? throw new InvalidOperationException("Purchase document not found.");
+            .FirstAsync(x => x.AccPurchaseId == accPurchaseId && x.BranchId == branchId);
 
         // The purchase's own godown wins; otherwise the branch's lowest-id undeleted godown is
         // used, and a branch with none cannot generate any labels.
@@ -165,9 +174,9 @@ public class LabelPrintService : ILabelPrintService
             .FirstOrDefaultAsync()
             ?? throw new InvalidOperationException("No godown is available for the purchase.");
 
-        // The loaded configuration is not used here; labels are built the same way whatever the
-        // branch settings are.
-        await GetConfigAsync(branchId);
+        // The branch's ShowPurchaseRef setting decides whether labels carry the purchase number and
+        // date.
+        var config = await GetConfigAsync(branchId);
 
         var labels = new List<LabelLine>();
 
@@ -177,9 +186,9 @@ public class LabelPrintService : ILabelPrintService
             // Items absent from the selection, or selected with zero or a negative quantity, print
             // nothing.
             if (!printableByItemId.TryGetValue(dto.InvItemId.Value, out var qty) || qty <= 0) continue;
-            // The requested quantity is capped at the purchase line quantity, so a request of 10
-            // against a line of 4 prints 4 labels.
-            qty = Math.Min(qty, dto.PurchaseQty); // safety: never exceed purchase qty
+            // The requested quantity is capped at the line's printable quantity (the units not yet
+            // labelled), so a request of 10 against a line of 4 with 1 labelled prints 3 labels.
+            qty = Math.Min(qty, dto.PrintableQty); // safety: never exceed the unlabelled qty
 
             // Fractional quantities round to whole labels with midpoints going up, e.g. 2.5 gives
             // 3, 2.4 gives 2 and 0.4 gives none.
@@ -193,7 +202,7 @@ public class LabelPrintService : ILabelPrintService
             {
                 var track = await GenerateTrackRecordAsync(accPurchaseId, branchId, godownId,
                     dto, item, i, user);
-                labels.Add(BuildLabelLine(dto, track));
+                labels.Add(BuildLabelLine(dto, track, config.ShowPurchaseRef ? contextData : null));
             }
         }
 
@@ -242,15 +251,15 @@ public class LabelPrintService : ILabelPrintService
     }
 
     /// <summary>
-    /// Purchase reference and date are left empty on the printed label even though the context
-    /// carries them.
+    /// Purchase reference and date come from the print context; with no context (ShowPurchaseRef
+    /// off) they are left empty on the printed label.
     /// </summary>
-    private static LabelLine BuildLabelLine(PrintLabelItemDto dto, InvItemTrack track) => new()
+    private static LabelLine BuildLabelLine(PrintLabelItemDto dto, InvItemTrack track, PurchaseLabelPrintContext? purchase) => new()
     {
         ProductName = dto.ItemName,
         ProductCode = dto.ItemCode,
-        PurchaseRef = string.Empty,
-        PurchaseDate = string.Empty,
+        PurchaseRef = purchase?.PurchaseNo ?? string.Empty,
+        PurchaseDate = purchase?.PurchaseDate ?? string.Empty,
         TrackId = track.TrackId,
         BatchNo = track.BatchNo ?? string.Empty,
         Expiry = track.ExpiryDate?.ToString("dd-MMM-yyyy") ?? string.Empty,
@@ -323,25 +332,28 @@ public class LabelPrintService : ILabelPrintService
         var matches = new List<(string DocNo, string ItemCode, string ItemName, string Trackability)>();
         if (string.IsNullOrWhiteSpace(itemCode)) return matches;
 
-        // The item code is matched as a case-insensitive substring, e.g. "ab" finds "XAB-1".
+        // The item code is matched as a case-insensitive prefix, e.g. "xa" finds "XAB-1".
         var ic = itemCode.Trim().ToLower();
 
-        var rows = await WithDetail(_context.InvItemTracks)
-            .Where(x => x.BranchId == branchId && !x.IsDeleted && x.Item != null
-                && !string.IsNullOrEmpty(x.Item!.ItemCode)
-                && x.Item!.ItemCode.ToLower().Contains(ic)
-                && x.AccPurchaseId != null)
-            .OrderByDescending(x => x.InvItemTrackId)
-            .Take(50)
+        // One row per purchase line, newest purchase first.
+        var rows = await _context.AccPurchaseItems.AsNoTracking()
+            .Include(x => x.Purchase)
+            .Include(x => x.Item)
+            .Where(x => x.Purchase.BranchId == branchId && x.InvItemId != null
+                && x.Item.ItemCode.ToLower().StartsWith(ic))
+            .OrderByDescending(x => x.Purchase.PurchaseDate)
+            .ThenByDescending(x => x.AccPurchaseId)
+            .ThenBy(x => x.LineNo)
+            .Take(20)
             .ToListAsync();
 
-        foreach (var it in rows)
+        foreach (var line in rows)
         {
             matches.Add((
-                it.Purchase?.PurchaseNo ?? string.Empty,
-                it.Item?.ItemCode ?? string.Empty,
-                it.Item?.ItemName ?? string.Empty,
-                it.TrackLevel.ToString()));
+                line.Purchase.PurchaseNo,
+                line.Item.ItemCode,
+                line.Item.ItemName,
+                TrackLevelOf(line.Item).ToString()));
         }
 
         return matches;
@@ -440,6 +452,8 @@ public class LabelPrintService : ILabelPrintService
                             or SerialTransactionType.Adjustment
                             or SerialTransactionType.ProductionReceipt
                             or SerialTransactionType.OpeningStock
+                            // A reversal that puts the serial back into a godown is a return to stock.
+                            || (t.TransactionType == SerialTransactionType.ProductionReversal && t.ToGodownId != null)
                             ? "In" : "Out",
                         Description = t.Remarks ?? string.Empty
                     });

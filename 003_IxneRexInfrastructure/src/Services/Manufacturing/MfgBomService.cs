@@ -181,9 +181,9 @@ public class MfgBomService : IMfgBomService
         if (isNew)
         {
             entity.BomCode = await GenerateBomCodeAsync(branchId);
-            // Version = next version for this item.
-            entity.Version = 1 + await _context.MfgBoms.CountAsync(x => x.BranchId == branchId
-                && x.FinishedItemId == dto.FinishedItemId && !x.IsDeleted);
+            // Version = next version for this item, deleted BOMs included, so no version repeats.
+            entity.Version = 1 + (await _context.MfgBoms.IgnoreQueryFilters().Where(x => x.BranchId == branchId
+                && x.FinishedItemId == dto.FinishedItemId).MaxAsync(x => (int?)x.Version) ?? 0);
             _context.MfgBoms.Add(entity);
         }
         else

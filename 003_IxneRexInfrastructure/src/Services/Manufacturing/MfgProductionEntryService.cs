@@ -174,61 +174,56 @@ public class MfgProductionEntryService : IMfgProductionEntryService
             // ProductionNo. CancelAsync later uses that number to find the stock document and
             // serial transactions.
             entity.ProductionNo = await _numberSeriesService.GenerateOrCreateAsync(branchId, "MFG", "PRODENTRY", "Production Entry", 6, "PRD-");
-            int seq = 1;
-            // ToDictionary throws if the incoming details repeat a component id. Lines with a zero
-            // component id are dropped first.
-            var existingByComponent = dto.Details.Where(x => x.ComponentItemId > 0).ToDictionary(x => x.ComponentItemId, x => x);
-            // Component lines come from the BOM, not from the request. Request lines only supply
-            // consumed quantity, batch and serials for components the BOM already contains.
-            foreach (var d in bom.Details.OrderBy(d => d.Sequence))
-            {
-                // Required quantity is BOM quantity times production quantity, plus scrap, rounded
-                // to 4 places. For example, 2 per unit, 5 produced and 10% scrap gives 2 × 5 ×
-                // 1.10 = 11.0000.
-                decimal required = Math.Round(d.Quantity * dto.ProductionQuantity * (1 + (d.ScrapPercent / 100m)), 4);
-                existingByComponent.TryGetValue(d.ComponentItemId, out var existing);
-                entity.Details.Add(new MfgProductionEntryDetail
-                {
-                    ComponentItemId = d.ComponentItemId,
-                    RequiredQuantity = required,
-                    ConsumedQuantity = (existing != null && existing.ConsumedQuantity > 0) ? existing.ConsumedQuantity : required,
-                    InvUnitId = d.InvUnitId,
-                    BatchNo = existing?.BatchNo?.Trim(),
-                    SerialNumbers = existing?.SerialNumbers?.Trim(),
-                    Sequence = seq++,
-                    UserCreated = user,
-                });
-            }
             _context.MfgProductionEntries.Add(entity);
         }
         else
         {
-            var existingByComponent = dto.Details.Where(x => x.ComponentItemId > 0).ToDictionary(x => x.ComponentItemId, x => x);
-            // On update the existing lines are kept as they are. The BOM is not re-exploded, and
-            // request lines for components not already on the entry are ignored.
-            foreach (var line in entity.Details)
+            // On update the old lines are removed and the (new) BOM is exploded again for the
+            // (new) quantity, as for a new entry.
+            _context.MfgProductionEntryDetails.RemoveRange(entity.Details);
+            entity.Details.Clear();
+        }
+        int seq = 1;
+        // ToDictionary throws if the incoming details repeat a component id. Lines with a zero
+        // component id are dropped first.
+        var existingByComponent = dto.Details.Where(x => x.ComponentItemId > 0).ToDictionary(x => x.ComponentItemId, x => x);
+        // Component lines come from the BOM, not from the request. Request lines only supply
+        // consumed quantity, batch and serials for components the BOM already contains.
+        foreach (var d in bom.Details.OrderBy(d => d.Sequence))
+        {
+            // Required quantity is BOM quantity times production quantity, plus scrap, rounded
+            // to 4 places. For example, 2 per unit, 5 produced and 10% scrap gives 2 × 5 ×
+            // 1.10 = 11.0000.
+            decimal required = Math.Round(d.Quantity * dto.ProductionQuantity * (1 + (d.ScrapPercent / 100m)), 4);
+            existingByComponent.TryGetValue(d.ComponentItemId, out var existing);
+            entity.Details.Add(new MfgProductionEntryDetail
             {
-                if (existingByComponent.TryGetValue(line.ComponentItemId, out var existing))
-                {
-                    // A consumed quantity of zero or less falls back to the line's required
-                    // quantity, as on create.
-                    line.ConsumedQuantity = existing.ConsumedQuantity > 0 ? existing.ConsumedQuantity : line.RequiredQuantity;
-                    line.BatchNo = existing.BatchNo?.Trim();
-                    line.SerialNumbers = existing.SerialNumbers?.Trim();
-                }
-            }
+                ComponentItemId = d.ComponentItemId,
+                RequiredQuantity = required,
+                ConsumedQuantity = (existing != null && existing.ConsumedQuantity > 0) ? existing.ConsumedQuantity : required,
+                InvUnitId = d.InvUnitId,
+                BatchNo = existing?.BatchNo?.Trim(),
+                SerialNumbers = existing?.SerialNumbers?.Trim(),
+                Sequence = seq++,
+                UserCreated = user,
+            });
         }
  
         if (post)
         {
-            // Posting runs before SaveChangesAsync, so header, lines, stock movements and serial
-            // changes are written in the single save below. A failed post returns before that save
-            // is reached in this method.
+            // Header and lines are saved first, so the stock movements can take the line ids. A
+            // failed post returns without committing, so nothing of this call is written.
+            await using var transaction = await _context.Database.BeginTransactionAsync();
+            await _context.SaveChangesAsync();
             var postResult = await PostAsync(entity, branchId, user);
             if (!postResult.Success) return postResult;
+            await _context.SaveChangesAsync();
+            await transaction.CommitAsync();
         }
- 
-        await _context.SaveChangesAsync();
+        else
+        {
+            await _context.SaveChangesAsync();
+        }
  
         var msg = post ? $"Production entry {entity.ProductionNo} posted." : (isNew ? "Production entry saved as Draft." : "Production entry updated.");
         return Ok(entity.MfgProductionEntryId, msg);
@@ -376,6 +371,7 @@ public class MfgProductionEntryService : IMfgProductionEntryService
             var consumeMovements = _context.InvStockMovements;
             // Each component line gets one outward movement from the source godown. The rate is
             // recomputed with the same average used for material cost.
+            var rate = await GetAverageInwardRateAsync(branchId, line.ComponentItemId, entity.SourceGodownId);
             consumeMovements.Add(new InvStockMovement
             {
                 BranchId = branchId,
@@ -389,8 +385,8 @@ public class MfgProductionEntryService : IMfgProductionEntryService
                 InvGodownId = entity.SourceGodownId,
                 InvUnitId = line.InvUnitId,
                 OutwardQuantity = line.ConsumedQuantity,
-                Rate = await GetAverageInwardRateAsync(branchId, line.ComponentItemId, entity.SourceGodownId),
-                StockValue = 0,
+                Rate = rate,
+                StockValue = Math.Round(rate * line.ConsumedQuantity, 2),
                 UserCreated = user
             });
  

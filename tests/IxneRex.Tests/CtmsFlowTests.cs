@@ -105,13 +105,18 @@ public class CtmsFlowTests : IClassFixture<ErpFactory>
         // Reports.
         var history = await _f.RunAsync<ICtmReportService, List<CtmCylinderHistoryDto>>(s => s.CylinderHistoryAsync(w.BranchId, c[0]));
         Assert.Equal(new[] { CtmMoveType.StockIn, CtmMoveType.Sales, CtmMoveType.EmptyCylinderReturn }, history.Select(x => x.MoveType).OrderBy(x => x));
-        var register = await _f.RunAsync<ICtmReportService, List<CtmMovementDto>>(s => s.MovementRegisterAsync(w.BranchId, today, today.AddDays(1), CtmMoveType.Sales));
-        Assert.Equal(2, register.Count);
+        // A window of one day holds the return posted later that day.
+        var register = await _f.RunAsync<ICtmReportService, List<CtmMovementDto>>(s => s.MovementRegisterAsync(w.BranchId, today, today, CtmMoveType.EmptyCylinderReturn));
+        Assert.Equal(received.RefNo, Assert.Single(register).RefNo);
         var reconciliation = await _f.RunAsync<ICtmReportService, List<CtmReconciliationDto>>(s => s.ReconciliationAsync(w.BranchId));
         var oxygen = Assert.Single(reconciliation, x => x.ItemId == w.ItemId);
         Assert.Equal((2m, 1m), (oxygen.Outward, oxygen.Inward));
+        // The refilled cylinder is the one nitrogen cylinder at the store.
+        var nitrogen = Assert.Single(reconciliation, x => x.ItemId == w.Item2Id);
+        Assert.Equal((1m, 1m), (nitrogen.Balance, nitrogen.OutstandingPerCylinder));
         var status = await _f.RunAsync<ICtmReportService, List<CtmCylinderDto>>(s => s.CurrentStatusAsync(w.BranchId, null, w.OwnerId));
         Assert.Equal(new[] { CtmCylinderStatus.AtStore, CtmCylinderStatus.WithParty, CtmCylinderStatus.InTransit }, status.Select(x => x.Status));
+        Assert.Equal((CtmCylinderMovementStatus.Sales, (long?)w.CustomerId), (status[1].MovementStatus, status[1].CurrentLedgerId));
         var stocks = await _f.RunAsync<ICtmReportService, List<CtmCylinderDto>>(s => s.CylinderStocksAsync(w.BranchId, "F1", w.Item2Id));
         Assert.Equal(c[0], Assert.Single(stocks).CtmCylinderId);
         Assert.Equal(3, (await _f.RunAsync<ICtmReportService, List<CtmCylinderDto>>(s => s.TestDueAsync(w.BranchId, 0))).Count(x => x.OwnerLedgerId == w.OwnerId));
@@ -137,6 +142,11 @@ public class CtmsFlowTests : IClassFixture<ErpFactory>
 
         Assert.True((await _f.RunAsync<ICtmEmptyReceiveService, CtmSaveResultDto>(s => s.DeleteDraftAsync(mine.DraftId, w.BranchId, w.DriverId))).Success);
         Assert.False((await _f.RunAsync<ICtmEmptyReceiveService, CtmSaveResultDto>(s => s.DeleteDraftAsync(mine.DraftId, w.BranchId, w.DriverId))).Success);
+        // A submitted draft cannot be reopened.
+        var next = (await save(new CtmEmptyDraftSaveDto { LedgerId = w.CustomerId, Lines = { new() { Key = "X8", NotInList = true } } })).Id!.Value;
+        Assert.True((await _f.RunAsync<ICtmEmptyReceiveService, CtmEmptyReceiveResultDto>(s => s.SubmitAsync(
+            new CtmEmptyReceiveRequestDto { DraftId = next, LedgerId = w.CustomerId, Cylinders = { new() { Key = "X8" } } }, w.BranchId, w.DriverId, w.DriverName))).Success);
+        Assert.Null(await _f.RunAsync<ICtmEmptyReceiveService, CtmEmptyDraftDetailDto?>(s => s.GetDraftAsync(next, w.BranchId, w.DriverId)));
         Assert.Empty(await _f.RunAsync<ICtmEmptyReceiveService, List<CtmEmptyDraftRowDto>>(s => s.GetMyDraftsAsync(w.BranchId, w.DriverId, null)));
     }
 }

@@ -87,6 +87,7 @@ public class CtmsTests : IClassFixture<ErpFactory>
         var got = await _f.RunAsync<ICtmVehicleLoadService, CtmVehicleLoadDto?>(s => s.GetAsync(draft.Id!.Value, w.BranchId));
         Assert.StartsWith("VEHLOAD-", got!.RefNo);
         Assert.Equal(new long[] { c[1], c[2] }, got.Details.Select(x => x.CylinderId));
+        Assert.Equal(w.DriverId, got.DriverUserId);
 
         var loaded = await Save(Entry(CtmVehicleLoadStatus.Loaded, draft.Id!.Value, c[1], c[2]));
         Assert.True(loaded.Success, loaded.Message);
@@ -96,6 +97,8 @@ public class CtmsTests : IClassFixture<ErpFactory>
         var again = await Save(Entry(CtmVehicleLoadStatus.Loaded, 0, c[2]));
         Assert.False(again.Success);
         Assert.Contains("InTransit", again.Message);
+        // The lookup offers only cylinders at the store.
+        Assert.Null(await _f.RunAsync<ICtmVehicleLoadService, CtmCylinderDto?>(s => s.FindLoadableCylinderAsync(w.BranchId, "QRV13")));
         Assert.False((await _f.RunAsync<ICtmVehicleLoadService, CtmSaveResultDto>(s => s.DeleteAsync(draft.Id!.Value, w.BranchId))).Success);
 
         Assert.True((await _f.RunAsync<ICtmVehicleLoadService, CtmSaveResultDto>(s => s.CancelAsync(draft.Id!.Value, w.BranchId, "admin"))).Success);
@@ -130,6 +133,10 @@ public class CtmsTests : IClassFixture<ErpFactory>
         Assert.False((await Run(s => s.PostAsync(stockIn.CtmTransactionId!.Value, w.BranchId, "admin"))).Success);
         Assert.False((await Run(s => s.SaveAsync(Entry(CtmMoveType.StockIn, w.Item2Id, "B1"), w.BranchId, "admin"))).Success);
         Assert.Equal(2, await _f.DbAsync(db => db.CtmCylinderItemHistories.CountAsync(x => c.Contains(x.CtmCylinderId) && x.NewItemId == w.Item2Id)));
+        // Item-change history pages: page 1 of size 1 holds one row, page 2 of the full size none.
+        var changes = await _f.RunAsync<ICtmReportService, int>(s => s.ItemChangeHistoryCountAsync(w.BranchId));
+        Assert.Single(await _f.RunAsync<ICtmReportService, List<IxneRex.Core.Entities.CTMS.CtmCylinderItemHistory>>(s => s.ItemChangeHistoryAsync(w.BranchId, 1, 1)));
+        Assert.Empty(await _f.RunAsync<ICtmReportService, List<IxneRex.Core.Entities.CTMS.CtmCylinderItemHistory>>(s => s.ItemChangeHistoryAsync(w.BranchId, 2, changes)));
 
         var sale = await Run(s => s.SaveAsync(Entry(CtmMoveType.Sales, w.Item2Id), w.BranchId, "admin"));
         var header = (await _f.RunAsync<ICtmTransactionService, CtmTransactionEntryDto?>(s => s.GetAsync(sale.CtmTransactionId!.Value, w.BranchId)))!;

@@ -103,9 +103,9 @@ public class CtmReconciliationDto
     public decimal Outward { get; set; }
     public decimal Inward { get; set; }
     /// <summary>
-    /// Same formula as the party outstanding: opening 2, outward 5 and inward 3 give 4.
+    /// The store's balance: opening 2, inward 5 and outward 3 give 4.
     /// </summary>
-    public decimal Balance => Opening + Outward - Inward;
+    public decimal Balance => Opening + Inward - Outward;
     public decimal OutstandingPerCylinder { get; set; }
 }
 

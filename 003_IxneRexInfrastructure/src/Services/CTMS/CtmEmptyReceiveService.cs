@@ -529,12 +529,10 @@ namespace IxneRex.Infrastructure.Services.CTMS
 
         public async Task<IxneRex.Core.DTOs.CTMS.CtmEmptyDraftDetailDto> GetDraftAsync(long draftId, long branchId, long driverUserId)
         {
-            // Unlike the other draft queries, this one does not filter on open status, so
-            // submitted drafts can still be read by their owner.
             var row = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.Include(
                 Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(this.atd.CtmEmptyReceiveDrafts),
                 x => x.Ledger),
-            x => x.CtmEmptyReceiveDraftId == draftId && x.BranchId == branchId && x.DriverUserId == driverUserId && !x.IsDeleted,
+            x => x.CtmEmptyReceiveDraftId == draftId && x.BranchId == branchId && x.DriverUserId == driverUserId && !x.IsDeleted && x.Status == CtmEmptyReceiveDraftStatus.Open,
             default);
 
             if (row == null)

@@ -103,6 +103,8 @@ public class CtmReportService : ICtmReportService
             PurchaseOn = x.PurchaseOn,
             TestOn = x.TestOn,
             Status = x.Status,
+            MovementStatus = x.MovementStatus,
+            CurrentLedgerId = x.CurrentLedgerId,
             StatusRef = x.StatusRef,
             IsActive = x.IsActive,
             Remarks = x.Remarks
@@ -112,8 +114,7 @@ public class CtmReportService : ICtmReportService
     public async Task<List<CtmMovementDto>> MovementRegisterAsync(
         long branchId, DateTime from, DateTime to, CtmMoveType? moveType)
     {
-        // The from and to bounds are both inclusive on RefDate. If to is a plain date at midnight,
-        // any entries later on that same day are left out.
+        // The from and to bounds are both inclusive on RefDate.
         var query = _context.CtmTransactionDetails.AsNoTracking()
             .Include(x => x.Transaction)
             .Where(x => x.Transaction != null
@@ -121,8 +122,8 @@ public class CtmReportService : ICtmReportService
                 && x.Transaction.Status == CtmTransactionStatus.Posted
                 && !x.Transaction.IsDeleted
                 && !x.IsDeleted
-                && x.Transaction.RefDate >= from
-                && x.Transaction.RefDate <= to);
+                && x.Transaction.RefDate >= from.Date
+                && x.Transaction.RefDate < to.Date.AddDays(1));
 
         // When moveType is null, every move type is included.
         if (moveType.HasValue)
@@ -372,7 +373,6 @@ public class CtmReportService : ICtmReportService
     public async Task<List<CtmCylinderItemHistory>> ItemChangeHistoryAsync(
         long branchId, int pageNo = 1, int pageSize = Int32.MaxValue)
     {
-        // pageNo and pageSize are accepted but not applied, so every matching row is returned.
         // Rows belonging to deleted cylinders are left out.
         return await _context.CtmCylinderItemHistories.AsNoTracking()
             .Include(x => x.Cylinder)
@@ -381,6 +381,7 @@ public class CtmReportService : ICtmReportService
             .Where(x => x.Cylinder != null && x.Cylinder.BranchId == branchId
                 && !x.Cylinder.IsDeleted)
             .OrderByDescending(x => x.ChangedOn)
+            .Skip((pageNo - 1) * pageSize).Take(pageSize)
             .ToListAsync();
     }
 

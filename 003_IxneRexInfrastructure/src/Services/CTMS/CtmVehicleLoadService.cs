@@ -100,6 +100,7 @@ public class CtmVehicleLoadService : ICtmVehicleLoadService
             FYear = e.FYear,
             VehicleId = e.VehicleId,
             VehicleNumber = e.Vehicle?.VehicleNumber ?? "",
+            DriverUserId = e.DriverUserId,
             DriverName = e.DriverName,
             DriverMobileNo = e.DriverMobileNo,
             HelperName = e.HelperName,
@@ -314,7 +315,7 @@ public class CtmVehicleLoadService : ICtmVehicleLoadService
         // upper-cased key as stored.
         var k = key.Trim().ToUpper();
         return _context.CtmCylinders.AsNoTracking()
-            .Where(x => x.BranchId == branchId && x.IsActive && !x.IsDeleted &&
+            .Where(x => x.BranchId == branchId && x.IsActive && !x.IsDeleted && x.Status == CtmCylinderStatus.AtStore &&
                 (x.TrackId == k || (x.QrCode != null && x.QrCode.ToUpper() == k)
                  || (x.OriginalNo != null && x.OriginalNo.ToUpper() == k)
                  || (x.CylinderName != null && x.CylinderName.ToUpper() == k)))

@@ -7,6 +7,7 @@ using IxneRex.Core.Entities.Administration;
 using IxneRex.Core.Entities.CTMS;
 using IxneRex.Core.Entities.Sales;
 using IxneRex.Core.Enums.CTMS;
+using IxneRex.Core.Enums.Sales;
 using IxneRex.Core.Interfaces.Owner;
 using IxneRex.Data.Context;
 using Microsoft.EntityFrameworkCore;
@@ -49,7 +50,7 @@ namespace IxneRex.Infrastructure.Services.Owner
             // collected comes from posted receipt vouchers.
 
             var salesToday = await _context.SalesTransactions.AsNoTracking()
-                .Where(s => s.BranchId == branchId && !s.IsDeleted
+                .Where(s => s.BranchId == branchId && !s.IsDeleted && s.Status == SalesStatus.Posted
                             && s.SalesDate == DateOnly.FromDateTime(today))
                 .GroupBy(_ => 1)
                 .Select(g => new
@@ -91,7 +92,7 @@ namespace IxneRex.Infrastructure.Services.Owner
             // Reads SalesTransactions directly, so the figure moves in step
             // with sales.
             var outstandingRow = await _context.SalesTransactions.AsNoTracking()
-                .Where(s => s.BranchId == branchId && !s.IsDeleted
+                .Where(s => s.BranchId == branchId && !s.IsDeleted && s.Status == SalesStatus.Posted
                             && s.BalanceAmount > 0)
                 .GroupBy(_ => 1)
                 .Select(g => new
@@ -155,9 +156,7 @@ namespace IxneRex.Infrastructure.Services.Owner
                 switch (x.MovementStatus)
                 {
                     case CtmCylinderMovementStatus.StockIn:
-                        // Every cylinder at the store counts as filled stock, whatever its Status,
-                        // unlike the other locations, which also require a matching Status.
-                        dto.Cylinders.FilledStockIn += x.Count;
+                        if (x.Status == CtmCylinderStatus.AtStore) dto.Cylinders.FilledStockIn += x.Count;
                         break;
                     case CtmCylinderMovementStatus.EmptyReceipt:
                         if (x.Status == CtmCylinderStatus.AtStore) dto.Cylinders.EcrIn += x.Count;
@@ -228,7 +227,7 @@ namespace IxneRex.Infrastructure.Services.Owner
             var activeLoads = driverLoads;
 
             var drivers = await _context.AdmUsers.AsNoTracking()
-                .Where(u => u.BranchId == branchId && !u.IsDeleted && u.IsActive)
+                .Where(u => u.BranchId == branchId && !u.IsDeleted && u.IsActive && u.Role.RoleCode == "DRIVER")
                 .Select(u => new
                 {
                     u.UserId,
@@ -332,7 +331,7 @@ namespace IxneRex.Infrastructure.Services.Owner
             // Overdue receivables: sales transactions still carrying a
             // positive BalanceAmount and more than OverdueDays old.
             var overdueRow = await _context.SalesTransactions.AsNoTracking()
-                .Where(s => s.BranchId == branchId && !s.IsDeleted
+                .Where(s => s.BranchId == branchId && !s.IsDeleted && s.Status == SalesStatus.Posted
                             && s.BalanceAmount > 0
                             && s.SalesDate < DateOnly.FromDateTime(today.AddDays(-OverdueDays)))
                 .GroupBy(_ => 1)

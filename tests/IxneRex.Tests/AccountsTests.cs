@@ -57,6 +57,30 @@ public class AccountsTests : IClassFixture<ErpFactory>
         Assert.Null(await _factory.RunAsync<IAccGroupService, AccGroupEditDto?>(s => s.GetEditByIdAsync(id)));
     }
 
+    [Fact]
+    public async Task Account_group_search_lists_hits_whose_parent_does_not_match()
+    {
+        var list = await _factory.RunAsync<IAccGroupService, PagedResultDto<AccGroupDto>>(s => s.GetListAsync(new SearchFilterDto { SearchText = "loans" }));
+        Assert.Equal(2, list.TotalCount);
+        Assert.Equal(new[] { ("Secured Loans", "", 0), ("Unsecured Loans", "", 0) }, list.Items.Select(g => (g.GroupName, g.ParentGroupName, g.Level)));
+    }
+
+    [Fact]
+    public async Task Account_group_code_skips_the_code_of_a_deleted_sibling()
+    {
+        var parent = await GroupIdAsync("A01001");
+        var branchId = await BranchIdAsync();
+        Task<long> CreateAsync(string name) => _factory.RunAsync<IAccGroupService, long>(s => s.CreateAsync(
+            new AccGroupEditDto { GroupName = name, ParentGroupId = parent, IsActive = true }, branchId, "admin"));
+        await CreateAsync("Cash in Hand");
+        var deleted = await CreateAsync("Deposits");
+        await _factory.RunAsync<IAccGroupService, bool>(s => s.DeleteAsync(deleted));
+
+        Assert.Equal("A01001003", await _factory.RunAsync<IAccGroupService, string>(s => s.GenerateGroupCodeAsync(parent)));
+        var id = await CreateAsync("Bank Accounts");
+        Assert.Equal("A01001003", (await _factory.RunAsync<IAccGroupService, AccGroupEditDto?>(s => s.GetEditByIdAsync(id)))!.GroupCode);
+    }
+
     [Theory]
     [InlineData(999999L, "Parent group not found.")]
     [InlineData(null, "Root group creation is not allowed.")]

@@ -142,6 +142,24 @@ public class GstReportsTests : IClassFixture<ErpFactory>
         Assert.True(ws.Row(8).IsEmpty());
     }
 
+    [Fact]
+    public async Task B2c_classes_an_inter_state_sale_B2CL_only_above_two_and_a_half_lakh()
+    {
+        var (companyId, _) = await HoAsync();
+        await SaleAsync("B2C/101", new DateOnly(2025, 5, 25), GstType.Unregistered, null, "Karnataka", SalesStatus.Posted, true,
+            Line("8517", 1, 2500, 12, true));
+        await SaleAsync("B2C/102", new DateOnly(2025, 5, 25), GstType.Import, null, "Karnataka", SalesStatus.Posted, true,
+            Line("8517", 1, 250000, 0, true));
+
+        var filter = new Gstr1B2cFilterDto { FromDate = new DateOnly(2025, 5, 25), ToDate = new DateOnly(2025, 5, 25) };
+        var rows = await _factory.RunAsync<IGstr1B2cReportService, List<Gstr1B2cRowDto>>(s => s.GetB2cSalesAsync(filter, companyId));
+        Assert.Equal(new[] { ("B2C/101", 2800m, "B2CS (Local)"), ("B2C/102", 250000m, "B2CS (Local)") },
+            rows.Select(r => (r.InvoiceNumber, r.InvoiceTotal, r.B2cClassification)));
+
+        filter.B2cType = "B2CL (Interstate > 2.5L)";
+        Assert.Empty(await _factory.RunAsync<IGstr1B2cReportService, List<Gstr1B2cRowDto>>(s => s.GetB2cSalesAsync(filter, companyId)));
+    }
+
     [Theory]
     [InlineData(GstType.Registered, SalesStatus.Posted)]
     [InlineData(GstType.SEZ, SalesStatus.Posted)]

@@ -32,6 +32,7 @@ public class ImportTests : IClassFixture<ErpFactory>
         Assert.Equal(("Completed", 1, 1, 0), (ledgers.Status, ledgers.Imported, ledgers.Skipped, ledgers.Failed));
         var ledger = await _factory.DbAsync(db => db.AccLedgers.Include(x => x.AccGroup).ThenInclude(g => g.ParentGroup).SingleAsync(x => x.LedgerCode.StartsWith("LT0")));
         Assert.Equal((branchId, "Trade Debtors", "Current Assets", 1500m), (ledger.BranchId, ledger.AccGroup.GroupName, ledger.AccGroup.ParentGroup!.GroupName, ledger.OpeningBalance));
+        Assert.Equal(("tester", "tester"), (ledger.UserCreated, ledger.AccGroup.UserCreated));
         Assert.Equal(groupsBefore + 1, (await RunAsync(s => s.GetTablesAsync(branchId))).Single(t => t.TableKey == "ACC_GROUPS").RecordCount);
 
         var log = await RunAsync(s => s.GetImportLogAsync(branchId));
@@ -99,16 +100,29 @@ public class ImportTests : IClassFixture<ErpFactory>
     }
 
     [Fact]
-    public async Task A_code_repeated_in_one_file_passes_preview_and_fails_on_import()
+    public async Task A_code_repeated_in_one_file_is_a_duplicate_in_preview_and_skipped_on_import()
     {
-        var (branchId, _) = await BranchAsync();
-        var (preview, progress) = await ImportAsync("ACC_GROUPS", "Group Code=DUP1;Group Name=First", "Group Code=DUP1;Group Name=Second");
+        var (preview, progress) = await ImportAsync("UNITS", "Unit Code=KG;Unit Name=Kilogram;Symbol=kg",
+            "Unit Code=LTR;Unit Name=Litre;Symbol=l", "Unit Code=kg;Unit Name=Kilo;Symbol=kg");
 
-        Assert.Equal(2, preview.ValidRecords);
-        Assert.Equal(("CompletedWithErrors", 1, 1), (progress.Status, progress.Imported, progress.Failed));
-        Assert.Equal("First", await _factory.DbAsync(db => db.AccGroups.Where(g => g.GroupCode == "DUP1").Select(g => g.GroupName).SingleAsync()));
-        var log = (await RunAsync(s => s.GetImportLogAsync(branchId))).First(x => x.FileName == "ACC_GROUPS.xlsx" && x.ErrorRecords > 0);
-        Assert.Equal("CompletedWithErrors", log.Status);
+        Assert.Equal((2, 1), (preview.ValidRecords, preview.DuplicateRecords));
+        Assert.Equal(("Duplicate", "Duplicate: 'kg' already exists."), (preview.Rows[2].Status, preview.Rows[2].Error));
+        Assert.Equal(("Completed", 2, 1, 0), (progress.Status, progress.Imported, progress.Skipped, progress.Failed));
+        Assert.Equal("Kilogram", await _factory.DbAsync(db => db.InvUnits.Where(u => u.UnitCode == "KG").Select(u => u.UnitName).SingleAsync()));
+    }
+
+    [Fact]
+    public async Task Budgets_import_by_financial_year_name()
+    {
+        await ImportAsync("COST_CENTRES", "Cost Centre Code=CC01;Cost Centre Name=Head Office");
+        var (preview, progress) = await ImportAsync("BUDGETS",
+            "Budget Code=BG01;Budget Name=Annual;Financial Year Name=2026-2027;Cost Centre Name=Head Office;Budget Amount=100000",
+            "Budget Code=BG02;Budget Name=By Code;Financial Year Name=FY2627;Cost Centre Name=Head Office");
+
+        Assert.Equal("Financial Year Name 'FY2627' not found in Financial Year.", preview.Rows[1].Error);
+        Assert.Equal(("Completed", 1, 1), (progress.Status, progress.Imported, progress.Skipped));
+        var yearId = await _factory.DbAsync(db => db.AdmFinancialYears.Where(y => y.FinancialYearName == "2026-2027").Select(y => y.FinancialYearId).SingleAsync());
+        Assert.Equal((yearId, 100000m), await _factory.DbAsync(db => db.AccBudgets.Where(b => b.BudgetCode == "BG01").Select(b => ValueTuple.Create(b.FinancialYearId, b.BudgetAmount)).SingleAsync()));
     }
 
     [Fact]

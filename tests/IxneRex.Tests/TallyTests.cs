@@ -1,3 +1,4 @@
+using System.Xml.Linq;
 using IxneRex.Core.Entities.Accounts;
 using IxneRex.Core.Entities.Administration;
 using IxneRex.Core.Entities.Inventory;
@@ -80,6 +81,49 @@ public class TallyTests : IClassFixture<ErpFactory>, IClassFixture<TallyStubFixt
     }
 
     [Fact]
+    public async Task Opening_balances_reach_Tally_with_a_debit_as_a_negative_amount()
+    {
+        var (companyId, branchId) = await PointAtAsync(_stub.Port);
+        var saleId = await AddSaleAsync(branchId, "SAL-OB", SalesStatus.Posted);
+        await _factory.DbAsync(async db =>
+        {
+            var groupId = await db.AccGroups.Where(x => x.BranchId == branchId && x.GroupCode == "A01001").Select(x => x.AccGroupId).SingleAsync();
+            db.AccLedgers.AddRange(
+                new AccLedger { BranchId = branchId, LedgerCode = "OBDR", LedgerName = "Debit Party", AccGroupId = groupId, OpeningBalance = 25000, OpeningBalanceType = BalanceType.Debit },
+                new AccLedger { BranchId = branchId, LedgerCode = "OBCR", LedgerName = "Credit Party", AccGroupId = groupId, OpeningBalance = 25000, OpeningBalanceType = BalanceType.Credit });
+            return await db.SaveChangesAsync();
+        });
+
+        Assert.True((await _factory.RunAsync<ITallyMasterExportService, Core.DTOs.Tally.TallyExportResultDto>(s => s.ExportAsync("ledger", companyId, branchId, "admin"))).Success);
+        var held = await HeldByStubAsync("LEDGER");
+        Assert.Equal(("-25000", "25000"), (held["Debit Party"].Element("OPENINGBALANCE")!.Value, held["Credit Party"].Element("OPENINGBALANCE")!.Value));
+
+        // The sales export sends the party ledger ahead of its voucher.
+        await _factory.DbAsync(db => db.AccLedgers.Where(x => x.LedgerCode == "RAVI")
+            .ExecuteUpdateAsync(x => x.SetProperty(l => l.OpeningBalance, 1500).SetProperty(l => l.OpeningBalanceType, BalanceType.Debit)));
+        Assert.True((await _factory.RunAsync<ITallyExportService, Core.DTOs.Tally.TallyExportResultDto>(s => s.ExportSalesInvoiceAsync(saleId, branchId, "admin"))).Success);
+        Assert.Equal("-1500", (await HeldByStubAsync("LEDGER"))["Ravi Traders"].Element("OPENINGBALANCE")!.Value);
+    }
+
+    [Fact]
+    public async Task Stock_groups_reach_Tally_with_their_parent()
+    {
+        var (companyId, branchId) = await PointAtAsync(_stub.Port);
+        await _factory.DbAsync(async db =>
+        {
+            var primary = await db.InvItemGroups.SingleAsync(x => x.BranchId == branchId && x.GroupCode == "PRIMARY");
+            var fittings = new InvItemGroup { BranchId = branchId, GroupCode = "PIPEFIT", GroupName = "Pipes & Fittings", ParentGroup = primary };
+            db.InvItemGroups.AddRange(fittings, new InvItemGroup { BranchId = branchId, GroupCode = "MSPIPE", GroupName = "MS Pipes", ParentGroup = fittings });
+            return await db.SaveChangesAsync();
+        });
+
+        Assert.True((await _factory.RunAsync<ITallyMasterExportService, Core.DTOs.Tally.TallyExportResultDto>(s => s.ExportAsync("itemgroup", companyId, branchId, "admin"))).Success);
+        var held = await HeldByStubAsync("STOCKGROUP");
+        Assert.Equal((null, "Primary", "Pipes & Fittings"),
+            (held["Primary"].Element("PARENT")?.Value, held["Pipes & Fittings"].Element("PARENT")?.Value, held["MS Pipes"].Element("PARENT")?.Value));
+    }
+
+    [Fact]
     public async Task Import_check_reaches_Tally_and_counts_local_records()
     {
         var (companyId, branchId) = await PointAtAsync(_stub.Port);
@@ -96,6 +140,20 @@ public class TallyTests : IClassFixture<ErpFactory>, IClassFixture<TallyStubFixt
     }
 
     [Fact]
+    public async Task Import_check_fails_when_Tally_does_not_answer()
+    {
+        var port = TallyStubFixture.FreePort();
+        var (companyId, branchId) = await PointAtAsync(port);
+
+        var result = await _factory.RunAsync<ITallyMasterImportService, Core.DTOs.Tally.TallyImportPreviewDto>(s => s.ImportAsync("uom", companyId, branchId, "admin"));
+
+        Assert.False(result.Success);
+        Assert.StartsWith($"Could not reach Tally at 127.0.0.1:{port} - ", result.Message);
+        var history = await LastHistoryAsync("uom");
+        Assert.Equal(("Import", false, result.Message), (history.Direction, history.Success, history.Message));
+    }
+
+    [Fact]
     public async Task Unsupported_master_type_is_refused_without_history()
     {
         var (companyId, branchId) = await PointAtAsync(_stub.Port);
@@ -106,6 +164,15 @@ public class TallyTests : IClassFixture<ErpFactory>, IClassFixture<TallyStubFixt
         Assert.Equal((false, "Master type 'customer' is not supported for Tally export."), (export.Success, export.Message));
         Assert.Equal((false, "Master type 'customer' is not supported for Tally import."), (import.Success, import.Message));
         Assert.False(await _factory.DbAsync(db => db.AdmTallyIntegrationHistories.AnyAsync(x => x.MasterType == "customer")));
+    }
+
+    /// <summary>The masters of one kind the stand-in holds, by NAME, read back with an Export Data request.</summary>
+    private async Task<Dictionary<string, XElement>> HeldByStubAsync(string kind)
+    {
+        using var client = new HttpClient();
+        var reply = await client.PostAsync($"http://127.0.0.1:{_stub.Port}",
+            new StringContent("<ENVELOPE><HEADER><TALLYREQUEST>Export Data</TALLYREQUEST></HEADER><BODY><EXPORTDATA/></BODY></ENVELOPE>"));
+        return XDocument.Parse(await reply.Content.ReadAsStringAsync()).Descendants(kind).ToDictionary(x => x.Attribute("NAME")!.Value);
     }
 
     private Task<AdmTallyIntegrationHistory> LastHistoryAsync(string masterType) => _factory.DbAsync(db =>

@@ -52,10 +52,11 @@ public class AccGroupService : IAccGroupService
         // so a page slice keeps its rows in tree order.
         void BuildTree(long? parentId, int level)
         {
-            // Only groups whose parent chain reaches the root survive the walk. A search hit whose
-            // parent was filtered out is never emitted, yet it still counts toward totalCount.
+            // The walk starts (parentId null) from every group whose parent is not in the filtered
+            // set: the roots, and each search hit whose parent did not match, at level 0. So every
+            // counted group is listed once.
             foreach (var group in groups
-                .Where(x => x.ParentGroupId == parentId)
+                .Where(x => parentId == null ? !lookup.ContainsKey(x.ParentGroupId ?? 0) : x.ParentGroupId == parentId)
                 .OrderBy(x => x.GroupCode))
             {
                 // Root groups have a null parent and look up key 0, which finds nothing and leaves
@@ -79,7 +80,7 @@ public class AccGroupService : IAccGroupService
 
         BuildTree(null, 0);
 
-        // Paging runs over the flattened tree. PageNo is 1-based, so page 2 with size 20 skips 40
+        // Paging runs over the flattened tree. PageNo is 1-based, so page 2 with size 20 skips 20
         // rows.
         var items = result
             .Skip((filter.PageNo - 1) * filter.PageSize)
@@ -114,7 +115,7 @@ public class AccGroupService : IAccGroupService
 
         // Only the first row from the specification is taken, and it is treated as the child
         // holding the highest counter.
-        var lastChild = (await ReadService.ListAsync(new AccGroupByParentSpecification(parentGroupId)))
+        var lastChild = (await ReadService.ListAsync(new AccGroupByParentSpecification(parentGroupId, includeDeleted: true)))
             .FirstOrDefault();
 
         if (lastChild == null)
@@ -151,7 +152,7 @@ public class AccGroupService : IAccGroupService
                          ?? throw new Exception("Parent group not found.");
 
             var lastChild = (await ReadService.ListAsync(
-                    new AccGroupByParentSpecification(dto.ParentGroupId.Value)))
+                    new AccGroupByParentSpecification(dto.ParentGroupId.Value, includeDeleted: true)))
                 .FirstOrDefault();
 
             if (lastChild == null)

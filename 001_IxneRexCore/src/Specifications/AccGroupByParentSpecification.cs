@@ -5,14 +5,16 @@ namespace IxneRex.Core.Specifications;
 
 /// <summary>
 /// The child groups of one parent, highest code first, so the first row holds the last counter
-/// used under that parent.
+/// used under that parent. With includeDeleted the soft-deleted children count too, since the
+/// unique index on the code still holds their codes.
 /// </summary>
 public class AccGroupByParentSpecification : IQuerySpecification<AccGroup>
 {
-    public AccGroupByParentSpecification(long parentGroupId)
+    public AccGroupByParentSpecification(long parentGroupId, bool includeDeleted = false)
     {
         Criteria = x => x.ParentGroupId == parentGroupId;
         OrderByDescending = x => x.GroupCode;
+        IgnoreQueryFilters = includeDeleted;
     }
 
     public Expression<Func<AccGroup, bool>> Criteria { get; }
@@ -22,4 +24,5 @@ public class AccGroupByParentSpecification : IQuerySpecification<AccGroup>
     public int Skip => 0;
     public int Take => 0;
     public bool IsPagingEnabled => false;
+    public bool IgnoreQueryFilters { get; }
 }

@@ -17,5 +17,9 @@ namespace IxneRex.Core.Specifications
         int Skip { get; }
         int Take { get; }
         bool IsPagingEnabled { get; }
+        /// <summary>
+        /// True to read soft-deleted rows as well (the soft-delete query filter is ignored).
+        /// </summary>
+        bool IgnoreQueryFilters => false;
     }
 }

@@ -154,9 +154,6 @@ public class ImportExportService : IImportExportService
             : await LoadExistingCodesAsync(db, def, branchId);
         var seenCodes = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
-        // Duplicate checks in preview only compare against existing codes; seenCodes is never
-        // filled here, so two identical codes in the same file both show as Valid and the second
-        // is caught only during the import.
         foreach ((int rowNumber, var cells) in rows)
         {
             var fields = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -177,6 +174,10 @@ public class ImportExportService : IImportExportService
             else
             {
                 item.Status = "Valid";
+                // The same key the import adds: the code column's value, so a repeat later in the
+                // file is marked Duplicate.
+                if (codeCol != null && fields.TryGetValue(codeCol.Header, out string? code) && !string.IsNullOrWhiteSpace(code))
+                    seenCodes.Add(code.Trim());
             }
 
             preview.Rows.Add(item);
@@ -290,6 +291,7 @@ public class ImportExportService : IImportExportService
                 }
                 else
                 {
+                    SetProperty(entity, nameof(Core.Entities.Common.BaseEntity.UserCreated), userName);
                     batch.Add(entity);
                     imported++;
                     // The key added to seenCodes must match the one ValidateRow checks. When the
@@ -380,8 +382,6 @@ public class ImportExportService : IImportExportService
         IReadOnlyDictionary<string, Dictionary<string, long>> lookups, long branchId, long companyId,
         HashSet<string> existingCodes, HashSet<string> seenCodes)
     {
-        // Validation runs again here with the live seenCodes, so a duplicate within the same file
-        // is rejected during the import even though it showed as Valid in preview.
         List<string> errors = ValidateRow(d, row.Fields, lookups, existingCodes, seenCodes, branchId, companyId);
         if (errors.Count > 0)
             return (null, string.Join(" | ", errors));
@@ -544,7 +544,7 @@ public class ImportExportService : IImportExportService
                     }
                     else if (col.LookupTableKey == "FINANCIAL_YEARS")
                     {
-                        // Financial years are checked against the company's codes from
+                        // Financial years are checked against the company's year names from
                         // BuildLookupMapsAsync, not against a registry table.
                         Dictionary<string, long>? fyMap = lookups.TryGetValue("FINANCIAL_YEARS", out var m) ? m : null;
                         if (fyMap == null)
@@ -672,8 +672,8 @@ public class ImportExportService : IImportExportService
                     .Where(x => x.CompanyId == companyId && !x.IsDeleted)
                     .ToListAsync();
                 var fyDict = fyList
-                    .Where(x => !string.IsNullOrWhiteSpace(x.FinancialYearCode))
-                    .ToDictionary(x => x.FinancialYearCode!.Trim(), x => x.FinancialYearId,
+                    .Where(x => !string.IsNullOrWhiteSpace(x.FinancialYearName))
+                    .ToDictionary(x => x.FinancialYearName!.Trim(), x => x.FinancialYearId,
                         StringComparer.OrdinalIgnoreCase);
                 maps["FINANCIAL_YEARS"] = fyDict;
                 continue;

@@ -16,6 +16,11 @@ public static class SpecificationEvaluator
     {
         var query = inputQuery;
 
+        if (specification.IgnoreQueryFilters)
+        {
+            query = query.IgnoreQueryFilters();
+        }
+
         // 🔹 Apply Criteria (Filtering)
         if (specification.Criteria is not null)
         {

@@ -85,7 +85,7 @@ public class Gstr1B2cReportService : IGstr1B2cReportService
             // A sale with no line at the chosen rate yields no rows and uses no serial number.
             if (itemsToProcess.Count == 0) continue;
 
-            string b2cClass = ClassifyB2c(customer.GstType, sale.IsInterState);
+            string b2cClass = ClassifyB2c(customer.GstType, sale.IsInterState, sale.NetAmount);
             if (!string.IsNullOrWhiteSpace(filter.B2cType) &&
                 !b2cClass.Equals(filter.B2cType, StringComparison.OrdinalIgnoreCase))
                 continue;
@@ -95,7 +95,7 @@ public class Gstr1B2cReportService : IGstr1B2cReportService
                 // Serial numbers count line rows, not invoices, and run across the whole result
                 // without gaps.
                 serialNo++;
-                string classification = ClassifyB2c(customer.GstType, sale.IsInterState);
+                string classification = ClassifyB2c(customer.GstType, sale.IsInterState, sale.NetAmount);
 
                 rows.Add(new Gstr1B2cRowDto
                 {
@@ -175,16 +175,16 @@ public class Gstr1B2cReportService : IGstr1B2cReportService
     }
 
     /// <summary>
-    /// Interstate unregistered or import sales count as B2CL, local ones as B2CS; composition is
-    /// always B2CS and other types fall back to "B2C".
+    /// Interstate unregistered or import sales with an invoice value above 2,50,000 count as B2CL,
+    /// all other ones as B2CS; composition is always B2CS and other types fall back to "B2C".
     /// </summary>
-    private static string ClassifyB2c(GstType gstType, bool isInterState)
+    private static string ClassifyB2c(GstType gstType, bool isInterState, decimal invoiceValue)
     {
         return gstType switch
         {
-            GstType.Unregistered when isInterState => "B2CL (Interstate > 2.5L)",
+            GstType.Unregistered when isInterState && invoiceValue > 250000m => "B2CL (Interstate > 2.5L)",
             GstType.Unregistered => "B2CS (Local)",
-            GstType.Import when isInterState => "B2CL (Interstate > 2.5L)",
+            GstType.Import when isInterState && invoiceValue > 250000m => "B2CL (Interstate > 2.5L)",
             GstType.Import => "B2CS (Local)",
             GstType.Composition => "B2CS (Composition)",
             _ => "B2C"

@@ -238,7 +238,8 @@ public class TallyExportService : ITallyExportService
         if (!string.IsNullOrWhiteSpace(ledger.MobileNo)) sb.Append("<LEDGERPHONE>").Append(Esc(ledger.MobileNo)).Append("</LEDGERPHONE>");
         if (!string.IsNullOrWhiteSpace(ledger.EmailId)) sb.Append("<EMAIL>").Append(Esc(ledger.EmailId)).Append("</EMAIL>");
 
-        sb.Append("<OPENINGBALANCE>").Append(Num(ledger.OpeningBalance)).Append("</OPENINGBALANCE>");
+        // A debit balance goes as a negative amount, a credit balance as a positive one.
+        sb.Append("<OPENINGBALANCE>").Append(Num(ledger.OpeningBalanceType == BalanceType.Debit ? -ledger.OpeningBalance : ledger.OpeningBalance)).Append("</OPENINGBALANCE>");
         sb.Append("</LEDGER>");
     }
 

@@ -3,6 +3,7 @@ using IxneRex.Core.DTOs.Administration;
 using IxneRex.Core.DTOs.Tally;
 using IxneRex.Core.Entities.Accounts;
 using IxneRex.Core.Entities.Inventory;
+using IxneRex.Core.Enums.Accounts;
 using IxneRex.Core.Interfaces.Administration;
 using IxneRex.Core.Interfaces.Tally;
 using IxneRex.Data.Context;
@@ -130,6 +131,7 @@ public class TallyMasterExportService : ITallyMasterExportService
             case "itemgroup":
             {
                 var rows = await _context.InvItemGroups.AsNoTracking()
+                    .Include(x => x.ParentGroup)
                     .Where(x => x.BranchId == branchId && x.IsActive && !x.IsDeleted)
                     .ToListAsync();
                 foreach (var g in rows)
@@ -241,7 +243,8 @@ public class TallyMasterExportService : ITallyMasterExportService
         if (!string.IsNullOrWhiteSpace(ledger.GstNo)) sb.Append("<PARTYGSTIN>").Append(Esc(ledger.GstNo)).Append("</PARTYGSTIN>");
         if (!string.IsNullOrWhiteSpace(ledger.MobileNo)) sb.Append("<LEDGERPHONE>").Append(Esc(ledger.MobileNo)).Append("</LEDGERPHONE>");
         if (!string.IsNullOrWhiteSpace(ledger.EmailId)) sb.Append("<EMAIL>").Append(Esc(ledger.EmailId)).Append("</EMAIL>");
-        sb.Append("<OPENINGBALANCE>").Append(Num(ledger.OpeningBalance)).Append("</OPENINGBALANCE>");
+        // A debit balance goes as a negative amount, a credit balance as a positive one.
+        sb.Append("<OPENINGBALANCE>").Append(Num(ledger.OpeningBalanceType == BalanceType.Debit ? -ledger.OpeningBalance : ledger.OpeningBalance)).Append("</OPENINGBALANCE>");
         sb.Append("</LEDGER>");
     }
 
@@ -270,8 +273,6 @@ public class TallyMasterExportService : ITallyMasterExportService
     private static void AppendStockGroupXml(StringBuilder sb, InvItemGroup group)
     {
         sb.Append("<STOCKGROUP NAME=\"").Append(Esc(group.GroupName)).Append("\" ACTION=\"Create\">");
-        // ParentGroup is not loaded by Include in the group query, so it is only set if the
-        // context supplies it some other way; without it the group is sent with no PARENT.
         if (group.ParentGroup != null) sb.Append("<PARENT>").Append(Esc(group.ParentGroup.GroupName)).Append("</PARENT>");
         sb.Append("</STOCKGROUP>");
     }

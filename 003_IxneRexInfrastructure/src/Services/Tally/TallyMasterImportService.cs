@@ -61,8 +61,8 @@ public class TallyMasterImportService : ITallyMasterImportService
                       + $"Your ERP currently holds {count} active record(s) for this master that could be reconciled."
         };
 
-        // Success stays true whatever the ping does. An HTTP error or a network failure only
-        // replaces the message, so a history entry can show success with an unreachable host.
+        // An HTTP error or a network failure sets Success to false and replaces the message, so
+        // the history entry records the failure.
         try
         {
             var client = _httpClientFactory.CreateClient();
@@ -74,11 +74,13 @@ public class TallyMasterImportService : ITallyMasterImportService
             var response = await client.PostAsync($"http://{settings.Host}:{settings.Port}", content);
             if (!response.IsSuccessStatusCode)
             {
+                preview.Success = false;
                 preview.Message = $"Tally responded HTTP {(int)response.StatusCode}. Import pipeline is scaffolded; automate in a follow-up iteration.";
             }
         }
         catch (Exception ex)
         {
+            preview.Success = false;
             preview.Message = $"Could not reach Tally at {settings.Host}:{settings.Port} - {ex.Message}. (Import pipeline is scaffolded.)";
         }
 

@@ -218,10 +218,7 @@ public class PayPayrollService : IPayPayrollService
 
                         if (salaryComponent != null)
                         {
-                            // A percentage line is Value percent of PercentageOf, capped at the
-                            // component's MaxValue when that is above 0.
-                            var amount = comp.CalculationType == PayComponentCalculationType.Fixed ? comp.Value
-                                : Math.Min(Math.Round(comp.Value * comp.PercentageOf / 100, 2), salaryComponent.MaxValue > 0 ? salaryComponent.MaxValue : decimal.MaxValue);
+                            var amount = LineAmount(comp.CalculationType, comp.Value, comp.PercentageOf, salaryComponent);
                             // Any component type other than Earning is recorded as a deduction.
                             if (salaryComponent.ComponentType == PayComponentType.Earning)
                             {
@@ -261,13 +258,11 @@ public class PayPayrollService : IPayPayrollService
                     // the run.
                     if (sd.SalaryComponent is null) continue;
 
-                    // Fixed and percentage lines are copied (a percentage is DefaultValue percent of
-                    // PercentageOf, capped at the component's MaxValue when that is above 0);
-                    // Formula lines are not.
+                    // Fixed and percentage lines are copied (the percent is DefaultValue); Formula
+                    // lines are not.
                     if (sd.CalculationType is PayComponentCalculationType.Fixed or PayComponentCalculationType.Percentage)
                     {
-                        var amount = sd.CalculationType == PayComponentCalculationType.Fixed ? sd.DefaultValue
-                            : Math.Min(Math.Round(sd.DefaultValue * sd.PercentageOf / 100, 2), sd.SalaryComponent.MaxValue > 0 ? sd.SalaryComponent.MaxValue : decimal.MaxValue);
+                        var amount = LineAmount(sd.CalculationType, sd.DefaultValue, sd.PercentageOf, sd.SalaryComponent);
                         if (sd.SalaryComponent.ComponentType == PayComponentType.Earning)
                         {
                             detail.Earnings.Add(new PayPayrollDetailEarning
@@ -365,12 +360,15 @@ public class PayPayrollService : IPayPayrollService
                 + d.Deductions.Where(x => !x.IsEmployerContribution && !x.SalaryComponent.AffectsNetPay).Sum(x => x.Amount);
 
             // Rounding
-            if (config is not null && config.RoundingType == PayRoundingType.Nearest)
-                d.NetPay = Math.Round(d.NetPay, config.RoundingDigits, MidpointRounding.AwayFromZero);
-            else if (config is not null && config.RoundingType == PayRoundingType.Up)
-                d.NetPay = Math.Round(d.NetPay, config.RoundingDigits, MidpointRounding.ToPositiveInfinity);
-            else if (config is not null && config.RoundingType == PayRoundingType.Down)
-                d.NetPay = Math.Round(d.NetPay, config.RoundingDigits, MidpointRounding.ToNegativeInfinity);
+            MidpointRounding? rounding = config?.RoundingType switch
+            {
+                PayRoundingType.Nearest => MidpointRounding.AwayFromZero,
+                PayRoundingType.Up => MidpointRounding.ToPositiveInfinity,
+                PayRoundingType.Down => MidpointRounding.ToNegativeInfinity,
+                _ => null
+            };
+            if (rounding is not null)
+                d.NetPay = Math.Round(d.NetPay, config!.RoundingDigits, rounding.Value);
 
             totalGross += d.GrossEarnings;
             totalDeductions += d.TotalDeductions;
@@ -451,6 +449,14 @@ public class PayPayrollService : IPayPayrollService
         await _context.SaveChangesAsync();
         return Ok(null, "Payroll deleted.");
     }
+
+    /// <summary>
+    /// A Fixed line's amount is its value; a Percentage line's is value percent of percentageOf,
+    /// rounded to 2 places and capped at the component's MaxValue when that is above 0.
+    /// </summary>
+    private static decimal LineAmount(PayComponentCalculationType type, decimal value, decimal percentageOf, PaySalaryComponent component)
+        => type == PayComponentCalculationType.Fixed ? value
+            : Math.Min(Math.Round(value * percentageOf / 100, 2), component.MaxValue > 0 ? component.MaxValue : decimal.MaxValue);
 
     private static PaySaveResultDto Ok(long? id, string msg) => new() { Success = true, Message = msg, Id = id };
     private static PaySaveResultDto Fail(string msg) => new() { Success = false, Message = msg };

@@ -14,7 +14,7 @@ public static class CoverageEligibility
     {
         if (dto.AssetId is null) return null;
         if (!dto.CoverageType.Equals(SrvCoverageType.Warranty)) return null;
-        return (asset?.WarrantyFrom == null || asset.WarrantyFrom <= DateTime.Today) && asset?.WarrantyTo >= DateTime.Today;
+        return asset is not null && InPeriod(asset.WarrantyFrom, asset.WarrantyTo);
     }
 
     /// <summary>
@@ -24,6 +24,9 @@ public static class CoverageEligibility
     {
         if (dto.AssetId is null) return null;
         if (!dto.CoverageType.Equals(SrvCoverageType.AMC)) return null;
-        return (asset?.AMCFrom == null || asset.AMCFrom <= DateTime.Today) && asset?.AMCTo >= DateTime.Today;
+        return asset is not null && InPeriod(asset.AMCFrom, asset.AMCTo);
     }
+
+    private static bool InPeriod(DateTime? from, DateTime? to)
+        => (from == null || from <= DateTime.Today) && to >= DateTime.Today;
 }

@@ -17,18 +17,7 @@ public class SrvAMCContractService : ISrvAMCContractService
 
     public async Task<List<SrvAMCContractDto>> SearchAsync(long branchId, string? search, int pageNo, int pageSize)
     {
-        var q = BaseQuery(branchId);
-        if (!string.IsNullOrWhiteSpace(search))
-        {
-            var s = search.Trim();
-            // Null checks keep optional columns out of the match. Matching also covers the ledger
-            // name and the asset serial.
-            q = q.Where(x => x.AMCNumber.Contains(s)
-                || (x.CustomerName != null && x.CustomerName.Contains(s))
-                || (x.Ledger != null && x.Ledger.LedgerName.Contains(s))
-                || (x.ContactNo != null && x.ContactNo.Contains(s))
-                || (x.Asset != null && x.Asset.SerialNumber != null && x.Asset.SerialNumber.Contains(s)));
-        }
+        var q = Matching(BaseQuery(branchId), search);
         // Newest contracts come first. With pageNo 3 and pageSize 20, this skips 40 rows and takes
         // 20.
         return await q.OrderByDescending(x => x.SrvAMCContractId).Skip((pageNo - 1) * pageSize).Take(pageSize)
@@ -37,17 +26,22 @@ public class SrvAMCContractService : ISrvAMCContractService
 
     public async Task<int> CountAsync(long branchId, string? search)
     {
-        var q = _context.SrvAMCContracts.AsNoTracking().Where(x => x.BranchId == branchId && !x.IsDeleted);
-        if (!string.IsNullOrWhiteSpace(search))
-        {
-            var s = search.Trim();
-            q = q.Where(x => x.AMCNumber.Contains(s)
-                || (x.CustomerName != null && x.CustomerName.Contains(s))
-                || (x.Ledger != null && x.Ledger.LedgerName.Contains(s))
-                || (x.ContactNo != null && x.ContactNo.Contains(s))
-                || (x.Asset != null && x.Asset.SerialNumber != null && x.Asset.SerialNumber.Contains(s)));
-        }
+        var q = Matching(_context.SrvAMCContracts.AsNoTracking().Where(x => x.BranchId == branchId && !x.IsDeleted), search);
         return await q.CountAsync();
+    }
+
+    /// <summary>The search filter that SearchAsync and CountAsync share.</summary>
+    private static IQueryable<SrvAMCContract> Matching(IQueryable<SrvAMCContract> q, string? search)
+    {
+        if (string.IsNullOrWhiteSpace(search)) return q;
+        var s = search.Trim();
+        // Null checks keep optional columns out of the match. Matching also covers the ledger
+        // name and the asset serial.
+        return q.Where(x => x.AMCNumber.Contains(s)
+            || (x.CustomerName != null && x.CustomerName.Contains(s))
+            || (x.Ledger != null && x.Ledger.LedgerName.Contains(s))
+            || (x.ContactNo != null && x.ContactNo.Contains(s))
+            || (x.Asset != null && x.Asset.SerialNumber != null && x.Asset.SerialNumber.Contains(s)));
     }
 
     public async Task<SrvAMCContractDto?> GetAsync(long id, long branchId)

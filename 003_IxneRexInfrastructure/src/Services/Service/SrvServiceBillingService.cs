@@ -25,12 +25,7 @@ namespace IxneRex.Infrastructure.Services.Service
         public async Task<List<SrvServiceBillingDto>> SearchAsync(long branchId, string? search, int pageNo, int pageSize)
         {
             var q = FullQuery(branchId);
-            if (!string.IsNullOrWhiteSpace(search))
-            {
-                var s = search.Trim();
-                q = q.Where(x => x.BillingNo.Contains(s) || (x.Inward != null && x.Inward.ServiceNumber.Contains(s)) ||
-                                 x.CustomerName.Contains(s) || (x.Inward != null && x.Inward.Ledger != null && x.Inward.Ledger.LedgerName.Contains(s)));
-            }
+            q = Matching(q, search);
             // Page numbers start at 1; page 1 skips nothing. Newest bills by date come first.
             return await q.OrderByDescending(x => x.BillingDate).Skip((pageNo - 1) * pageSize).Take(pageSize)
                 .Select(x => Map(x)).ToListAsync();
@@ -39,13 +34,17 @@ namespace IxneRex.Infrastructure.Services.Service
         public async Task<int> CountAsync(long branchId, string? search)
         {
             var q = _context.SrvServiceBillings.AsNoTracking().Where(x => x.BranchId == branchId && !x.IsDeleted);
-            if (!string.IsNullOrWhiteSpace(search))
-            {
-                var s = search.Trim();
-                q = q.Where(x => x.BillingNo.Contains(s) || (x.Inward != null && x.Inward.ServiceNumber.Contains(s)) ||
-                                 x.CustomerName.Contains(s) || (x.Inward != null && x.Inward.Ledger != null && x.Inward.Ledger.LedgerName.Contains(s)));
-            }
+            q = Matching(q, search);
             return await q.CountAsync();
+        }
+
+        /// <summary>The search filter that SearchAsync and CountAsync share.</summary>
+        private static IQueryable<SrvServiceBilling> Matching(IQueryable<SrvServiceBilling> q, string? search)
+        {
+            if (string.IsNullOrWhiteSpace(search)) return q;
+            var s = search.Trim();
+            return q.Where(x => x.BillingNo.Contains(s) || (x.Inward != null && x.Inward.ServiceNumber.Contains(s)) ||
+                                x.CustomerName.Contains(s) || (x.Inward != null && x.Inward.Ledger != null && x.Inward.Ledger.LedgerName.Contains(s)));
         }
 
         public async Task<SrvServiceBillingDto?> GetAsync(long id, long branchId)

@@ -31,16 +31,7 @@ namespace IxneRex.Infrastructure.Services.Service
             if (status.HasValue)
                 query = query.Where(x => (int)x.Status == (int)status.Value);
 
-            if (!string.IsNullOrWhiteSpace(search))
-            {
-                var s = search.Trim();
-                query = query.Where(x =>
-                    x.ServiceNumber.Contains(s) ||
-                    (x.CustomerName != null && x.CustomerName.Contains(s)) ||
-                    (x.Ledger != null && x.Ledger.LedgerName.Contains(s)) ||
-                    (x.MobileNo != null && x.MobileNo.Contains(s)) ||
-                    (x.SerialNumber != null && x.SerialNumber.Contains(s)));
-            }
+            query = Matching(query, search);
 
             return await query
                 .OrderByDescending(x => x.ServiceDate)
@@ -60,18 +51,22 @@ namespace IxneRex.Infrastructure.Services.Service
             if (status.HasValue)
                 query = query.Where(x => (int)x.Status == (int)status.Value);
 
-            if (!string.IsNullOrWhiteSpace(search))
-            {
-                var s = search.Trim();
-                query = query.Where(x =>
-                    x.ServiceNumber.Contains(s) ||
-                    (x.CustomerName != null && x.CustomerName.Contains(s)) ||
-                    (x.Ledger != null && x.Ledger.LedgerName.Contains(s)) ||
-                    (x.MobileNo != null && x.MobileNo.Contains(s)) ||
-                    (x.SerialNumber != null && x.SerialNumber.Contains(s)));
-            }
+            query = Matching(query, search);
 
             return await query.CountAsync();
+        }
+
+        /// <summary>The search filter that SearchAsync and CountAsync share.</summary>
+        private static IQueryable<SrvServiceInward> Matching(IQueryable<SrvServiceInward> query, string? search)
+        {
+            if (string.IsNullOrWhiteSpace(search)) return query;
+            var s = search.Trim();
+            return query.Where(x =>
+                x.ServiceNumber.Contains(s) ||
+                (x.CustomerName != null && x.CustomerName.Contains(s)) ||
+                (x.Ledger != null && x.Ledger.LedgerName.Contains(s)) ||
+                (x.MobileNo != null && x.MobileNo.Contains(s)) ||
+                (x.SerialNumber != null && x.SerialNumber.Contains(s)));
         }
 
         public async Task<SrvServiceInwardDto?> GetAsync(long id, long branchId)

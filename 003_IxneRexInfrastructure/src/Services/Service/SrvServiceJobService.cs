@@ -24,9 +24,7 @@ public class SrvServiceJobService : ISrvServiceJobService
         IQueryable<SrvServiceJob> q = _context.SrvServiceJobs.AsNoTracking().Where(x => x.BranchId == branchId && !x.IsDeleted)
             .Include(x => x.Technician).Include(x => x.Inward).ThenInclude(x => x!.Ledger).Include(x => x.Inward).ThenInclude(x => x!.Item);
         if (status.HasValue) q = q.Where(x => x.Status == status.Value);
-        // Search covers the job card number, service number, stored customer name and the inward
-        // ledger name.
-        if (!string.IsNullOrWhiteSpace(search)) { var s = search.Trim(); q = q.Where(x => x.JobCardNumber.Contains(s) || (x.Inward != null && x.Inward.ServiceNumber.Contains(s)) || x.CustomerName.Contains(s) || (x.Inward != null && x.Inward.Ledger != null && x.Inward.Ledger.LedgerName.Contains(s))); }
+        q = Matching(q, search);
         // Ordering is by job card number text, newest first when numbers share a prefix and fixed
         // width; pageNo is 1-based, e.g. page 3 of size 20 skips 40 rows.
         return await q.OrderByDescending(x => x.JobCardNumber).Skip((pageNo - 1) * pageSize).Take(pageSize).Select(x => MapHeader(x)).ToListAsync();
@@ -36,8 +34,19 @@ public class SrvServiceJobService : ISrvServiceJobService
     {
         var q = _context.SrvServiceJobs.AsNoTracking().Where(x => x.BranchId == branchId && !x.IsDeleted);
         if (status.HasValue) q = q.Where(x => x.Status == status.Value);
-        if (!string.IsNullOrWhiteSpace(search)) { var s = search.Trim(); q = q.Where(x => x.JobCardNumber.Contains(s) || (x.Inward != null && x.Inward.ServiceNumber.Contains(s)) || x.CustomerName.Contains(s) || (x.Inward != null && x.Inward.Ledger != null && x.Inward.Ledger.LedgerName.Contains(s))); }
+        q = Matching(q, search);
         return await q.CountAsync();
+    }
+
+    /// <summary>
+    /// The search filter that SearchAsync and CountAsync share: the job card number, service
+    /// number, stored customer name and the inward ledger name.
+    /// </summary>
+    private static IQueryable<SrvServiceJob> Matching(IQueryable<SrvServiceJob> q, string? search)
+    {
+        if (string.IsNullOrWhiteSpace(search)) return q;
+        var s = search.Trim();
+        return q.Where(x => x.JobCardNumber.Contains(s) || (x.Inward != null && x.Inward.ServiceNumber.Contains(s)) || x.CustomerName.Contains(s) || (x.Inward != null && x.Inward.Ledger != null && x.Inward.Ledger.LedgerName.Contains(s)));
     }
 
     public async Task<SrvServiceJobDto?> GetAsync(long id, long branchId)

@@ -21,15 +21,8 @@ public class SrvTechnicianService : ISrvTechnicianService
     /// </summary>
     public async Task<List<SrvTechnicianDto>> SearchAsync(long branchId, string? search, int pageNo, int pageSize)
     {
-        var q = _context.SrvTechnicians.AsNoTracking()
-            .Where(x => x.BranchId == branchId && !x.IsDeleted);
-        if (!string.IsNullOrWhiteSpace(search))
-        {
-            var s = search.Trim();
-            // Also matches the mobile number, which is null-checked because it is optional.
-            q = q.Where(x => x.TechnicianCode.Contains(s) || x.TechnicianName.Contains(s)
-                || (x.MobileNo != null && x.MobileNo.Contains(s)));
-        }
+        var q = Matching(_context.SrvTechnicians.AsNoTracking()
+            .Where(x => x.BranchId == branchId && !x.IsDeleted), search);
         return await q.OrderBy(x => x.TechnicianName)
             .Skip((pageNo - 1) * pageSize).Take(pageSize)
             .Select(x => new SrvTechnicianDto
@@ -43,15 +36,19 @@ public class SrvTechnicianService : ISrvTechnicianService
 
     public async Task<int> CountAsync(long branchId, string? search)
     {
-        var q = _context.SrvTechnicians.AsNoTracking()
-            .Where(x => x.BranchId == branchId && !x.IsDeleted);
-        if (!string.IsNullOrWhiteSpace(search))
-        {
-            var s = search.Trim();
-            q = q.Where(x => x.TechnicianCode.Contains(s) || x.TechnicianName.Contains(s)
-                || (x.MobileNo != null && x.MobileNo.Contains(s)));
-        }
+        var q = Matching(_context.SrvTechnicians.AsNoTracking()
+            .Where(x => x.BranchId == branchId && !x.IsDeleted), search);
         return await q.CountAsync();
+    }
+
+    /// <summary>The search filter that SearchAsync and CountAsync share.</summary>
+    private static IQueryable<SrvTechnician> Matching(IQueryable<SrvTechnician> q, string? search)
+    {
+        if (string.IsNullOrWhiteSpace(search)) return q;
+        var s = search.Trim();
+        // Also matches the mobile number, which is null-checked because it is optional.
+        return q.Where(x => x.TechnicianCode.Contains(s) || x.TechnicianName.Contains(s)
+            || (x.MobileNo != null && x.MobileNo.Contains(s)));
     }
 
     public async Task<SrvTechnicianDto?> GetAsync(long id, long branchId)

@@ -229,6 +229,23 @@ public class HrPayrollTests : IClassFixture<ErpFactory>
         Assert.Equal(PayPayrollStatus.Draft, (await _factory.RunAsync<IPayPayrollService, PayPayrollDto?>(s => s.GetAsync(created.Id!.Value, branchId)))!.Status);
     }
 
+    [Fact]
+    public async Task Deleted_draft_run_no_longer_holds_its_setup_or_employee()
+    {
+        var branchId = await BranchAsync();
+        var staff = await StaffAsync(branchId);
+        var employee = await _factory.RunAsync<IHrEmployeeService, (bool, string, long? Id)>(s => s.SaveAsync(new HrEmployeeDto { Code = "E106", FullName = "Meena Joshi", IsPayrollActive = true }, branchId, "admin"));
+        var setup = await _factory.RunAsync<IPayEmployeePayrollSetupService, PaySaveResultDto>(s => s.SaveAsync(new PayEmployeePayrollSetupEntryDto
+        {
+            EmployeeId = employee.Id!.Value, SalaryStructureId = staff.StructureId, EffectiveFrom = new DateTime(2026, 9, 1), Details = { new() { SalaryComponentId = staff.BasicId, Value = 12000 } }
+        }, branchId, "admin"));
+        var created = await _factory.RunAsync<IPayPayrollService, PaySaveResultDto>(s => s.CreatePayrollAsync(branchId, 9, 2026, "admin"));
+
+        Assert.Equal((true, "Payroll deleted."), await ResultAsync(s => s.DeleteAsync(created.Id!.Value, branchId)));
+        Assert.True((await _factory.RunAsync<IPayEmployeePayrollSetupService, PaySaveResultDto>(s => s.DeleteAsync(setup.Id!.Value, branchId))).Success);
+        Assert.Equal((true, "Employee deleted."), await _factory.RunAsync<IHrEmployeeService, (bool, string)>(s => s.DeleteAsync(employee.Id!.Value, branchId)));
+    }
+
     private async Task<(bool, string)> ResultAsync(Func<IPayPayrollService, Task<PaySaveResultDto>> job)
     {
         var result = await _factory.RunAsync(job);

@@ -433,11 +433,11 @@ public class PayPayrollService : IPayPayrollService
 
     public async Task<PaySaveResultDto> DeleteAsync(long id, long branchId)
     {
-        var entity = await _context.PayPayrolls.FirstOrDefaultAsync(x => x.PayPayrollId == id && x.BranchId == branchId && !x.IsDeleted);
+        var entity = await _context.PayPayrolls.Include(x => x.Details).FirstOrDefaultAsync(x => x.PayPayrollId == id && x.BranchId == branchId && !x.IsDeleted);
         if (entity is null) return Fail("Payroll not found.");
 
-        // Runs can be soft-deleted at any status except Posted. Only the header row is flagged;
-        // detail rows keep IsDeleted false.
+        // Runs can be soft-deleted at any status except Posted. The header and its detail rows
+        // are flagged together.
         if (entity.Status == PayPayrollStatus.Posted)
             return Fail("Posted payrolls cannot be deleted.");
 
@@ -446,6 +446,8 @@ public class PayPayrollService : IPayPayrollService
         // The deleting user is recorded as a fixed value, because this method does not receive the
         // caller.
         entity.DeletedBy = "SYSTEM";
+        foreach (var detail in entity.Details)
+            (detail.IsDeleted, detail.DeletedOn, detail.DeletedBy) = (true, entity.DeletedOn, entity.DeletedBy);
         await _context.SaveChangesAsync();
         return Ok(null, "Payroll deleted.");
     }

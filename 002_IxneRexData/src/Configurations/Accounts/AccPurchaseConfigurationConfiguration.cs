@@ -57,6 +57,6 @@ public class AccPurchaseConfigurationConfiguration : IEntityTypeConfiguration<Ac
         builder.Property(x => x.EnableDealerPrice).HasDefaultValue(false);
 
         // Other defaults
-        builder.Property(x => x.DueDaysDefault).HasDefaultValue(30);
+        builder.Property(x => x.DueDaysDefault).HasDefaultValue(30).ValueGeneratedNever();
     }
 }

@@ -25,6 +25,8 @@ public class StartTests : IClassFixture<ErpFactory>
         var first = await CountAsync();
         Assert.All(first, count => Assert.True(count > 0));
         Assert.True(await _factory.DbAsync(db => db.AdmMenus.AnyAsync(m => m.MenuCode.StartsWith("MOD_"))));
+        // Branch switching and the consolidated view go to the administrative roles only.
+        Assert.False(await _factory.DbAsync(db => db.AdmRoleBranchAccess.AnyAsync(a => db.AdmRoles.Any(r => r.RoleId == a.RoleId && r.RoleCode == "DRIVER"))));
 
         // A second start runs the same seeding again on the same database.
         using (var scope = _factory.Services.CreateScope())

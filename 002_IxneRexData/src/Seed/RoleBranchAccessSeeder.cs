@@ -13,7 +13,7 @@ public class RoleBranchAccessSeeder : ISeeder
 {
     public async Task SeedAsync(ErpDbContext context)
     {
-        var roleCodes = new[] { "ADMIN", "DEVELOPER", "DRIVER" };
+        var roleCodes = new[] { "ADMIN", "DEVELOPER" };
 
         var roles = await context.AdmRoles
             .Where(r => roleCodes.Contains(r.RoleCode))

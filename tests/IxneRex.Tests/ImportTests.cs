@@ -112,6 +112,20 @@ public class ImportTests : IClassFixture<ErpFactory>
     }
 
     [Fact]
+    public async Task A_number_typed_into_a_cell_is_read_as_Excel_shows_it()
+    {
+        var wb = new XLWorkbook(new MemoryStream(await RunAsync(s => Task.FromResult(s.ExportTemplate("LEDGERS")))));
+        var sheet = wb.Worksheet("Data");
+        var headers = sheet.Row(1).CellsUsed().ToDictionary(c => c.GetString(), c => c.Address.ColumnNumber);
+        sheet.Cell(2, headers["Ledger Code"]).Value = "NB01";
+        sheet.Cell(2, headers["Opening Balance"]).Value = 1500.1;
+
+        var preview = await PreviewAsync("LEDGERS", wb);
+
+        Assert.Equal("1500.1", preview.Rows[0].Fields["Opening Balance"]);
+    }
+
+    [Fact]
     public async Task Budgets_import_by_financial_year_name()
     {
         await ImportAsync("COST_CENTRES", "Cost Centre Code=CC01;Cost Centre Name=Head Office");

@@ -239,12 +239,13 @@ public class ImportExportService : IImportExportService
         // Start is called only after the table is found; an unknown table calls Update on a run
         // that was never started.
         _progressStore.Start(tenant.TenantCode, runId, definition.TableKey, preview.Rows.Count);
+        Core.Entities.HouseKeeping.ImportLog? log = null;
         try
         {
             using IServiceScope scope = CreateTenantScope(tenant);
             var db = scope.ServiceProvider.GetRequiredService<ErpDbContext>();
 
-            var log = new Core.Entities.HouseKeeping.ImportLog
+            log = new Core.Entities.HouseKeeping.ImportLog
             {
                 BranchId = branchId, TableKey = definition.TableKey, TableName = definition.DisplayName,
                 FileName = preview.FileName,
@@ -363,6 +364,19 @@ public class ImportExportService : IImportExportService
                 p.Status = "Failed";
                 p.ErrorMessage = ex.Message;
             });
+            if (log != null)
+            {
+                using IServiceScope failScope = CreateTenantScope(tenant);
+                var failDb = failScope.ServiceProvider.GetRequiredService<ErpDbContext>();
+                Core.Entities.HouseKeeping.ImportLog? failedLog =
+                    await failDb.ImportLogs.FirstOrDefaultAsync(x => x.ImportLogId == log.ImportLogId);
+                if (failedLog != null)
+                {
+                    failedLog.Status = "Failed";
+                    failedLog.CompletedOn = DateTime.UtcNow;
+                    await failDb.SaveChangesAsync();
+                }
+            }
         }
     }
 
@@ -876,10 +890,8 @@ public class ImportExportService : IImportExportService
         XLCellValue cv = cell.Value;
         if (cv.IsBlank) return string.Empty;
         if (cv.IsText) return cv.GetText().Trim();
-        // G17 keeps the full double precision, so 12 becomes "12" and 0.1 becomes
-        // "0.10000000000000001". This can fail MaxLength or int parsing in ways the user cannot
-        // see in Excel.
-        if (cv.IsNumber) return cv.GetNumber().ToString("G17", CultureInfo.InvariantCulture);
+        // The shortest round-trip form is used, so 12 becomes "12" and 0.1 becomes "0.1".
+        if (cv.IsNumber) return cv.GetNumber().ToString(CultureInfo.InvariantCulture);
         if (cv.IsBoolean) return cv.GetBoolean() ? "true" : "false";
         // Dates are written as ISO dates in text, without the time part.
         if (cv.IsDateTime) return cv.GetDateTime().ToString("yyyy-MM-dd");

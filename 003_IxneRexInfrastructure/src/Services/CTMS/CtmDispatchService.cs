@@ -255,10 +255,10 @@ public class CtmDispatchService : ICtmDispatchService
         // Unlike the repost total, this sum is not rounded per line.
         transaction.GrandTotal = transaction.Details.Sum(x => x.BillingQty * x.Rate.GetValueOrDefault());
 
+        await using var tx = await _context.Database.BeginTransactionAsync();
         _context.CtmTransactions.Add(transaction);
         // The first save assigns CtmTransactionId, which the load lines need before they can be
-        // linked. The two saves are not wrapped in one transaction, so a failure at the second
-        // leaves a DC with no lines linked to it.
+        // linked. The two saves share one transaction, so a failure at the second leaves no DC.
         await _context.SaveChangesAsync();
 
         foreach (var detail in details)
@@ -267,6 +267,7 @@ public class CtmDispatchService : ICtmDispatchService
             detail.UserModified = user;
         }
         await _context.SaveChangesAsync();
+        await tx.CommitAsync();
 
         return new CtmDispatchDcResultDto
         {

@@ -217,6 +217,26 @@ public class HrPayrollTests : IClassFixture<ErpFactory>
     }
 
     [Fact]
+    public async Task Overtime_hours_are_paid_at_the_multiplier_on_the_first_calculation()
+    {
+        var branchId = await BranchAsync();
+        await StaffAsync(branchId);
+        var created = await _factory.RunAsync<IPayPayrollService, PaySaveResultDto>(s => s.CreatePayrollAsync(branchId, 10, 2026, "admin"));
+        // Attendance comes from outside this project's jobs: 3 overtime hours for Asha.
+        await _factory.DbAsync(async db =>
+        {
+            var detail = await db.PayPayrollDetails.SingleAsync(x => x.PayPayrollId == created.Id && x.Employee.FullName == "Asha Rao");
+            detail.OvertimeHours = 3;
+            return await db.SaveChangesAsync();
+        });
+
+        await _factory.RunAsync<IPayPayrollService, PaySaveResultDto>(s => s.CalculateAsync(created.Id!.Value, branchId, "admin"));
+
+        var asha = (await _factory.RunAsync<IPayPayrollService, List<PayPayrollDetailDto>>(s => s.GetDetailsAsync(created.Id!.Value, branchId))).Single(x => x.EmployeeName == "Asha Rao");
+        Assert.Equal((6m, 30006.60m), (asha.TotalOvertime, asha.GrossEarnings));
+    }
+
+    [Fact]
     public async Task Second_payroll_for_a_month_and_posting_before_finalizing_are_refused()
     {
         var branchId = await BranchAsync();

@@ -340,11 +340,11 @@ public class PayPayrollService : IPayPayrollService
 
             // Totals
             d.TotalEarnings = d.Earnings.Sum(e => e.Amount);
-            // GrossEarnings is reassigned a few lines below, so this test sees the gross stored by
-            // the previous calculation, not the one being computed now. Overtime is hours times
+            // GrossEarnings is reassigned a few lines below, so this test uses the earnings just
+            // computed above rather than the stored gross. Overtime is hours times
             // the multiplier only. For example, 4 hours at a multiplier of 1.5 gives 6, with no
             // hourly rate applied.
-            d.TotalOvertime = d.OvertimeHours * (d.GrossEarnings > 0 && config != null ? config.OvertimeRateMultiplier : 0);
+            d.TotalOvertime = d.OvertimeHours * (d.TotalEarnings > 0 && config != null ? config.OvertimeRateMultiplier : 0);
             // Employer contributions are stored as deduction rows but kept out of the employee's
             // deductions and net pay. They are summed separately below.
             d.TotalDeductions = d.Deductions.Where(d => !d.IsEmployerContribution).Sum(d => d.Amount);

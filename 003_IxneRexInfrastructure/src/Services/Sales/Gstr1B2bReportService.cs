@@ -170,7 +170,7 @@ public class Gstr1B2bReportService : IGstr1B2bReportService
 
             // This check is not an else of the blank check, so it still runs when the number is
             // blank.
-            if (inv.InvoiceNumber.Length > 16)
+            if (inv.InvoiceNumber?.Length > 16)
             {
                 result.Errors.Add(new Gstr1B2bValidationError
                 {

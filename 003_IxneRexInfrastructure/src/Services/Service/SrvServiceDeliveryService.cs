@@ -93,12 +93,12 @@ public class SrvServiceDeliveryService : ISrvServiceDeliveryService
         // Completing auto updates inward + job
         if (dto.Status == SrvDeliveryStatus.Delivered)
         {
-            var inward = await _context.SrvServiceInwards.FirstOrDefaultAsync(x => x.SrvServiceInwardId == entity.SrvServiceInwardId && !x.IsDeleted);
+            var inward = await _context.SrvServiceInwards.FirstOrDefaultAsync(x => x.SrvServiceInwardId == entity.SrvServiceInwardId && x.BranchId == branchId && !x.IsDeleted);
             if (inward is not null) { inward.Status = SrvInwardStatus.Delivered; inward.UserModified = user; }
 
             if (entity.SrvServiceJobId.HasValue)
             {
-                var job = await _context.SrvServiceJobs.FirstOrDefaultAsync(x => x.SrvServiceJobId == entity.SrvServiceJobId.Value && !x.IsDeleted);
+                var job = await _context.SrvServiceJobs.FirstOrDefaultAsync(x => x.SrvServiceJobId == entity.SrvServiceJobId.Value && x.BranchId == branchId && !x.IsDeleted);
                 if (job is not null) { job.Status = SrvJobStatus.Delivered; job.CompletedOn ??= DateTime.Now; job.UserModified = user; }
             }
             await _context.SaveChangesAsync();

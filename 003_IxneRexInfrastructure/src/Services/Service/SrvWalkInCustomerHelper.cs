@@ -67,9 +67,9 @@ public static class SrvWalkInCustomerHelper
         else
         {
             existing.CustomerName = cleanName;
-            // On a name match this also clears any stored contact number, since cleanContact is
-            // null on that path.
-            existing.ContactNo = cleanContact;
+            // On a name match the stored contact number is kept, since cleanContact is null on
+            // that path.
+            existing.ContactNo = cleanContact ?? existing.ContactNo;
             // Blank optional fields overwrite stored values with null rather than keeping them.
             existing.EmailId = string.IsNullOrWhiteSpace(email) ? null : email.Trim();
             existing.City = string.IsNullOrWhiteSpace(city) ? null : city.Trim();

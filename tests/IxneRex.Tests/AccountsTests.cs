@@ -22,7 +22,7 @@ public class AccountsTests : IClassFixture<ErpFactory>
     private Task Do<T>(Func<T, Task> job) where T : notnull =>
         _factory.RunAsync<T, bool>(async s => { await job(s); return true; });
 
-    /// <summary>A party ledger; ledgers are not a job of this issue.</summary>
+    /// <summary>A party ledger, put in through the DbContext.</summary>
     private async Task<long> LedgerAsync() => await InventoryTestData.LedgerAsync(_factory, await BranchIdAsync());
 
     private static AccLedgerBankCreateDto Bank(long ledgerId, string accountNo, string ifsc = "SBIN0000001", bool isDefault = false) => new()

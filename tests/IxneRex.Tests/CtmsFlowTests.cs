@@ -5,7 +5,7 @@ using Microsoft.EntityFrameworkCore;
 
 namespace IxneRex.Tests;
 
-/// <summary>CTMS part 2: from a loaded vehicle to a billed invoice and the empties back, and the reports.</summary>
+/// <summary>CTMS flow: from a loaded vehicle to a billed invoice and the empties back, and the reports.</summary>
 public class CtmsFlowTests : IClassFixture<ErpFactory>
 {
     private readonly ErpFactory _f;

@@ -5,7 +5,7 @@ using Microsoft.EntityFrameworkCore;
 
 namespace IxneRex.Tests;
 
-/// <summary>CTMS part 1: settings, rates, vehicle loads, stock movements, production batches.</summary>
+/// <summary>CTMS: settings, rates, vehicle loads, stock movements, production batches.</summary>
 public class CtmsTests : IClassFixture<ErpFactory>
 {
     private readonly ErpFactory _f;

@@ -53,7 +53,7 @@ public class MfgSaveResultDto
 
 
 // ─────────────────────────────────────────────────────────────────────────────
-// Items 3 & 4  ·  Production Entry (MO / Actual Production)
+// Production Entry (MO / Actual Production)
 // ─────────────────────────────────────────────────────────────────────────────
 
 public class MfgProductionEntryDto
@@ -162,7 +162,7 @@ public class MfgProductionEntryDetailEntryDto
 }
 
 // ─────────────────────────────────────────────────────────────────────────────
-// Items 2A, 2B, 2C  ·  Production Plan
+// Production Plan
 // ─────────────────────────────────────────────────────────────────────────────
 
 public class MfgProductionPlanDto

@@ -1,6 +1,6 @@
 namespace IxneRex.Core.DTOs.Tally;
 
-/// <summary>Result of a TallyExport step-1 call. Message carries the Demo banner copy.</summary>
+/// <summary>Result of a TallyExport call. Message carries the Demo banner copy.</summary>
 public class TallyExportResultDto
 {
     public bool Success { get; set; }

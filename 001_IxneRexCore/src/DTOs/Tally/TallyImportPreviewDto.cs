@@ -1,6 +1,6 @@
 namespace IxneRex.Core.DTOs.Tally;
 
-/// <summary>Result of a TallyImport step-1 call. Message carries the Demo banner copy.</summary>
+/// <summary>Result of a TallyImport call. Message carries the Demo banner copy.</summary>
 public class TallyImportPreviewDto
 {
     public bool Success { get; set; }

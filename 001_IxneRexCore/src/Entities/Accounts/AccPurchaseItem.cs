@@ -35,7 +35,7 @@ public class AccPurchaseItem:BaseEntity
     public InvItem Item{get;set;}=null!;
     public string? HsnSacCode{get;set;}
 
-    /// <summary>Primary unit chosen on the line (caller-selectable per W2.B.1 spec).
+    /// <summary>Primary unit chosen on the line (caller-selectable).
     /// MUST exist in ConversionUnit's unit tree (primary or alternate). Pcs / Box /
     /// Carton — or any sub-packing unit declared on the item.</summary>
     public long? InvUnitId{get;set;}
@@ -52,17 +52,17 @@ public class AccPurchaseItem:BaseEntity
     public string? BatchNo{get;set;}
     public DateOnly? ExpiryDate{get;set;}
 
-    // SRS §3.12 dual-UOM — caller (Android / web) passes this in the operating
+    // Dual-UOM — caller (Android / web) passes this in the operating
     // unit. Service converts it to primary before stock mutation. NOT a ledger
     // line, NOT a tax basis — purely an operator-facing dimension. MaxLength
     // (18, 3) matches Quantity.
     public decimal AlternateQuantity{get;set;}
 
     // Pricing snapshots.
-    public decimal SellingRate{get;set;}    // SRS §3.8 — captured for price-list comparison
-    public decimal Mrp{get;set;}            // SRS §3.12 — MRP ≥ Rate validated upstream
+    public decimal SellingRate{get;set;}    // Captured for price-list comparison
+    public decimal Mrp{get;set;}            // MRP ≥ Rate validated upstream
 
-    /// <summary>Dealer Price snapshot per SRS §3.12.5. Default 0; 18,2.</summary>
+    /// <summary>Dealer Price snapshot. Default 0; 18,2.</summary>
     public decimal DealerPrice{get;set;}
 
     // ----------------------------------------------------------------

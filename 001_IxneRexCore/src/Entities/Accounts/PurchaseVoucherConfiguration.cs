@@ -9,7 +9,7 @@ namespace IxneRex.Core.Entities.Accounts;
 /// operator only sees what's relevant to the demo's company policy.
 ///
 /// Migration-safe defaults: the same "true unless mandatory" pattern as
-/// <see cref="AccSalesConfiguration"/> so existing rows from prior waves keep
+/// <see cref="AccSalesConfiguration"/> so existing rows keep
 /// the full bill-entry layout (adding the table itself is additive — no
 /// existing rows to update).
 ///
@@ -36,7 +36,7 @@ public class AccPurchaseConfiguration:BaseEntity
     public bool EnableExpiry{get;set;}
     public bool EnableSellingRate{get;set;}
     public bool EnableMrp{get;set;}
-    /// <summary>SRS §3.12.5 — show/require Dealer Price line column.</summary>
+    /// <summary>Show/require Dealer Price line column.</summary>
     public bool EnableDealerPrice{get;set;}
 
     // Service-only line scope — when EnableServicePurchase = true the UI enables
@@ -126,8 +126,8 @@ public class AccSalesConfiguration:BaseEntity
     /// bill-entry page. When true the page MUST render the four explicit GST
     /// controls (GST ledger picker, GST mode toggle, IGST/CGST/SGST split) and
     /// respect ItemGstMode = FromMaster — i.e. enforce the master hierarchy.
-    /// When false (SRS toggle table col 4 — Y) the UI collapses to a single
-    /// manual GST % input. Defaults to true per the toggle table.</summary>
+    /// When false the UI collapses to a single
+    /// manual GST % input. Defaults to true.</summary>
     public bool EnableGst{get;set;}=true;
 
     /// <summary>Master toggle for the "Product Discount" column in the item
@@ -168,8 +168,8 @@ public class AccSalesPrintConfiguration:BaseEntity
     /// <summary>
     /// PDF preview / print model — distinguishes Thermal vs A4 layouts. Stored
     /// as the canonical labels driving SalesBillPrintPage.BuildFullDocument
-    /// (with "Thermal 80mm" as the Android safe-area proxy). Default matches
-    /// the SRS-table baseline: "A4 Size Plain Paper (GST)".
+    /// (with "Thermal 80mm" as the Android safe-area proxy). Default is
+    /// "A4 Size Plain Paper (GST)".
     /// </summary>
     public string PrintingOutputModel{get;set;}="A4 Size Plain Paper (GST)";
 }

@@ -4,7 +4,7 @@ using IxneRex.Core.Enums.CTMS;
 namespace IxneRex.Core.Interfaces.CTMS;
 
 /// <summary>
-/// Container BATCH PRODUCTION (task #104, rebuilt under #132): staged batch
+/// Container BATCH PRODUCTION: staged batch
 /// receive (production pending), the filling operator's PRODUCE scan loop with
 /// its branch-wide last-produced feed, and operator close. Cylinder provisioning
 /// reuses cm_CylPurOrder / cm_CylPurOrderLine / cm_Cylinder verbatim.
@@ -37,9 +37,9 @@ public interface ICtmProductionBatchService
     /// </summary>
     Task<CtmProductionCountersDto> AddCylinderAsync(long batchId, string key, long branchId, string user);
     /// <summary>Soft remove to Deleted (returns cylinder to Available), decrement
-    /// counters; deletes a line that reaches ordered=0 (spec 5.4), or blocks the
+    /// counters; deletes a line that reaches ordered=0, or blocks the
     /// remove with 409-shaped null when another open batch already consumed the
-    /// still-balanced qty (S6).</summary>
+    /// still-balanced qty.</summary>
     Task<CtmProductionCountersDto?> RemoveItemAsync(long batchId, long itemId, long branchId, string user);
     /// <summary>Operator close: revalidate at click time then Status Open/Production -> Produce;
     /// Result in the typed <see cref="CtmProductionCloseOutcome"/> set (Success |

@@ -27,7 +27,7 @@ public interface ICtmReportService
     /// Cylinder stock (menu code "Stock") - port of sp_cm_RptCylStock. Defaults
     /// to StockIn (full-filled cylinders actually in stock), matching the legacy
     /// kendo grid's `varStatus = 1` clause, so partner's shortfall-cylinder
-    /// migration workflow (task #105) can enumerate the sibling set from here.
+    /// migration workflow can enumerate the sibling set from here.
     /// </summary>
     Task<List<CtmCylinderDto>> CylinderStocksAsync(long branchId, string? search, long? itemId, CtmCylinderMovementStatus movementStatus = CtmCylinderMovementStatus.StockIn);
 

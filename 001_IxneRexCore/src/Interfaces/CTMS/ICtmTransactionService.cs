@@ -21,7 +21,7 @@ public interface ICtmTransactionService
     /// </summary>
     Task<CtmTransactionResultDto> SaveHeaderAsync(CtmTransactionEntryDto dto, long branchId, string user);
     /// <summary>Post existing voucher by ctm_TransactionId - equivalent of sp_temp_cmPost_Voucher.
-    /// On a fully-Dispatched outward load (task #114) this also performs the
+    /// On a fully-Dispatched outward load this also performs the
     /// sp_cm_VehicleLoad_Close step: release reservations, revert VanLoad
     /// cylinders to Available, flip batches Produce->TransactionPosted.</summary>
     Task<CtmTransactionResultDto> PostAsync(long id, long branchId, string user);

@@ -4,7 +4,7 @@ namespace IxneRex.Core.Interfaces.CTMS;
 
 /// <summary>
 /// Vehicle load dispatch header+lines (cm_VehicleLoad/cm_Load) behind the
-/// CtmVehicleLoad Outward flow (task #114 rev).
+/// CtmVehicleLoad Outward flow.
 /// </summary>
 public interface ICtmVehicleLoadService
 {
@@ -23,6 +23,6 @@ public interface ICtmVehicleLoadService
     Task<CtmSaveResultDto> DeleteAsync(long id, long branchId);
     /// <summary>Loadable cylinder from a batch-qty key (12-digit InvSerial /
     /// plate / reg-no): StockIn always, Produce batch stock pre-txn only,
-    /// dispatched-status rejection (spec 1.4). Null if not found.</summary>
+    /// dispatched-status rejection. Null if not found.</summary>
     Task<CtmCylinderDto?> FindLoadableCylinderAsync(long branchId, string key);
 }

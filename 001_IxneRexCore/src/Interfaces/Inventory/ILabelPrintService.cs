@@ -19,7 +19,7 @@ public interface ILabelPrintService
     /// </summary>
     Task<PurchaseLabelPrintContext?> LoadPurchaseForPrintAsync(long purchaseId, long branchId);
     /// <summary>
-    /// Wizard print step (S2): materialize outstanding ItemTracks for one
+    /// Wizard print step: materialize outstanding ItemTracks for one
     /// invoice from its 090 guideline and build the label payload for the
     /// chosen per-line qty. Returns (true, null, labels) or (false, reason, null).
     /// </summary>

@@ -20,8 +20,8 @@ public class SrvReportService : ISrvReportService
     /// WHY: every number drives an operational decision — open jobs across
     /// statuses, AMC expiring in 30 days (upsell/renewal window), delayed jobs
     /// past the expected-delivery date, spares revenue this month, technician
-    /// load (open + active jobs). Branch-scoped, read-only
-    /// (arch-decisions.md §14). Joins are explicit — no lazy
+    /// load (open + active jobs). Branch-scoped, read-only.
+    /// Joins are explicit — no lazy
     /// navigation chains during reporting.
     /// </summary>
     public async Task<SrvDashboardDto> GetDashboardAsync(long branchId)
@@ -108,7 +108,7 @@ public class SrvReportService : ISrvReportService
         return dto;
     }
 
-    /// <summary>Job status visibility (prd §2): job cards.</summary>
+    /// <summary>Job status visibility: job cards.</summary>
     public async Task<List<SrvJobStatusRowDto>> JobStatusAsync(long branchId, SrvServiceReportFilterDto filter)
     {
         // Read-only query with no tracking. Soft-deleted jobs are excluded, but the inward joined
@@ -162,7 +162,7 @@ public class SrvReportService : ISrvReportService
         ExpectedDeliveryDate = x.Inward != null ? x.Inward.ExpectedDeliveryDate : null
     };
 
-    /// <summary>Inward register visibility (prd §2).</summary>
+    /// <summary>Inward register visibility.</summary>
     public async Task<List<SrvInwardRegisterRowDto>> InwardRegisterAsync(long branchId, SrvServiceReportFilterDto filter)
     {
         var rows = _context.SrvServiceInwards
@@ -211,7 +211,7 @@ public class SrvReportService : ISrvReportService
         }).ToList();
     }
 
-    /// <summary>Parts-used report (prd §7): spares consumed grouped by item.</summary>
+    /// <summary>Parts-used report: spares consumed grouped by item.</summary>
     public async Task<List<SrvPartsUsageRowDto>> PartsUsageAsync(long branchId, SrvServiceReportFilterDto filter)
     {
         // Both the part line and its job must be live; part lines on deleted jobs are dropped.
@@ -248,7 +248,7 @@ public class SrvReportService : ISrvReportService
     }
 
     /// <summary>
-    /// AMC expiry window report (prd §5).
+    /// AMC expiry window report.
     /// WHY: renewals are the upsell channel; Service Report must list every
     /// Active contract whose term ends within the window (default today→+30d)
     /// with customer + asset so the counter team can call. Branch-scoped.
@@ -284,7 +284,7 @@ public class SrvReportService : ISrvReportService
     }
 
     /// <summary>
-    /// Service revenue report (prd §11).
+    /// Service revenue report.
     /// WHY: revenue is booked when the SALES invoice exists (charges → SALES
     /// inventory entry), so the report reads Posted SrvServiceBilling joined to
     /// the source inward for customer ledger. Branch + optional customer/date

@@ -1,7 +1,7 @@
 namespace IxneRex.Core.DTOs.Warehouse.Masters;
 
 /// <summary>
-/// Warehouse Phase 2.A — DTO scaffold only.
+/// Warehouse DTO scaffold only.
 /// </summary>
 public class WhBinDto
 {

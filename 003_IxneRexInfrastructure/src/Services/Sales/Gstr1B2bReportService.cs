@@ -39,7 +39,7 @@ public class Gstr1B2bReportService : IGstr1B2bReportService
                 branchIds.Contains(s.BranchId) &&
                 s.SalesDate >= filter.FromDate &&
                 s.SalesDate <= filter.ToDate &&
-                (int)s.Status == 2 &&  // Finalized
+                s.Status == Core.Enums.Sales.SalesStatus.Posted &&
                 s.EnableGst);
 
         // A BranchId of zero or less means every active branch; a positive id narrows the list
@@ -235,11 +235,11 @@ public class Gstr1B2bReportService : IGstr1B2bReportService
             }
 
             var totalTax = inv.Items.Sum(i => i.IgstAmount + i.CgstAmount + i.SgstAmount + i.CessAmount);
-            // Despite its name, totalTaxable holds taxable value plus tax. With lines of 1,000.00
+            // taxablePlusTax is the taxable value plus tax. With lines of 1,000.00
             // taxable and 180.00 tax and an invoice value of 1,180.40, the difference is 0.40,
             // which stays within the one-rupee tolerance.
-            var totalTaxable = inv.Items.Sum(i => i.TaxableValue) + totalTax;
-            var diff     = Math.Abs(totalTaxable - inv.InvoiceValue);
+            var taxablePlusTax = inv.Items.Sum(i => i.TaxableValue) + totalTax;
+            var diff     = Math.Abs(taxablePlusTax - inv.InvoiceValue);
 
             // Up to 1.00 of difference is accepted to absorb rounding of the invoice total, so
             // only a gap larger than that is reported.
@@ -250,7 +250,7 @@ public class Gstr1B2bReportService : IGstr1B2bReportService
                     InvoiceNumber      = inv.InvoiceNumber,
                     SalesTransactionId = inv.SalesTransactionId,
                     Field              = "Reconciliation",
-                    Message            = $"Invoice {inv.InvoiceNumber}: Taxable+Tax ({totalTaxable:N2}) differs from Invoice Value ({inv.InvoiceValue:N2}) by {diff:N2}."
+                    Message            = $"Invoice {inv.InvoiceNumber}: Taxable+Tax ({taxablePlusTax:N2}) differs from Invoice Value ({inv.InvoiceValue:N2}) by {diff:N2}."
                 });
             }
         }

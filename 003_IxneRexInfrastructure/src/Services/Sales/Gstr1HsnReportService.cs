@@ -32,7 +32,7 @@ public class Gstr1HsnReportService : IGstr1HsnReportService
                 branchIds.Contains(i.SalesTransaction.BranchId) &&
                 i.SalesTransaction.SalesDate >= filter.FromDate &&
                 i.SalesTransaction.SalesDate <= filter.ToDate &&
-                (int)i.SalesTransaction.Status == 2 &&
+                i.SalesTransaction.Status == Core.Enums.Sales.SalesStatus.Posted &&
                 i.SalesTransaction.EnableGst &&
                 i.GstRate > 0);
 

@@ -55,7 +55,7 @@ namespace IxneRex.Infrastructure.Services.Payroll
                     PayrollStatus = x.PayrollStatus.ToString(),
                     EffectiveFrom = x.EffectiveFrom,
                     EffectiveTo = x.EffectiveTo,
-                    IsActive = (int)x.PayrollStatus == 1
+                    IsActive = x.PayrollStatus == PayEmployeePayrollStatus.Active
                 })
                 .ToListAsync();
         }

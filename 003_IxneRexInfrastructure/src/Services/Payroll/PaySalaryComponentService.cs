@@ -48,7 +48,7 @@ namespace IxneRex.Infrastructure.Services.Payroll
         {
             var query = BaseQuery(branchId);
             if (type.HasValue)
-                query = query.Where(x => (int)x.ComponentType == (int)type.Value);
+                query = query.Where(x => x.ComponentType == type.Value);
             return await query.OrderBy(x => x.ComponentName)
                 .Select(x => new PayLookupDto { Id = x.PaySalaryComponentId, Code = x.ComponentCode, Name = x.ComponentName }).ToListAsync();
         }

@@ -269,7 +269,7 @@ public class ImportExportService : IImportExportService
             // 2, failed 1.
             int imported = 0, skipped = 0, failed = 0, processed = 0;
             var batch = new List<object>();
-            string? codeProperty = definition.Columns.FirstOrDefault(c => c.Property == definition.CodeProperty)?.Header;
+            string? codeHeader = definition.Columns.FirstOrDefault(c => c.Property == definition.CodeProperty)?.Header;
 
             foreach (ImportPreviewRowDto row in preview.Rows)
             {
@@ -304,7 +304,7 @@ public class ImportExportService : IImportExportService
                     if (nameCol != null && row.Fields.TryGetValue(nameCol.Header, out string? nameVal) &&
                         !string.IsNullOrWhiteSpace(nameVal))
                         seenCodes.Add(nameVal.Trim());
-                    else if (codeProperty != null && row.Fields.TryGetValue(codeProperty, out string? codeVal) &&
+                    else if (codeHeader != null && row.Fields.TryGetValue(codeHeader, out string? codeVal) &&
                              !string.IsNullOrWhiteSpace(codeVal))
                         seenCodes.Add(codeVal.Trim());
                 }

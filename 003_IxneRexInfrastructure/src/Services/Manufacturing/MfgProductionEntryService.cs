@@ -147,8 +147,8 @@ public class MfgProductionEntryService : IMfgProductionEntryService
  
         if (dto.MfgProductionPlanId.HasValue)
         {
-            var planPill = await _context.MfgProductionPlans.AnyAsync(x => x.MfgProductionPlanId == dto.MfgProductionPlanId.Value && x.BranchId == branchId && !x.IsDeleted);
-            if (!planPill) return Fail("The linked production plan could not be found.");
+            var planExists = await _context.MfgProductionPlans.AnyAsync(x => x.MfgProductionPlanId == dto.MfgProductionPlanId.Value && x.BranchId == branchId && !x.IsDeleted);
+            if (!planExists) return Fail("The linked production plan could not be found.");
         }
  
         // A missing date (DateOnly default) is replaced with today's local date.
@@ -368,11 +368,10 @@ public class MfgProductionEntryService : IMfgProductionEntryService
  
         foreach (var line in entity.Details)
         {
-            var consumeMovements = _context.InvStockMovements;
             // Each component line gets one outward movement from the source godown. The rate is
             // recomputed with the same average used for material cost.
             var rate = await GetAverageInwardRateAsync(branchId, line.ComponentItemId, entity.SourceGodownId);
-            consumeMovements.Add(new InvStockMovement
+            _context.InvStockMovements.Add(new InvStockMovement
             {
                 BranchId = branchId,
                 TransactionDate = entity.ProductionDate,

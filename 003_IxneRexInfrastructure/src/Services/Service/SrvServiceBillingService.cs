@@ -134,14 +134,14 @@ namespace IxneRex.Infrastructure.Services.Service
         /// <summary>Deleting a bill is technical (soft) only once it is not posted to accounts.</summary>
         public async Task<SrvSaveResultDto> DeleteAsync(long id, long branchId)
         {
-            var x = await _context.SrvServiceBillings.FirstOrDefaultAsync(x => x.SrvServiceBillingId == id && x.BranchId == branchId && !x.IsDeleted);
-            if (x == null) return Fail("Billing not found.");
+            var billing = await _context.SrvServiceBillings.FirstOrDefaultAsync(x => x.SrvServiceBillingId == id && x.BranchId == branchId && !x.IsDeleted);
+            if (billing == null) return Fail("Billing not found.");
             // A bill posted to an accounting voucher is kept, since removing it would leave the
             // voucher pointing at a deleted bill.
-            if (x.AccVoucherId != null) return Fail("This billing is linked to an accounting voucher and cannot be deleted.");
+            if (billing.AccVoucherId != null) return Fail("This billing is linked to an accounting voucher and cannot be deleted.");
             // Deletion is soft: the row stays and is hidden by the deleted flag in every query
             // here.
-            x.IsDeleted = true; x.DeletedOn = DateTime.Now; x.DeletedBy = "SYSTEM";
+            billing.IsDeleted = true; billing.DeletedOn = DateTime.Now; billing.DeletedBy = "SYSTEM";
             await _context.SaveChangesAsync(); return Ok(null, "Billing deleted.");
         }
 

@@ -15,9 +15,9 @@ namespace IxneRex.Infrastructure.Services.CTMS
 {
     public class CtmEmptyReceiveService : IxneRex.Core.Interfaces.CTMS.ICtmEmptyReceiveService
     {
-        private IxneRex.Data.Context.ErpDbContext atd;
+        private readonly IxneRex.Data.Context.ErpDbContext _context;
 
-        private IxneRex.Core.Interfaces.CTMS.ICtmTransactionService ate;
+        private readonly IxneRex.Core.Interfaces.CTMS.ICtmTransactionService _transactions;
 
         private static readonly IxneRex.Core.Enums.CTMS.CtmVehicleLoadStatus[] ActiveLoadStatuses = new IxneRex.Core.Enums.CTMS.CtmVehicleLoadStatus[]{CtmVehicleLoadStatus.Loaded, CtmVehicleLoadStatus.InTransit};
 
@@ -25,8 +25,8 @@ namespace IxneRex.Infrastructure.Services.CTMS
 
         public CtmEmptyReceiveService(ErpDbContext context, IxneRex.Core.Interfaces.CTMS.ICtmTransactionService transactions)
         {
-            this.atd = context;
-            this.ate = transactions;
+            _context = context;
+            _transactions = transactions;
         }
 
         public async Task<System.Collections.Generic.List<IxneRex.Core.DTOs.CTMS.CtmEmptyHoldingDto>> GetPartyHoldingAsync(long branchId, long ledgerId)
@@ -34,9 +34,9 @@ namespace IxneRex.Infrastructure.Services.CTMS
             return await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.ToListAsync(System.Linq.Queryable.Select(
                 System.Linq.Queryable.OrderBy<IxneRex.Core.Entities.CTMS.CtmCylinder, string>(
                     System.Linq.Queryable.Where(
-                        Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(this.atd.CtmCylinders),
+                        Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(_context.CtmCylinders),
                         x => x.BranchId == branchId && !x.IsDeleted && x.IsActive && x.Status == CtmCylinderStatus.WithParty && x.CurrentLedgerId == ledgerId),
-                    (System.Linq.Expressions.Expression<System.Func<IxneRex.Core.Entities.CTMS.CtmCylinder, string>>)(x => x.CylinderName)),
+                    x => x.CylinderName),
                 x => new IxneRex.Core.DTOs.CTMS.CtmEmptyHoldingDto
                 {
                     CylinderId = x.CtmCylinderId,
@@ -62,7 +62,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             }
 
             IxneRex.Core.Entities.Administration.AdmUser driverUser = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(
-                Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(this.atd.AdmUsers),
+                Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(_context.AdmUsers),
                 x => x.UserId == driverUserId,
                 default);
 
@@ -97,7 +97,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             }
 
             IxneRex.Core.Entities.Accounts.AccLedger accLedger = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(
-                Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(this.atd.AccLedgers),
+                Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(_context.AccLedgers),
                 x => x.AccLedgerId == request.LedgerId && x.BranchId == branchId && !x.IsDeleted,
                 default);
 
@@ -109,7 +109,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
 
             // Only ledgers in this branch's customer groups may return cylinders. Other ledgers
             // are rejected before any lookup of holdings.
-            System.Collections.Generic.HashSet<long> customerGroupIds = await PartyGroupHelper.GetCustomerGroupIdsAsync(this.atd, branchId);
+            System.Collections.Generic.HashSet<long> customerGroupIds = await PartyGroupHelper.GetCustomerGroupIdsAsync(_context, branchId);
 
             if (!customerGroupIds.Contains(accLedger.AccGroupId))
             {
@@ -136,7 +136,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             // A number already logged as pending for this party is not logged again. The driver
             // gets a warning for it instead. The database does the comparison, so its collation
             // decides whether case matters; the removal below ignores case.
-            System.Collections.Generic.List<string> pendingDuplicates = await this.atd.CtmEmptyReceiveExceptions
+            System.Collections.Generic.List<string> pendingDuplicates = await _context.CtmEmptyReceiveExceptions
                 .AsNoTracking()
                 .Where(x => x.BranchId == branchId && !x.IsDeleted && x.LedgerId == request.LedgerId && x.Status == CtmEmptyReceiveExceptionStatus.PendingVerification && notInListNos.Contains(x.CylinderNo))
                 .Select(x => x.CylinderNo)
@@ -165,7 +165,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                     Remarks = BuildRemarks(driverLabel, load?.RefNo, request.Remarks),
                     Details = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(valid, (IxneRex.Core.DTOs.CTMS.CtmEmptyHoldingDto c, int i) =>
                     {
-                        IxneRex.Core.DTOs.CTMS.CtmTransactionDetailDto dtoDetail = new IxneRex.Core.DTOs.CTMS.CtmTransactionDetailDto
+                        IxneRex.Core.DTOs.CTMS.CtmTransactionDetailDto detail = new IxneRex.Core.DTOs.CTMS.CtmTransactionDetailDto
                         {
                             LineNo = i + 1,
                             ItemId = c.ItemId,
@@ -174,7 +174,6 @@ namespace IxneRex.Infrastructure.Services.CTMS
                             BillingQty = decimal.One
                         };
 
-                        IxneRex.Core.DTOs.CTMS.CtmTransactionDetailDto detail = dtoDetail;
                         // A capacity of zero or less is sent as null rather than 0.
                         detail.Capacity = (c.Capacity > 0m) ? c.Capacity : (decimal?)null;
                         detail.UnitId = c.UnitId;
@@ -184,7 +183,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                     }))
                 };
 
-                IxneRex.Core.DTOs.CTMS.CtmTransactionResultDto saved = await this.ate.SaveAsync(dto, branchId, driverName);
+                IxneRex.Core.DTOs.CTMS.CtmTransactionResultDto saved = await _transactions.SaveAsync(dto, branchId, driverName);
 
                 // A failed save aborts the whole submit before any exception rows or draft changes
                 // are added, so nothing of this call is written.
@@ -199,14 +198,14 @@ namespace IxneRex.Infrastructure.Services.CTMS
                 // Posting happens right after saving. If posting fails, the receipt stays saved as
                 // a draft transaction and the submit still succeeds with a warning. Exceptions and
                 // draft updates below are still written.
-                IxneRex.Core.DTOs.CTMS.CtmTransactionResultDto post = await this.ate.PostAsync(saved.CtmTransactionId.Value, branchId, driverName);
+                IxneRex.Core.DTOs.CTMS.CtmTransactionResultDto post = await _transactions.PostAsync(saved.CtmTransactionId.Value, branchId, driverName);
                 if (!post.Success)
                     result.Warnings.Add(post.Message + " The ECRIN was saved as draft for office action.");
             }
 
             if (notInListNos.Count > 0)
             {
-                var masters = await this.atd.CtmCylinders
+                var masters = await _context.CtmCylinders
                     .AsNoTracking()
                     .Where(x => x.BranchId == branchId && !x.IsDeleted && (notInListNos.Contains(x.CylinderName) || (x.QrCode != null && notInListNos.Contains(x.QrCode)) || (x.OriginalNo != null && notInListNos.Contains(x.OriginalNo))))
                     .Select(x => new
@@ -227,14 +226,14 @@ namespace IxneRex.Infrastructure.Services.CTMS
                     || (m.QrCode != null && m.QrCode.Equals(no, System.StringComparison.OrdinalIgnoreCase))
                     || (m.OriginalNo != null && m.OriginalNo.Equals(no, System.StringComparison.OrdinalIgnoreCase)))?.CtmCylinderId;
 
-                foreach (string id in notInListNos)
+                foreach (string cylinderNo in notInListNos)
                 {
-                    this.atd.CtmEmptyReceiveExceptions.Add(new CtmEmptyReceiveException
+                    _context.CtmEmptyReceiveExceptions.Add(new CtmEmptyReceiveException
                     {
                         BranchId = branchId,
                         LedgerId = request.LedgerId,
-                        CylinderNo = id,
-                        MatchedCylinderId = MatchCylinder(id),
+                        CylinderNo = cylinderNo,
+                        MatchedCylinderId = MatchCylinder(cylinderNo),
                         DriverUserId = driverUserId,
                         DriverName = driverLabel,
                         VehicleId = load?.VehicleId,
@@ -253,7 +252,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             if (request.DraftId.HasValue && request.DraftId.GetValueOrDefault() > 0L)
             {
                 IxneRex.Core.Entities.CTMS.CtmEmptyReceiveDraft draft = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(
-                    this.atd.CtmEmptyReceiveDrafts,
+                    _context.CtmEmptyReceiveDrafts,
                     x => x.CtmEmptyReceiveDraftId == request.DraftId.Value && x.BranchId == branchId && x.DriverUserId == driverUserId && !x.IsDeleted && x.Status == CtmEmptyReceiveDraftStatus.Open,
                     default);
 
@@ -268,7 +267,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             // This single save writes the new exception rows and the draft status change together.
             // The receipt itself was already saved and posted through the transaction service
             // above.
-            await ((Microsoft.EntityFrameworkCore.DbContext)this.atd).SaveChangesAsync(default);
+            await _context.SaveChangesAsync();
             result.Accepted = valid.Count;
             result.NotInList = notInListNos.Count;
             System.Collections.Generic.List<string> messages = new System.Collections.Generic.List<string>();
@@ -300,10 +299,10 @@ namespace IxneRex.Infrastructure.Services.CTMS
         /// </summary>
         public async Task<(System.Collections.Generic.List<IxneRex.Core.DTOs.CTMS.CtmEmptyExceptionRowDto> Rows, int TotalCount)> SearchExceptionsAsync(long branchId, IxneRex.Core.Enums.CTMS.CtmEmptyReceiveExceptionStatus? status, string q, int pageNo, int pageSize)
         {
-            var query = System.Linq.Queryable.Where(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.Include(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(this.atd.CtmEmptyReceiveExceptions), x => x.Ledger), x => x.BranchId == branchId && !x.IsDeleted);
+            var query = System.Linq.Queryable.Where(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.Include(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(_context.CtmEmptyReceiveExceptions), x => x.Ledger), x => x.BranchId == branchId && !x.IsDeleted);
             if (status.HasValue)
             {
-                query = System.Linq.Queryable.Where(query, (System.Linq.Expressions.Expression<System.Func<IxneRex.Core.Entities.CTMS.CtmEmptyReceiveException, bool>>)(x => x.Status == status.Value));
+                query = System.Linq.Queryable.Where(query, x => x.Status == status.Value);
             }
             string term = (q ?? "").Trim();
 
@@ -311,10 +310,10 @@ namespace IxneRex.Infrastructure.Services.CTMS
             {
                 // The search term is matched as a substring against cylinder number, driver,
                 // receipt number, load reference and party name.
-                query = System.Linq.Queryable.Where(query, (System.Linq.Expressions.Expression<System.Func<IxneRex.Core.Entities.CTMS.CtmEmptyReceiveException, bool>>)(x => x.CylinderNo.Contains(term) || (x.DriverName != null && x.DriverName.Contains(term)) || (x.EcrinRefNo != null && x.EcrinRefNo.Contains(term)) || (x.LoadRefNo != null && x.LoadRefNo.Contains(term)) || x.Ledger.LedgerName.Contains(term)));
+                query = System.Linq.Queryable.Where(query, x => x.CylinderNo.Contains(term) || (x.DriverName != null && x.DriverName.Contains(term)) || (x.EcrinRefNo != null && x.EcrinRefNo.Contains(term)) || (x.LoadRefNo != null && x.LoadRefNo.Contains(term)) || x.Ledger.LedgerName.Contains(term));
             }
             int total = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.CountAsync(query, default);
-            var rows = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.ToListAsync(System.Linq.Queryable.Select(System.Linq.Queryable.Take(System.Linq.Queryable.Skip(System.Linq.Queryable.OrderByDescending(query, (System.Linq.Expressions.Expression<System.Func<IxneRex.Core.Entities.CTMS.CtmEmptyReceiveException, System.DateTime>>)(x => x.CollectedOn)), (pageNo - 1) * pageSize), pageSize), x => new IxneRex.Core.DTOs.CTMS.CtmEmptyExceptionRowDto
+            var rows = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.ToListAsync(System.Linq.Queryable.Select(System.Linq.Queryable.Take(System.Linq.Queryable.Skip(System.Linq.Queryable.OrderByDescending(query, x => x.CollectedOn), (pageNo - 1) * pageSize), pageSize), x => new IxneRex.Core.DTOs.CTMS.CtmEmptyExceptionRowDto
             {
                 Id = x.CtmEmptyReceiveExceptionId,
                 CollectedOn = x.CollectedOn,
@@ -338,30 +337,26 @@ namespace IxneRex.Infrastructure.Services.CTMS
         public async Task<IxneRex.Core.DTOs.CTMS.CtmSaveResultDto> SetExceptionStatusAsync(long id, long branchId, IxneRex.Core.Enums.CTMS.CtmEmptyReceiveExceptionStatus status, string user, string remarks)
         {
             IxneRex.Core.Entities.CTMS.CtmEmptyReceiveException row = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(
-                this.atd.CtmEmptyReceiveExceptions,
+                _context.CtmEmptyReceiveExceptions,
                 x => x.CtmEmptyReceiveExceptionId == id && x.BranchId == branchId && !x.IsDeleted,
                 default);
 
-            IxneRex.Core.DTOs.CTMS.CtmSaveResultDto response;
-
             if (row == null)
             {
-                response = new IxneRex.Core.DTOs.CTMS.CtmSaveResultDto
+                return new IxneRex.Core.DTOs.CTMS.CtmSaveResultDto
                 {
                     Success = false,
                     Message = "Record not found."
                 };
-                return response;
             }
             // Only pending rows can change status, so a verified row cannot be changed again.
             if (row.Status != IxneRex.Core.Enums.CTMS.CtmEmptyReceiveExceptionStatus.PendingVerification)
             {
-                response = new IxneRex.Core.DTOs.CTMS.CtmSaveResultDto
+                return new IxneRex.Core.DTOs.CTMS.CtmSaveResultDto
                 {
                     Success = false,
                     Message = "Only pending records can be verified."
                 };
-                return response;
             }
             // When confirming a match without a linked cylinder, it tries an exact lookup by name,
             // QR code or original number. The stored status changes even if no cylinder is found.
@@ -374,28 +369,27 @@ namespace IxneRex.Infrastructure.Services.CTMS
                     string no = row.CylinderNo.Trim();
 
                     IxneRex.Core.Entities.CTMS.CtmCylinder cyl = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(
-                        Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(this.atd.CtmCylinders),
+                        Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(_context.CtmCylinders),
                         x => x.BranchId == branchId && !x.IsDeleted && (x.CylinderName == no || (x.QrCode != null && x.QrCode == no) || (x.OriginalNo != null && x.OriginalNo == no)),
                         default);
                     if (cyl != null)
-                        row.MatchedCylinderId = new long?(cyl.CtmCylinderId);
+                        row.MatchedCylinderId = cyl.CtmCylinderId;
                 }
             }
 
             // The requested status is applied as given, whatever value it is.
             row.Status = status;
             row.VerifiedBy = user;
-            row.VerifiedOn = new System.DateTime?(System.DateTime.Now);
+            row.VerifiedOn = System.DateTime.Now;
             row.VerificationRemarks = remarks;
             row.UserModified = user;
-            await ((Microsoft.EntityFrameworkCore.DbContext)this.atd).SaveChangesAsync(default);
-            response = new IxneRex.Core.DTOs.CTMS.CtmSaveResultDto
+            await _context.SaveChangesAsync();
+            return new IxneRex.Core.DTOs.CTMS.CtmSaveResultDto
             {
                 Success = true,
                 Message = "Cylinder '" + row.CylinderNo + "' marked " + status.ToString() + ".",
-                Id = new long?(row.CtmEmptyReceiveExceptionId)
+                Id = row.CtmEmptyReceiveExceptionId
             };
-            return response;
         }
 
 
@@ -436,7 +430,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             }
 
             IxneRex.Core.Entities.Accounts.AccLedger party = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(
-                Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(this.atd.AccLedgers),
+                Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(_context.AccLedgers),
                 x => x.AccLedgerId == dto.LedgerId && x.BranchId == branchId && !x.IsDeleted,
                 default);
 
@@ -454,7 +448,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             if (dto.DraftId > 0L)
             {
                 draft = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(
-                    this.atd.CtmEmptyReceiveDrafts,
+                    _context.CtmEmptyReceiveDrafts,
                     x => x.CtmEmptyReceiveDraftId == dto.DraftId && x.BranchId == branchId && x.DriverUserId == driverUserId && !x.IsDeleted && x.Status == CtmEmptyReceiveDraftStatus.Open,
                     default);
 
@@ -474,7 +468,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             }
             else
             {
-                IxneRex.Core.Entities.CTMS.CtmEmptyReceiveDraft newDraft = new IxneRex.Core.Entities.CTMS.CtmEmptyReceiveDraft
+                draft = new IxneRex.Core.Entities.CTMS.CtmEmptyReceiveDraft
                 {
                     BranchId = branchId,
                     LedgerId = dto.LedgerId,
@@ -482,8 +476,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                     UserCreated = driverName
                 };
 
-                draft = newDraft;
-                this.atd.CtmEmptyReceiveDrafts.Add(draft);
+                _context.CtmEmptyReceiveDrafts.Add(draft);
             }
 
             draft.DriverName = driverName;
@@ -493,12 +486,12 @@ namespace IxneRex.Infrastructure.Services.CTMS
             draft.LinesJson = System.Text.Json.JsonSerializer.Serialize(lines, IxneRex.Infrastructure.Services.CTMS.CtmEmptyReceiveService.DraftJsonOptions);
             draft.LineCount = lines.Count;
             draft.Remarks = dto.Remarks;
-            await ((Microsoft.EntityFrameworkCore.DbContext)this.atd).SaveChangesAsync(default);
+            await _context.SaveChangesAsync();
 
             return new IxneRex.Core.DTOs.CTMS.CtmSaveResultDto
             {
                 Success = true,
-                Id = new long?(draft.CtmEmptyReceiveDraftId),
+                Id = draft.CtmEmptyReceiveDraftId,
                 Message = "Draft saved: " + lines.Count + " cylinder(s) pending for " + party.LedgerName + "."
             };
         }
@@ -506,7 +499,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
 
         public async Task<System.Collections.Generic.List<IxneRex.Core.DTOs.CTMS.CtmEmptyDraftRowDto>> GetMyDraftsAsync(long branchId, long driverUserId, System.DateTime? date)
         {
-            System.Linq.IQueryable<IxneRex.Core.Entities.CTMS.CtmEmptyReceiveDraft> query = System.Linq.Queryable.Where(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.Include(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(this.atd.CtmEmptyReceiveDrafts), x => x.Ledger), x => x.BranchId == branchId && x.DriverUserId == driverUserId && !x.IsDeleted && x.Status == CtmEmptyReceiveDraftStatus.Open);
+            System.Linq.IQueryable<IxneRex.Core.Entities.CTMS.CtmEmptyReceiveDraft> query = System.Linq.Queryable.Where(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.Include(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(_context.CtmEmptyReceiveDrafts), x => x.Ledger), x => x.BranchId == branchId && x.DriverUserId == driverUserId && !x.IsDeleted && x.Status == CtmEmptyReceiveDraftStatus.Open);
 
             if (date.HasValue)
             {
@@ -530,7 +523,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
         public async Task<IxneRex.Core.DTOs.CTMS.CtmEmptyDraftDetailDto> GetDraftAsync(long draftId, long branchId, long driverUserId)
         {
             var row = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.Include(
-                Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(this.atd.CtmEmptyReceiveDrafts),
+                Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(_context.CtmEmptyReceiveDrafts),
                 x => x.Ledger),
             x => x.CtmEmptyReceiveDraftId == draftId && x.BranchId == branchId && x.DriverUserId == driverUserId && !x.IsDeleted && x.Status == CtmEmptyReceiveDraftStatus.Open,
             default);
@@ -565,7 +558,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
         public async Task<IxneRex.Core.DTOs.CTMS.CtmSaveResultDto> DeleteDraftAsync(long draftId, long branchId, long driverUserId)
         {
             IxneRex.Core.Entities.CTMS.CtmEmptyReceiveDraft d = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(
-                this.atd.CtmEmptyReceiveDrafts,
+                _context.CtmEmptyReceiveDrafts,
                 x => x.CtmEmptyReceiveDraftId == draftId && x.BranchId == branchId && x.DriverUserId == driverUserId && !x.IsDeleted && x.Status == CtmEmptyReceiveDraftStatus.Open,
                 default);
 
@@ -584,7 +577,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
             d.IsDeleted = true;
             // The audit field gets the user id as text, since no name is passed to this method.
             d.UserModified = driverUserId.ToString();
-            await ((Microsoft.EntityFrameworkCore.DbContext)this.atd).SaveChangesAsync(default);
+            await _context.SaveChangesAsync();
 
             return new IxneRex.Core.DTOs.CTMS.CtmSaveResultDto
             {
@@ -608,7 +601,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
                 Date = date.Date
             };
 
-            IQueryable<CtmTransaction> transactionQuery = this.atd.CtmTransactions
+            IQueryable<CtmTransaction> transactionQuery = _context.CtmTransactions
                 .AsNoTracking()
                 .Include(x => x.Details)
                 .Include(x => x.Ledger)
@@ -619,29 +612,29 @@ namespace IxneRex.Infrastructure.Services.CTMS
             }
             List<CtmTransaction> posted = await transactionQuery.ToListAsync();
 
-            foreach (IGrouping<long, IxneRex.Core.Entities.CTMS.CtmTransaction> grp in System.Linq.Enumerable.GroupBy(posted, x => x.LedgerId))
+            foreach (IGrouping<long, IxneRex.Core.Entities.CTMS.CtmTransaction> receiptGroup in System.Linq.Enumerable.GroupBy(posted, x => x.LedgerId))
             {
                 // Counts non-deleted detail quantities across all of the party's receipts. Parties
                 // whose total is zero or less are left out. The decimal total is truncated to an
                 // int.
-                decimal qty = System.Linq.Enumerable.Sum(grp, t => System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where(t.Details, d => !d.IsDeleted), d => d.CylinderQty));
+                decimal qty = System.Linq.Enumerable.Sum(receiptGroup, t => System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where(t.Details, d => !d.IsDeleted), d => d.CylinderQty));
 
                 if (qty <= 0m) continue;
 
                 result.Rows.Add(new IxneRex.Core.DTOs.CTMS.CtmEmptySummaryRowDto
                 {
                     Kind = "posted",
-                    Id = System.Linq.Enumerable.First(grp).CtmTransactionId,
-                    LedgerId = grp.Key,
-                    PartyName = (System.Linq.Enumerable.First(grp).Ledger?.LedgerName ?? grp.Key.ToString()),
+                    Id = System.Linq.Enumerable.First(receiptGroup).CtmTransactionId,
+                    LedgerId = receiptGroup.Key,
+                    PartyName = (System.Linq.Enumerable.First(receiptGroup).Ledger?.LedgerName ?? receiptGroup.Key.ToString()),
                     Count = (int)qty,
-                    LastTime = System.Linq.Enumerable.Max(grp, t => t.RefDate),
-                    RefNo = string.Join(", ", System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Select(grp, t => t.RefNo))),
+                    LastTime = System.Linq.Enumerable.Max(receiptGroup, t => t.RefDate),
+                    RefNo = string.Join(", ", System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Select(receiptGroup, t => t.RefNo))),
                     StatusName = "Posted"
                 });
             }
 
-            IQueryable<CtmEmptyReceiveException> exceptionQuery = this.atd.CtmEmptyReceiveExceptions
+            IQueryable<CtmEmptyReceiveException> exceptionQuery = _context.CtmEmptyReceiveExceptions
                 .AsNoTracking()
                 .Where(x => x.BranchId == branchId && !x.IsDeleted && x.CollectedOn >= start && x.CollectedOn < end && x.Status == CtmEmptyReceiveExceptionStatus.PendingVerification);
             if (!allDrivers)
@@ -650,21 +643,21 @@ namespace IxneRex.Infrastructure.Services.CTMS
             }
             System.Collections.Generic.List<IxneRex.Core.Entities.CTMS.CtmEmptyReceiveException> pendingExceptions = await exceptionQuery.ToListAsync();
 
-            foreach (IGrouping<long, IxneRex.Core.Entities.CTMS.CtmEmptyReceiveException> grp2 in System.Linq.Enumerable.GroupBy(pendingExceptions, x => x.LedgerId))
+            foreach (IGrouping<long, IxneRex.Core.Entities.CTMS.CtmEmptyReceiveException> exceptionGroup in System.Linq.Enumerable.GroupBy(pendingExceptions, x => x.LedgerId))
             {
                 result.Rows.Add(new IxneRex.Core.DTOs.CTMS.CtmEmptySummaryRowDto
                 {
                     Kind = "nin",
-                    Id = System.Linq.Enumerable.First(grp2).CtmEmptyReceiveExceptionId,
-                    LedgerId = grp2.Key,
+                    Id = System.Linq.Enumerable.First(exceptionGroup).CtmEmptyReceiveExceptionId,
+                    LedgerId = exceptionGroup.Key,
                     PartyName = "",
-                    Count = System.Linq.Enumerable.Count(grp2),
-                    LastTime = System.Linq.Enumerable.Max(grp2, x => x.CollectedOn),
+                    Count = System.Linq.Enumerable.Count(exceptionGroup),
+                    LastTime = System.Linq.Enumerable.Max(exceptionGroup, x => x.CollectedOn),
                     StatusName = "Pending"
                 });
             }
 
-            IQueryable<CtmEmptyReceiveDraft> draftQuery = this.atd.CtmEmptyReceiveDrafts
+            IQueryable<CtmEmptyReceiveDraft> draftQuery = _context.CtmEmptyReceiveDrafts
                 .AsNoTracking()
                 .Where(x => x.BranchId == branchId && !x.IsDeleted && x.Status == CtmEmptyReceiveDraftStatus.Open && x.DraftDate >= start && x.DraftDate < end);
             if (!allDrivers)
@@ -673,28 +666,28 @@ namespace IxneRex.Infrastructure.Services.CTMS
             }
             System.Collections.Generic.List<IxneRex.Core.Entities.CTMS.CtmEmptyReceiveDraft> openDrafts = await draftQuery.ToListAsync();
 
-            foreach (IGrouping<long, IxneRex.Core.Entities.CTMS.CtmEmptyReceiveDraft> grp3 in System.Linq.Enumerable.GroupBy(openDrafts, x => x.LedgerId))
+            foreach (IGrouping<long, IxneRex.Core.Entities.CTMS.CtmEmptyReceiveDraft> draftGroup in System.Linq.Enumerable.GroupBy(openDrafts, x => x.LedgerId))
             {
                 result.Rows.Add(new IxneRex.Core.DTOs.CTMS.CtmEmptySummaryRowDto
                 {
                     Kind = "draft",
-                    Id = System.Linq.Enumerable.First(System.Linq.Enumerable.OrderByDescending(grp3, x => x.DraftDate)).CtmEmptyReceiveDraftId,
-                    LedgerId = grp3.Key,
+                    Id = System.Linq.Enumerable.First(System.Linq.Enumerable.OrderByDescending(draftGroup, x => x.DraftDate)).CtmEmptyReceiveDraftId,
+                    LedgerId = draftGroup.Key,
                     PartyName = "",
-                    Count = System.Linq.Enumerable.Sum(grp3, x => x.LineCount),
-                    LastTime = System.Linq.Enumerable.Max(grp3, x => x.DraftDate),
-                    RefNo = (grp3.Key.ToString()),
+                    Count = System.Linq.Enumerable.Sum(draftGroup, x => x.LineCount),
+                    LastTime = System.Linq.Enumerable.Max(draftGroup, x => x.DraftDate),
+                    RefNo = (draftGroup.Key.ToString()),
                     StatusName = "Draft"
                 });
             }
 
-            var list = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Distinct(
+            var ledgerIds = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Distinct(
                 System.Linq.Enumerable.Select(result.Rows, x => x.LedgerId)));
-            if (list.Count > 0)
+            if (ledgerIds.Count > 0)
             {
-                Dictionary<long, string> ledgerNames = await this.atd.AccLedgers
+                Dictionary<long, string> ledgerNames = await _context.AccLedgers
                     .AsNoTracking()
-                    .Where(x => x.BranchId == branchId && list.Contains(x.AccLedgerId))
+                    .Where(x => x.BranchId == branchId && ledgerIds.Contains(x.AccLedgerId))
                     .Select(x => new
                     {
                         x.AccLedgerId,
@@ -736,7 +729,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
 
         public async Task<IxneRex.Core.DTOs.CTMS.CtmEmptyReceiptDetailDto> GetReceiptDetailAsync(long transactionId, long branchId)
         {
-            IxneRex.Core.Entities.CTMS.CtmTransaction t = await this.atd.CtmTransactions
+            IxneRex.Core.Entities.CTMS.CtmTransaction t = await _context.CtmTransactions
                 .AsNoTracking()
                 .Include(x => x.Ledger)
                 .Include(x => x.Details).ThenInclude(d => d.Item)
@@ -790,7 +783,7 @@ namespace IxneRex.Infrastructure.Services.CTMS
         /// </summary>
         private async Task<IxneRex.Core.Entities.CTMS.CtmVehicleLoad> FindActiveLoadAsync(long branchId, IxneRex.Core.Entities.Administration.AdmUser user)
         {
-            System.Linq.IQueryable<IxneRex.Core.Entities.CTMS.CtmVehicleLoad> query = System.Linq.Queryable.Where(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(this.atd.CtmVehicleLoads), x => x.BranchId == branchId && !x.IsDeleted && System.Linq.Enumerable.Contains(ActiveLoadStatuses, x.Status));
+            System.Linq.IQueryable<IxneRex.Core.Entities.CTMS.CtmVehicleLoad> query = System.Linq.Queryable.Where(Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(_context.CtmVehicleLoads), x => x.BranchId == branchId && !x.IsDeleted && System.Linq.Enumerable.Contains(ActiveLoadStatuses, x.Status));
             if (user != null)
             {
                 IxneRex.Core.Entities.CTMS.CtmVehicleLoad l = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(System.Linq.Queryable.OrderByDescending(System.Linq.Queryable.Where(query, x => x.DriverUserId == user.UserId), x => x.LoadDate), default);

@@ -363,28 +363,28 @@ public class CtmDispatchService : ICtmDispatchService
             .SingleAsync();
         // The DC's financial year must be open in administration and must not
         // be closed in accounts.
-        var admFinancialYear = await _context.AdmFinancialYears
+        var admYearOpen = await _context.AdmFinancialYears
             .AnyAsync(x => x.CompanyId == companyId
                            && !x.IsClosed
                            && x.FromDate <= dc.RefDate.Date
                            && x.ToDate >= dc.RefDate.Date);
         // The accounts check runs only when an open administration year covers the DC date; either
         // failing rejects the repost.
-        var accFinancialYearClosed = admFinancialYear && await _context.AccFinancialYears
+        var accFinancialYearClosed = admYearOpen && await _context.AccFinancialYears
             .AnyAsync(x => x.BranchId == branchId
                            && x.IsClosed
                            && x.FromDate <= DateOnly.FromDateTime(dc.RefDate)
                            && x.ToDate >= DateOnly.FromDateTime(dc.RefDate));
-        if (!admFinancialYear || accFinancialYearClosed)
+        if (!admYearOpen || accFinancialYearClosed)
             return Fail("The DC financial year is closed or unavailable.");
 
         // The customer must still be active in this branch.
-        var ledger = await _context.AccLedgers
+        var ledgerActive = await _context.AccLedgers
             .AnyAsync(x => x.AccLedgerId == ledgerId
                            && x.BranchId == branchId
                            && x.IsActive
                            && !x.IsDeleted);
-        if (!ledger) return Fail("The customer is inactive or unavailable.");
+        if (!ledgerActive) return Fail("The customer is inactive or unavailable.");
 
         var lines = dc.Details.Where(x => !x.IsDeleted).OrderBy(x => x.LineNo).ToList();
         // Lines are matched by item, cylinder and unit only, so two lines with the same triple
@@ -402,7 +402,7 @@ public class CtmDispatchService : ICtmDispatchService
                         && !r.IsDeleted
                         && r.EffectiveDate.Date <= rateDate.Date);
 
-        var priorDates = new List<string>();
+        var rateChanges = new List<string>();
         foreach (var line in lines)
         {
             var rentRaised = line.RentAmount.GetValueOrDefault();
@@ -426,7 +426,7 @@ public class CtmDispatchService : ICtmDispatchService
                             + $"on {rateDate:dd-MMM-yyyy}. Nothing was reposted.");
 
             if (line.Rate != newRate)
-                priorDates.Add($"L{line.LineNo}:{line.Rate.GetValueOrDefault():0.##}>{newRate.Value:0.##}");
+                rateChanges.Add($"L{line.LineNo}:{line.Rate.GetValueOrDefault():0.##}>{newRate.Value:0.##}");
             line.Rate = newRate;
             line.UserModified = user;
             line.UserModifiedOn = DateTime.UtcNow;
@@ -442,13 +442,13 @@ public class CtmDispatchService : ICtmDispatchService
                 2, MidpointRounding.AwayFromZero));
         // Fails when no line rate changed and the stored total already equals the recomputed one;
         // a changed total alone still allows the repost.
-        if (priorDates.Count == 0 && dc.GrandTotal == newTotal)
+        if (rateChanges.Count == 0 && dc.GrandTotal == newTotal)
             return Fail("The DC already has these rates and total. No changes were made.");
 
         // The audit note is appended to the existing remarks, so each repost grows it; it holds
         // each changed line as "L2:10>12.5" and the old and new totals.
         var notePrefix = $"{dc.Remarks}\nRepost {DateTime.UtcNow:yyyy-MM-dd HH:mm} UTC by {user}; "
-                         + $"as-of {rateDate:yyyy-MM-dd}; {string.Join(",", priorDates)}; "
+                         + $"as-of {rateDate:yyyy-MM-dd}; {string.Join(",", rateChanges)}; "
                          + $"total {dc.GrandTotal.GetValueOrDefault():0.##}>{newTotal:0.##}; ";
         var note = notePrefix + reason.Trim();
         // Rates already changed in memory are not saved, because the method returns before
@@ -513,13 +513,12 @@ public class CtmDispatchService : ICtmDispatchService
     private async Task<string> GenerateRefNoAsync(long branchId, string fy)
     {
         const string transactionCode = "SALES";
-        var prefix = transactionCode;
-        var scopeCode = prefix + "-" + fy;
-        // The number series is scoped per branch and per financial year, with a suffix of width 5,
+        var scopeCode = transactionCode + "-" + fy;
+        // The number series is scoped per branch and per financial year, with a number of width 5,
         // so numbering restarts in each year.
-        var suffix = await _numberSeriesService.GenerateOrCreateAsync(
-            branchId, "CTM", scopeCode, prefix + " " + fy, 5, "");
-        return $"{prefix}-{fy}-{suffix}";
+        var number = await _numberSeriesService.GenerateOrCreateAsync(
+            branchId, "CTM", scopeCode, transactionCode + " " + fy, 5, "");
+        return $"{transactionCode}-{fy}-{number}";
     }
 
     private static CtmDispatchDcResultDto Fail(string message) => new()

@@ -126,9 +126,9 @@ public class CtmBillingService : ICtmBillingService
             IDbContextTransaction transaction = await _context.Database.BeginTransactionAsync(System.Data.IsolationLevel.Serializable);
             await using (transaction)
             {
-                CtmTransaction newTransaction = await _context.CtmTransactions.Include((CtmTransaction x) => x.Details).SingleAsync((CtmTransaction x) => x.CtmTransactionId == ctmTransactionId && x.BranchId == branchId && !x.IsDeleted);
+                CtmTransaction trackedDc = await _context.CtmTransactions.Include((CtmTransaction x) => x.Details).SingleAsync((CtmTransaction x) => x.CtmTransactionId == ctmTransactionId && x.BranchId == branchId && !x.IsDeleted);
                 CtmInvoiceDcLink? link = null;
-                if (newTransaction.Status != CtmTransactionStatus.Posted || newTransaction.MoveType != CtmMoveType.Sales)
+                if (trackedDc.Status != CtmTransactionStatus.Posted || trackedDc.MoveType != CtmMoveType.Sales)
                 {
                     return Fail("The DC is no longer available for billing.");
                 }
@@ -159,7 +159,7 @@ public class CtmBillingService : ICtmBillingService
                 }
                 // Posting and the link insert are saved by the single SaveChangesAsync below, so
                 // either both are committed or neither is.
-                await CtmSalesInvoicePosting.CreateAsync(_context, newTransaction, invoiceNo, invoiceDate, user, acceptLedgerBalanceOnly);
+                await CtmSalesInvoicePosting.CreateAsync(_context, trackedDc, invoiceNo, invoiceDate, user, acceptLedgerBalanceOnly);
                 if (link == null)
                 {
                     link = new CtmInvoiceDcLink
@@ -168,7 +168,7 @@ public class CtmBillingService : ICtmBillingService
                         CtmTransactionId = ctmTransactionId,
                         InvoiceNo = invoiceNo,
                         InvoiceDate = invoiceDate,
-                        LedgerId = newTransaction.LedgerId,
+                        LedgerId = trackedDc.LedgerId,
                         UserCreated = user
                     };
                     _context.CtmInvoiceDcLinks.Add(link);

@@ -118,15 +118,13 @@ internal static class CtmSalesInvoicePosting
                 throw new InvalidOperationException("This DC includes rental charges. Configure a separate rental invoice before posting this DC.");
 
             var taxRate = config.EnableGst ? item.GstRate : 0m;
-            var gross = qty;
             // With GST off the tax rate is zero, so all three tax parts come back from Calculate
             // as whatever it yields for a zero rate, and the line total is then just the taxable
             // amount.
-            var (taxableLine, cgst, sgst, igst) = CtmInvoiceAmounts.Calculate(gross, d.Rate.Value, taxRate, config.RateInclusive, interState);
+            var (taxableLine, cgst, sgst, igst) = CtmInvoiceAmounts.Calculate(qty, d.Rate.Value, taxRate, config.RateInclusive, interState);
             var taxSum = cgst + sgst + igst;
             // SGST is stored as the tax total minus CGST, so the three tax columns always add up
             // to taxSum, and the line total and voucher credits stay equal.
-            var cgstOnly = cgst;
             sale.Items.Add(new SalesTransactionItem
             {
                 LineNo = sale.Items.Count + 1,
@@ -142,8 +140,8 @@ internal static class CtmSalesInvoicePosting
                 GrossAmount = taxableLine,
                 TaxableAmount = taxableLine,
                 GstRate = taxRate,
-                CgstAmount = cgstOnly,
-                SgstAmount = interState ? 0 : taxSum - cgstOnly,
+                CgstAmount = cgst,
+                SgstAmount = interState ? 0 : taxSum - cgst,
                 IgstAmount = interState ? taxSum : 0,
                 LineTotal = taxableLine + taxSum,
                 SalesLedgerId = ledger.Value,

@@ -299,14 +299,14 @@ namespace IxneRex.Infrastructure.Services.CTMS
             // Only detail lines that carry a cylinder can be linked back. This reads the posted
             // voucher's lines, not the DTO that was sent, so the ids are the ones that were
             // actually stored.
-            var stockInDetailByCylinderId = await _context.CtmTransactionDetails.AsNoTracking()
+            var stockInDetails = await _context.CtmTransactionDetails.AsNoTracking()
                 .Where(x => x.CtmTransactionId == postResult.CtmTransactionId!.Value && x.CylinderId != null)
                 .Select(x => new { x.CtmTransactionDetailId, x.CylinderId })
                 .ToListAsync();
             // If the posted voucher has more than one line for a cylinder, the first one is taken.
             // An eligible cylinder with no matching line keeps a null CtmTransactionDetailId, and
             // the batch still closes.
-            var detailIdByCylinder = stockInDetailByCylinderId.GroupBy(x => x.CylinderId!.Value)
+            var detailIdByCylinder = stockInDetails.GroupBy(x => x.CylinderId!.Value)
                 .ToDictionary(g => g.Key, g => g.First().CtmTransactionDetailId);
             foreach (var pair in eligible)
                 if (detailIdByCylinder.TryGetValue(pair.item.CylinderId, out var detailId))

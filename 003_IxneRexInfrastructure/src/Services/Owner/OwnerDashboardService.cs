@@ -6,6 +6,8 @@ using IxneRex.Core.Entities.Accounts;
 using IxneRex.Core.Entities.Administration;
 using IxneRex.Core.Entities.CTMS;
 using IxneRex.Core.Entities.Sales;
+using IxneRex.Core.Enums;
+using IxneRex.Core.Enums.Accounts;
 using IxneRex.Core.Enums.CTMS;
 using IxneRex.Core.Enums.Sales;
 using IxneRex.Core.Interfaces.Owner;
@@ -70,7 +72,7 @@ namespace IxneRex.Infrastructure.Services.Owner
             // skip the query rather than running an empty IN (...) clause.
             var receiptTypeIds = await _context.AccVoucherTypes.AsNoTracking()
                 .Where(t => t.BranchId == branchId && !t.IsDeleted
-                            && ((int)t.VoucherType == 1 || (int)t.VoucherType == 7 || (int)t.VoucherType == 9))
+                            && (t.VoucherType == VoucherType.Receipt || t.VoucherType == VoucherType.CashReceipt || t.VoucherType == VoucherType.BankReceipt))
                 .Select(t => t.AccVoucherTypeId)
                 .ToListAsync();
 
@@ -81,7 +83,7 @@ namespace IxneRex.Infrastructure.Services.Owner
             {
                 dto.Kpis.CollectionsToday = await _context.AccVouchers.AsNoTracking()
                     .Where(v => v.BranchId == branchId && !v.IsDeleted
-                                && (int)v.Status == 3
+                                && v.Status == VoucherStatus.Posted
                                 && v.VoucherDate == DateOnly.FromDateTime(today)
                                 && receiptTypeIds.Contains(v.AccVoucherTypeId))
                     .SumAsync(v => (decimal?)v.TotalDebit) ?? 0;
@@ -224,8 +226,6 @@ namespace IxneRex.Infrastructure.Services.Owner
 
             // Only InTransit loads are read here, so a driver whose load is still Loaded or
             // PartiallyDelivered shows as Available or Offline rather than OnDelivery.
-            var activeLoads = driverLoads;
-
             var drivers = await _context.AdmUsers.AsNoTracking()
                 .Where(u => u.BranchId == branchId && !u.IsDeleted && u.IsActive && u.Role.RoleCode == "DRIVER")
                 .Select(u => new
@@ -243,7 +243,7 @@ namespace IxneRex.Infrastructure.Services.Owner
             {
                 // A driver is matched to a load only by trimmed, case-insensitive mobile number;
                 // if several in-transit loads share that number, only the first returned is used.
-                var load = activeLoads.FirstOrDefault(l =>
+                var load = driverLoads.FirstOrDefault(l =>
                     string.Equals(l.DriverMobileNo?.Trim(), d.MobileNo!.Trim(), StringComparison.OrdinalIgnoreCase));
 
                 var row = new OwnerDriverStatusDto

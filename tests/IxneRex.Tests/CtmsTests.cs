@@ -88,6 +88,9 @@ public class CtmsTests : IClassFixture<ErpFactory>
         Assert.StartsWith("VEHLOAD-", got!.RefNo);
         Assert.Equal(new long[] { c[1], c[2] }, got.Details.Select(x => x.CylinderId));
         Assert.Equal(w.DriverId, got.DriverUserId);
+        // An edit refused for an unknown cylinder leaves the draft's lines as they were.
+        Assert.False((await Save(Entry(CtmVehicleLoadStatus.Draft, draft.Id!.Value, c[0], 987654))).Success);
+        Assert.Equal(2, (await _f.RunAsync<ICtmVehicleLoadService, CtmVehicleLoadDto?>(s => s.GetAsync(draft.Id!.Value, w.BranchId)))!.Details.Count);
 
         var loaded = await Save(Entry(CtmVehicleLoadStatus.Loaded, draft.Id!.Value, c[1], c[2]));
         Assert.True(loaded.Success, loaded.Message);

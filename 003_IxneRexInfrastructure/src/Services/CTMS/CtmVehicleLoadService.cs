@@ -160,6 +160,10 @@ public class CtmVehicleLoadService : ICtmVehicleLoadService
         if (lines.Count == 0) return Fail("Add at least one cylinder to the load.");
 
         var fy = await GetCurrentFyAsync(branchId);
+        // The raw delete of an edit's old lines and the save share one transaction, so a Fail
+        // below leaves the draft as it was. A new load draws its number in a transaction of its
+        // own.
+        await using var transaction = dto.CtmVehicleLoadId > 0 ? await _context.Database.BeginTransactionAsync() : null;
         CtmVehicleLoad entity;
         if (dto.CtmVehicleLoadId > 0)
         {
@@ -175,8 +179,7 @@ public class CtmVehicleLoadService : ICtmVehicleLoadService
 
             // The old detail rows are removed straight in the database, outside the change
             // tracker; the tracked copies are then detached so SaveChanges does not try to delete
-            // or update rows that no longer exist. This delete runs at once, so a later Fail in
-            // this method still leaves the draft without its old lines.
+            // or update rows that no longer exist.
             await _context.Database.ExecuteSqlRawAsync(
                 "DELETE FROM CtmVehicleLoadDetails WHERE CtmVehicleLoadId = {0}", dto.CtmVehicleLoadId);
             foreach (var detail in entity.Details)
@@ -211,7 +214,7 @@ public class CtmVehicleLoadService : ICtmVehicleLoadService
                 .FirstOrDefaultAsync(x => x.CtmCylinderId == line.CylinderId && x.BranchId == branchId
                                           && !x.IsDeleted && x.IsActive);
             // Any invalid cylinder aborts the whole save before SaveChanges; for an edit the
-            // earlier raw delete has already run.
+            // earlier raw delete is rolled back with the transaction.
             if (cyl is null) return Fail($"Cylinder {line.CylinderName} is not valid for this branch.");
 
             entity.Details.Add(new CtmVehicleLoadDetail
@@ -246,6 +249,7 @@ public class CtmVehicleLoadService : ICtmVehicleLoadService
         }
 
         await _context.SaveChangesAsync();
+        if (transaction != null) await transaction.CommitAsync();
         return new CtmSaveResultDto { Success = true, Id = entity.CtmVehicleLoadId,
             Message = entity.Status == CtmVehicleLoadStatus.Loaded
                 ? $"Load {loadRef} loaded; cylinders marked In Transit."

@@ -101,22 +101,24 @@ public class ServiceModuleTests : IClassFixture<ErpFactory>
     public async Task Generated_codes_do_not_repeat_a_live_one_after_a_delete()
     {
         var (branch, debtor, _, _) = await SetupAsync();
-        // Saves two rows with generated codes, deletes the first and saves a third: the codes of the second and third.
-        async Task<(string?, string?)> CodesAsync<T>(Func<T, string, Task<SrvSaveResultDto>> save, Func<T, long, Task<SrvSaveResultDto>> delete, Func<T, long, Task<string?>> code) where T : notnull
+        // Saves two rows with generated codes, deletes the first, saves the second again with a blank code and saves
+        // a third: the codes of the second and third.
+        async Task<(string?, string?)> CodesAsync<T>(Func<T, string, long, Task<SrvSaveResultDto>> save, Func<T, long, Task<SrvSaveResultDto>> delete, Func<T, long, Task<string?>> code) where T : notnull
         {
-            var first = await _factory.RunAsync<T, SrvSaveResultDto>(s => save(s, "Gen A"));
-            var second = await _factory.RunAsync<T, SrvSaveResultDto>(s => save(s, "Gen B"));
+            var first = await _factory.RunAsync<T, SrvSaveResultDto>(s => save(s, "Gen A", 0));
+            var second = await _factory.RunAsync<T, SrvSaveResultDto>(s => save(s, "Gen B", 0));
             await _factory.RunAsync<T, SrvSaveResultDto>(s => delete(s, first.Id!.Value));
-            var third = await _factory.RunAsync<T, SrvSaveResultDto>(s => save(s, "Gen C"));
+            await _factory.RunAsync<T, SrvSaveResultDto>(s => save(s, "Gen B", second.Id!.Value));
+            var third = await _factory.RunAsync<T, SrvSaveResultDto>(s => save(s, "Gen C", 0));
             return (await _factory.RunAsync<T, string?>(s => code(s, second.Id!.Value)), await _factory.RunAsync<T, string?>(s => code(s, third.Id!.Value)));
         }
 
         var codes = new[]
         {
-            await CodesAsync<ISrvTechnicianService>((s, n) => s.SaveAsync(new SrvTechnicianEntryDto { TechnicianName = n }, branch, User), (s, id) => s.DeleteAsync(id, branch), async (s, id) => (await s.GetAsync(id, branch))?.TechnicianCode),
-            await CodesAsync<ISrvAccessoryService>((s, n) => s.SaveAsync(new SrvAccessoryEntryDto { AccessoryName = n }, branch, User), (s, id) => s.DeleteAsync(id, branch), async (s, id) => (await s.GetAsync(id, branch))?.AccessoryCode),
-            await CodesAsync<ISrvComplaintService>((s, n) => s.SaveAsync(new SrvComplaintEntryDto { ComplaintName = n }, branch, User), (s, id) => s.DeleteAsync(id, branch), async (s, id) => (await s.GetAsync(id, branch))?.ComplaintCode),
-            await CodesAsync<ISrvAMCContractService>((s, n) => s.SaveAsync(new SrvAMCContractEntryDto { LedgerId = debtor, Plan = n, StartDate = DateTime.Today, EndDate = DateTime.Today.AddYears(1) }, branch, User), (s, id) => s.DeleteAsync(id, branch), async (s, id) => (await s.GetAsync(id, branch))?.AMCNumber),
+            await CodesAsync<ISrvTechnicianService>((s, n, id) => s.SaveAsync(new SrvTechnicianEntryDto { SrvTechnicianId = id, TechnicianName = n }, branch, User), (s, id) => s.DeleteAsync(id, branch), async (s, id) => (await s.GetAsync(id, branch))?.TechnicianCode),
+            await CodesAsync<ISrvAccessoryService>((s, n, id) => s.SaveAsync(new SrvAccessoryEntryDto { SrvAccessoryId = id, AccessoryName = n }, branch, User), (s, id) => s.DeleteAsync(id, branch), async (s, id) => (await s.GetAsync(id, branch))?.AccessoryCode),
+            await CodesAsync<ISrvComplaintService>((s, n, id) => s.SaveAsync(new SrvComplaintEntryDto { SrvComplaintId = id, ComplaintName = n }, branch, User), (s, id) => s.DeleteAsync(id, branch), async (s, id) => (await s.GetAsync(id, branch))?.ComplaintCode),
+            await CodesAsync<ISrvAMCContractService>((s, n, id) => s.SaveAsync(new SrvAMCContractEntryDto { SrvAMCContractId = id, LedgerId = debtor, Plan = n, StartDate = DateTime.Today, EndDate = DateTime.Today.AddYears(1) }, branch, User), (s, id) => s.DeleteAsync(id, branch), async (s, id) => (await s.GetAsync(id, branch))?.AMCNumber),
         };
         Assert.All(codes, c => Assert.NotEqual(c.Item1, c.Item2));
 

@@ -93,14 +93,14 @@ public class SrvAMCContractService : ISrvAMCContractService
                 && x.BranchId == branchId && !x.IsDeleted);
         if (row == null) return Fail("AMC contract not found.");
 
-        if (amcNumber == null)
+        if (amcNumber == null && dto.SrvAMCContractId == 0)
         {
             var count = await _context.SrvAMCContracts.IgnoreQueryFilters().CountAsync(x => x.BranchId == branchId);
             // Numbering counts every row of the branch, deleted ones included, and pads to six
             // digits, so 41 existing rows give "AMC000042".
             row.AMCNumber = $"AMC{count + 1:000000}";
         }
-        else row.AMCNumber = amcNumber;
+        else row.AMCNumber = amcNumber ?? row.AMCNumber;
 
         row.LedgerId = dto.LedgerId;
         row.SrvServiceCustomerId = cust?.SrvServiceCustomerId;

@@ -71,7 +71,7 @@ public class SrvAccessoryService : ISrvAccessoryService
         if (string.IsNullOrWhiteSpace(dto.AccessoryName))
             return Fail("Accessory name is required.");
 
-        // A blank code becomes null, which triggers code generation below.
+        // A blank code becomes null, which triggers code generation below for a new row.
         var accessoryCode = string.IsNullOrWhiteSpace(dto.AccessoryCode)
             ? null : dto.AccessoryCode.Trim();
 
@@ -104,9 +104,9 @@ public class SrvAccessoryService : ISrvAccessoryService
         if (entity == null) return Fail("Accessory not found.");
 
         // The count covers all branch rows, including deleted ones, plus one: 9 rows give
-        // ACC000010. A blank code on update also receives a fresh number.
-        entity.AccessoryCode = accessoryCode
-            ?? $"ACC{(await _context.SrvAccessories.IgnoreQueryFilters().CountAsync(x => x.BranchId == branchId) + 1):000000}";
+        // ACC000010. A blank code on update keeps the stored code.
+        entity.AccessoryCode = accessoryCode ?? (dto.SrvAccessoryId != 0 ? entity.AccessoryCode
+            : $"ACC{(await _context.SrvAccessories.IgnoreQueryFilters().CountAsync(x => x.BranchId == branchId) + 1):000000}");
         entity.AccessoryName = dto.AccessoryName;
         entity.IsActive = dto.IsActive;
         entity.Remarks = dto.Remarks;

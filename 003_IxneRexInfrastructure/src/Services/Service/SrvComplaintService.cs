@@ -82,7 +82,8 @@ namespace IxneRex.Infrastructure.Services.Service
             if (string.IsNullOrWhiteSpace(dto.ComplaintName))
                 return Fail("Complaint name is required.");
 
-            // A blank code means one is generated below; a given code is checked for duplicates.
+            // A blank code means one is generated below for a new complaint; a given code is checked
+            // for duplicates.
             var code = string.IsNullOrWhiteSpace(dto.ComplaintCode) ? null : dto.ComplaintCode.Trim();
 
             if (code != null)
@@ -114,8 +115,8 @@ namespace IxneRex.Infrastructure.Services.Service
 
             // Generated codes are "CMP" plus a six-digit number from the count of all branch rows
             // including deleted ones: with 41 rows the next is CMP000042. On update with a blank
-            // code the existing code is replaced by a newly generated one.
-            entity.ComplaintCode = code ?? ("CMP" + (await _context.SrvComplaints.IgnoreQueryFilters().CountAsync(x => x.BranchId == branchId) + 1).ToString("000000"));
+            // code the existing code is kept.
+            entity.ComplaintCode = code ?? (dto.SrvComplaintId != 0 ? entity.ComplaintCode : "CMP" + (await _context.SrvComplaints.IgnoreQueryFilters().CountAsync(x => x.BranchId == branchId) + 1).ToString("000000"));
             entity.ComplaintName = dto.ComplaintName;
             entity.IsActive = dto.IsActive;
             entity.Remarks = dto.Remarks;

@@ -108,10 +108,9 @@ public class SrvTechnicianService : ISrvTechnicianService
         if (entity == null) return Fail("Technician not found.");
 
         // Counts every row of the branch, soft-deleted ones included, and adds one: 41 rows give
-        // TECH000042. On an update with a blank code, this replaces the stored code with a fresh
-        // number.
-        entity.TechnicianCode = technicianCode
-            ?? GenerateCode(await _context.SrvTechnicians.IgnoreQueryFilters().CountAsync(x => x.BranchId == branchId) + 1);
+        // TECH000042. An update with a blank code keeps the stored code.
+        entity.TechnicianCode = technicianCode ?? (dto.SrvTechnicianId != 0 ? entity.TechnicianCode
+            : GenerateCode(await _context.SrvTechnicians.IgnoreQueryFilters().CountAsync(x => x.BranchId == branchId) + 1));
         entity.TechnicianName = dto.TechnicianName;
         entity.MobileNo = dto.MobileNo;
         entity.Specialization = dto.Specialization;
